@@ -1,0 +1,15 @@
+using Xamarin.Forms;
+
+namespace ValmeNia
+{
+    public static class UiNavigationPage
+    {
+        /// <summary>
+        /// Leaves the back button on pages pushed after this one without a caption.
+        /// </summary>
+        public static void clearBackText(Page page)
+        {
+            NavigationPage.SetBackButtonTitle(page, string.Empty);
+        }
+    }
+}

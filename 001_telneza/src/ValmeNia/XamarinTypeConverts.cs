@@ -1,0 +1,84 @@
+using System;
+using telneza.culture;
+using Xamarin.Forms;
+
+namespace ValmeNia
+{
+    /// <summary>
+    /// Converter between int values and their text
+    /// </summary>
+    public class ConverterInt : IValueConverter
+    {
+        public ConverterInt()
+        {
+
+        }
+
+        /// <summary>
+        /// Receives an int and returns it as text
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            // Overwriting the parameter has no effect on the output, since the value is formatted
+            // without it.
+            culture = UtilCulture.culture;
+            if (value is int)
+            {
+                var format = String.Format("{0}", value.ToString());
+                return format;
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// Parses the text back to an int
+        /// </summary>
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            culture = UtilCulture.culture;
+            int result;
+            var oValue = value.ToString();
+            if(int.TryParse(oValue, out result))
+                return result;
+            return value;
+        }
+    }
+    public class ConverterDecimal : IValueConverter
+    {
+        public ConverterDecimal()
+        {
+
+        }
+
+        /// <summary>
+        /// Receives a decimal and returns it as text
+        /// </summary>
+        public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            culture = UtilCulture.culture;
+            if (value is decimal)
+            {
+                // The value is already a string, so ":C" does not apply any currency format and
+                // the plain number text is returned.
+                var format = String.Format("{0:C}", value.ToString());
+                return format;
+            }
+            return value;
+        }
+
+        /// <summary>
+        /// Parses the text back to a decimal
+        /// </summary>
+        public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+        {
+            culture = UtilCulture.culture;
+            decimal result;
+            // Treats "." as thousands grouping and "," as the decimal mark, e.g. "1.234,56"
+            // becomes 1234.56. It is then parsed with the current culture.
+            var oValue = value.ToString().Replace(".", string.Empty).Replace(",", ".");
+            if (decimal.TryParse(oValue, out result))
+                return result;
+            return value;
+        }
+    }
+}

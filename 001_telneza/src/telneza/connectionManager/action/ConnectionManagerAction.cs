@@ -1,0 +1,110 @@
+using System;
+using System.Collections.Generic;
+using System.Threading.Tasks;
+using System.Diagnostics.CodeAnalysis;
+
+using telneza.security;
+using telneza.requests;
+using telneza.connectionManager;
+using telneza.requests.structures;
+
+using telneza.util.strings;
+
+using System.Net.Http.Headers;
+
+using System.Net.Http;
+
+namespace telneza.connectionManager.action
+{
+    public static class ConnectionManagerAction
+    {
+        public static async Task<string> Call(string url)
+        {
+            var data = new RequestData(url, null, RequestData.HTTP_VERB.Get);
+            string rString = await Call(data);
+
+            return rString;
+        }
+
+        public static async Task<string> Call(string url, object[] data, RequestData.HTTP_VERB verb, bool external = false)
+        {
+            var rdata = new RequestData(url, Requester.setData(data), verb);
+            string rString = await Call(rdata, external);
+
+            return rString;
+        }
+
+        public static async Task<string> Call(RequestData data, bool external = false)
+        {
+            string retorno = string.Empty;
+            try
+            {
+                var taskRequest = Request(data);
+                var timeOut = Task.Delay(TimeSpan.FromSeconds(ConnectionManager.RequestLimitInSeconds));
+                var task = await Task.WhenAny(timeOut, taskRequest);
+                if (task == timeOut)
+                    return ConnectionManager.RequestTimeLimitExceeded;
+                retorno = taskRequest.Result;
+                if (retorno.Contains("Error: ConnectFailure (Connection refused)"))
+                    return ConnectionManager.USER_OFFLINE.ToString();
+                if (external)
+                {
+                    return retorno;
+                }
+                else
+                {
+                    if (ConnectionManager.RemoveSurroundingQuotes)
+                        if (retorno.StartsWith("\"") && retorno.EndsWith("\""))
+                            retorno = retorno.Substring(1, retorno.Length - 2);
+                    if (ConnectionManager.RequestBase64)
+                        retorno = UtilString.ToBase64(retorno);
+                    string unhashed;
+                    unhashed = SecurityHash.unhash(retorno);
+                    if (ConnectionManager.RemoveSurroundingQuotes)
+                        if (retorno.StartsWith("\"") && retorno.EndsWith("\""))
+                            retorno = retorno.Substring(1, retorno.Length - 2);
+                    return unhashed;
+                }
+            }
+            catch (Exception e)
+            {
+                return e.Message;
+            }
+        }
+
+        private static async Task<string> Request(RequestData data)
+        {
+            HttpClient httpClient = new HttpClient();
+            HttpResponseMessage response = null;
+            if (data.httpVerb.Equals(RequestData.HTTP_VERB.Get))
+                response = await httpClient.GetAsync(data.url);
+            else if (data.httpVerb.Equals(RequestData.HTTP_VERB.Put))
+            {
+                FormUrlEncodedContent formContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
+                {
+                    new KeyValuePair<string, string>("data", data.data)
+                });
+                response = await httpClient.PutAsync(data.url, formContent);
+            }
+            else if (data.httpVerb.Equals(RequestData.HTTP_VERB.Post))
+            {
+                FormUrlEncodedContent formContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
+                {
+                    new KeyValuePair<string, string>("data", data.data)
+                });
+                response = await httpClient.PostAsync(data.url, formContent);
+            }
+
+            if (response.StatusCode.Equals(System.Net.HttpStatusCode.OK))
+            {
+                string result = await response.Content.ReadAsStringAsync();
+                return result;
+
+            }
+            else
+            {
+                return "";
+            }
+        }
+    }
+}

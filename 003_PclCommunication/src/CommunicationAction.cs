@@ -1,0 +1,103 @@
+using PclCommunication.Response.Core;
+using System.Collections.Generic;
+using System.Net.Http;
+using System.Net.Http.Headers;
+using System.Text;
+using System.Threading.Tasks;
+
+namespace PclCommunication
+{
+	public static class CommunicationAction
+    {
+        private static int TIMEOUT = 20000;
+
+        /// <summary>
+        /// Every verb except GET takes the POST path. A result is always returned; failures show up
+        /// only through Errors and ConnectionTimedOut.
+        /// </summary>
+        public static async Task<T> Call<T>(RequestMessage request) 
+			where T : ResponseMessage, new()
+        {
+            var t = new T();
+            using (var requestMessage = new HttpClient())
+            {
+				switch (request.Verb){
+					case Request.Core.HttpVerb.HTTP_VERB.GET:
+					{
+						var response = await requestMessage
+							.GetStringAsync(request.Url);
+
+						// The GET body is read and then dropped, so the result carries no data
+						// from it, only ConnectionTimedOut left false.
+						if(response != null)
+							t.ConnectionTimedOut = false;
+					}
+					break;
+
+					default:
+						// This 30-second race is separate from TIMEOUT. When the delay wins, the
+						// post keeps running and its outcome is ignored.
+						var timeout = Task.Delay(30000);
+						var postTask = Post(requestMessage, request);
+						Task winningTask = await Task.WhenAny(timeout, postTask);
+
+		                if (winningTask == timeout)
+		                {
+		                    t.ConnectionTimedOut = true;
+		                    return t;
+						}
+
+						var postResponse = await postTask;
+						if(postResponse.IsSuccessStatusCode)
+						{
+							var content = await postResponse.Content.ReadAsStringAsync();
+							if(content != null )
+							{
+								// The body is deserialized only when it holds both a brace and the
+								// text "Errors". Anything else yields an empty T, and only errors
+								// get copied.
+								var match = content.Contains("{") && content.Contains("Errors") ? 
+									Newtonsoft.Json.JsonConvert.DeserializeObject<T>(content) : 
+									new T();
+
+								if(match.HasErrors)
+								{
+									t.Errors = match.Errors;
+								}
+							}
+						}
+						else
+						{
+		                    var message = await postResponse.Content.ReadAsByteArrayAsync();
+		                    if (t.Errors == null)
+		                        t.Errors = new List<OperationError>();
+		                    t.Errors.Add(new OperationError() { DeveloperMessage = Encoding.UTF8.GetString(message, 0, message.Length) });
+		                    // A non-success status is also flagged as timed out, so callers cannot
+		                    // tell a rejection from a timeout by this flag alone.
+		                    t.ConnectionTimedOut = true;
+						}
+
+						break;
+				}
+            }
+
+            return t;
+        }
+
+		private static Task<HttpResponseMessage> Post(HttpClient client, RequestMessage message){
+			// Data from JSOnPost is already a JSON string, so serializing it again wraps it in
+			// quotes and escapes. Removing backslashes and the outer quotes undoes that, but it
+			// also removes any backslashes inside the data.
+			var bodyData = Newtonsoft.Json.JsonConvert.SerializeObject(message.Data);
+			bodyData = bodyData.Replace("\\",string.Empty);
+			bodyData = bodyData.Substring(1, bodyData.Length - 2);
+
+			var content = new StringContent(bodyData, Encoding.UTF8, message.Protocol);
+			// Each call adds another Accept header to this client's defaults.
+			client.DefaultRequestHeaders.Accept.Add(
+				new MediaTypeWithQualityHeaderValue(message.Protocol));
+			
+			return client.PostAsync(message.Url, content);
+		}
+    }
+}

@@ -1,0 +1,29 @@
+using System.Threading.Tasks;
+using PclCommunication.Response;
+using PclGeo;
+using DrareFen.Business.Core.Login;
+
+namespace DrareFen
+{
+    public static class LocationController
+    {
+        public static async Task<StatusResponse> SendLocation()
+        {
+            if (LoginController.Id > 0)
+            {
+                await CurrentLocation.GetLocation(50, 10000);
+                var locationData = CurrentLocation.Location;
+
+                if (locationData != null && locationData.Latitude != 0 && locationData.Longitude != 0)
+                {
+                    return
+                        await
+                            LocationRequester.SendLocation(LoginController.User.Id, locationData.Latitude,
+                                locationData.Longitude);
+                }
+            }
+
+            return null;
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using System.Threading.Tasks;
+using PclCommunication;
+using PclCommunication.Response;
+
+namespace DrareFen
+{
+    public static class LocationRequester
+    {
+        public static async Task<StatusResponse> SendLocation(int userId, double latitude, double longitude)
+        {
+            var getResult =
+                new JSOnGet(
+                    $"http://mobile-backend.example/MobileAppLocation/SendLocation?userId={userId}&latitude={latitude}&longitude={longitude}",
+                    null);
+            var response = await CommunicationAction.Call<StatusResponse>(getResult);
+
+            return response;
+        }
+    }
+}

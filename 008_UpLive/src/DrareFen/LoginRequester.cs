@@ -1,0 +1,22 @@
+using PclCommunication;
+using PclCommunication.Response;
+using System;
+using System.Net.Http;
+using System.Threading.Tasks;
+using MiviTec.System;
+
+namespace DrareFen
+{
+    public static class LoginRequester
+    {
+        public async static Task<SingleResponse<LoggedUser>> Login(string login, string password)
+        {
+            if (String.IsNullOrEmpty(login) || String.IsNullOrEmpty(password))
+                return null;
+
+            var loginRequest = new JSOnGet("https://sales-login.example/MobileAppLogin/Login?login=#&pass=$".Replace("#", Uri.EscapeDataString(login)).Replace("$", Uri.EscapeDataString(password)), null);
+            var result = await CommunicationAction.Call<SingleResponse<LoggedUser>>(loginRequest);
+            return result;
+        }
+    }
+}

@@ -1,0 +1,61 @@
+namespace UpLive.Collection.Hly
+{
+    using System;
+    using System.Collections.Generic;
+    using telneza.data.model;
+    using telneza.data.sqlite;
+    using UpLive.Mvc.HlyHolyday;
+
+    public static class CollectionHly
+    {
+        /// <summary>
+        /// Errors come back as an empty list, the same as no holidays stored.
+        /// </summary>
+        public static List<HlyHolydayModel> all()
+        {
+            var collectionHolydays = new List<HlyHolydayModel>();
+
+            try
+            {
+                collectionHolydays = SQLiteModel.all<HlyHolydayModel>();
+
+                return collectionHolydays;
+            }
+            catch (Exception)
+            {
+                return collectionHolydays;
+            }
+        }
+
+        public static bool IsTodayHolyday()
+        {
+            try
+            {
+                // strftime without a time argument uses 'now' in UTC, so near midnight "today" can
+                // differ from the device's local date. The query returns true only for an exact
+                // count of 1, so duplicate rows give false.
+                var filter = @"select count(0) from hly_holyday hly where hly_year = strftime('%Y') and hly_month = strftime('%m') and hly_date = strftime('%d');";
+                return SQLiteModel.scalar(filter) == 1;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+
+        public static bool IsHolyday(DateTime date)
+        {
+            try
+            {
+                // The month and day are formatted without zero padding, for example 2024, 3, 7.
+                // This matches only if the columns hold numbers. Errors return false.
+                var filter = string.Format("select count(0) from hly_holyday hly where hly_year = {0} and hly_month = {1} and hly_date = {2};", date.Year, date.Month, date.Day);
+                return SQLiteModel.scalar(filter) == 1;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
+        }
+    }
+}

@@ -1,0 +1,25 @@
+namespace UpLive
+{
+	using Business.Core.Login;
+	using PclCommunication.Response;
+	using System.Threading.Tasks;
+
+	/// <summary>
+	/// Read-only with no constructor, so values only come from reflection or deserialization.
+	/// </summary>
+	public class PromoterLocationData
+	{
+		public string Name { get; }
+		public double Latitude { get; }
+		public double Longitude { get; }
+	}
+
+	public class PromotersController
+	{
+		public static async Task<BatchResponse<PromoterLocationData>> GetLocations()
+		{
+			// Requires a logged-in user, since LoginController.User is read directly.
+			return await PromotersRequester.GetLocations(LoginController.User.Id);
+		}
+	}
+}

@@ -1,0 +1,38 @@
+using PclData.Entities;
+using PclData.Helpers;
+using SQLite;
+using System;
+
+namespace MiviTec.Database
+{
+    /// <summary>
+    /// Row of the product table; it has no foreign keys to load.
+    /// </summary>
+    public class prd_product : IDatabaseEntity, IComparable<prd_product>
+    {
+        [PrimaryKey]
+        public int? prd_id { get; }
+        public string prd_name { get; }
+
+        public override string ToString()
+        {
+            // A null name stands for the "all products" entry.
+            return prd_name ?? "Todos";
+        }
+
+        public int GetId()
+        {
+            return prd_id.Value;
+        }
+
+        public void LoadForeignKeys()
+        {
+        }
+
+        public int CompareTo(prd_product other)
+        {
+            // Throws when this name is null.
+            return prd_name.CompareTo(other.prd_name);
+        }
+    }
+}

@@ -1,0 +1,45 @@
+using PclData;
+using PclData.Business.Database;
+using PclData.Entities;
+using PclData.Helpers;
+using SQLite;
+using System;
+
+namespace MiviTec.Database
+{
+    /// <summary>
+    /// Row of a product's value range; vlr_range is text, so ranges sort as strings.
+    /// </summary>
+    public class vlr_value_range : IDatabaseEntity, IComparable<vlr_value_range>
+    {
+        [PrimaryKey]
+        public int? vlr_id { get; }
+        public int? prd_id { get; }
+        public string vlr_range { get; }
+        public int? vlr_state { get; }
+
+        public prd_product Product;
+
+        public override string ToString()
+        {
+            // A null range stands for the "all ranges" entry.
+            return vlr_range ?? "Todas";
+        }
+
+        public int GetId()
+        {
+            return vlr_id.Value;
+        }
+
+        public void LoadForeignKeys()
+        {
+            Product = DbContext.GetObject<prd_product>(prd_id.Value);
+        }
+
+        public int CompareTo(vlr_value_range other)
+        {
+            // String compare, so "100" sorts before "20".
+            return vlr_range.CompareTo(other.vlr_range);
+        }
+    }
+}
