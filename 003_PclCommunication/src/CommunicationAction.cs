@@ -19,6 +19,7 @@ namespace PclCommunication
 			where T : ResponseMessage, new()
         {
             var t = new T();
+            request.Url = ServerSetting.Apply(request.Url);
             using (var requestMessage = new HttpClient())
             {
 				switch (request.Verb){
@@ -27,10 +28,8 @@ namespace PclCommunication
 						var response = await requestMessage
 							.GetStringAsync(request.Url);
 
-						// The GET body is read and then dropped, so the result carries no data
-						// from it, only ConnectionTimedOut left false.
 						if(response != null)
-							t.ConnectionTimedOut = false;
+							t = Newtonsoft.Json.JsonConvert.DeserializeObject<T>(response) ?? t;
 					}
 					break;
 
@@ -54,16 +53,12 @@ namespace PclCommunication
 							if(content != null )
 							{
 								// The body is deserialized only when it holds both a brace and the
-								// text "Errors". Anything else yields an empty T, and only errors
-								// get copied.
+								// text "Errors". Anything else yields an empty T.
 								var match = content.Contains("{") && content.Contains("Errors") ? 
 									Newtonsoft.Json.JsonConvert.DeserializeObject<T>(content) : 
 									new T();
 
-								if(match.HasErrors)
-								{
-									t.Errors = match.Errors;
-								}
+								t = match;
 							}
 						}
 						else

@@ -2,9 +2,6 @@ using System.Diagnostics;
 
 namespace PclCommunication
 {
-	/// <summary>
-	/// Both fields are never assigned here, so both properties return null.
-	/// </summary>
 	public class JSOnList
     {
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -12,7 +9,7 @@ namespace PclCommunication
 		[DebuggerBrowsable(DebuggerBrowsableState.Never)]
 		private string jsonContent;
 
-		public string TypeName { get{return this.typeName; } }
-		public string JSOnContent { get{return this.jsonContent; } }
+		public string TypeName { get{return this.typeName; } set{this.typeName = value; } }
+		public string JSOnContent { get{return this.jsonContent; } set{this.jsonContent = value; } }
     }
 }

@@ -7,7 +7,7 @@ namespace ValmeNia
         /// <summary>
         /// Leaves the back button on pages pushed after this one without a caption.
         /// </summary>
-        public static void clearBackText(Page page)
+        public static void clearBackText(this Page page)
         {
             NavigationPage.SetBackButtonTitle(page, string.Empty);
         }

@@ -15,6 +15,7 @@ namespace PclCommunication.Response
 		public List<T> Entities
         {
             get { return this.entities; }
+            set { this.entities = value; }
 		}
 
 		public int EntityCount

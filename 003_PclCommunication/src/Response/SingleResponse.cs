@@ -2,9 +2,6 @@ using System.Diagnostics;
 
 namespace PclCommunication.Response
 {
-	/// <summary>
-	/// Entity has no setter; it is never set in this code, so it stays null.
-	/// </summary>
 	public class SingleResponse<T> : PclCommunication.Response.Core.ResponseMessage where T : class
     {
         [DebuggerBrowsable(DebuggerBrowsableState.Never)]
@@ -17,6 +14,7 @@ namespace PclCommunication.Response
         public T Entity
         {
 			get{ return this.entity; }
+			set{ this.entity = value; }
 		}
     }
 }

@@ -11,9 +11,6 @@ namespace PclCommunication.Response
         {
         }
 
-		/// <summary>
-		/// Never set in this code, so Success is false unless assigned through deserialization.
-		/// </summary>
-		public bool Success { get { return this.success; } }
+		public bool Success { get { return this.success; } set { this.success = value; } }
     }
 }

@@ -1,9 +1,9 @@
 using System.Threading.Tasks;
 using PclCommunication.Response;
 using PclGeo;
-using DrareFen.Business.Core.Login;
+using UpLive.Business.Core.Login;
 
-namespace DrareFen
+namespace UpLive
 {
     public static class LocationController
     {

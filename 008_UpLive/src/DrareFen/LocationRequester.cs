@@ -2,7 +2,7 @@ using System.Threading.Tasks;
 using PclCommunication;
 using PclCommunication.Response;
 
-namespace DrareFen
+namespace UpLive
 {
     public static class LocationRequester
     {

@@ -5,7 +5,7 @@ using System.Net.Http;
 using System.Threading.Tasks;
 using MiviTec.System;
 
-namespace DrareFen
+namespace UpLive
 {
     public static class LoginRequester
     {

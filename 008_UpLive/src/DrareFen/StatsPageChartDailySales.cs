@@ -2,12 +2,12 @@ using System.Collections.ObjectModel;
 using System.Linq;
 using PclChart;
 using Syncfusion.SfChart.XForms;
-using DrareFen.Business.Core.Sale;
-using DrareFen.UI.Constants;
+using UpLive.Business.Core.Sale;
+using UpLive.UI.Constants;
 using Xamarin.Forms;
 using System;
 
-namespace DrareFen
+namespace UpLive
 {
     public class StatsPageChartDailySales
     {

@@ -3,9 +3,9 @@ using System.Linq;
 using System.Threading.Tasks;
 using PclUI.Extensions;
 using Xamarin.Forms;
-using DrareFen.UI.Constants;
+using UpLive.UI.Constants;
 
-namespace DrareFen
+namespace UpLive
 {
     public static class UIAnimations
     {
@@ -25,7 +25,7 @@ namespace DrareFen
             return;
         }
 
-        public async static Task ClickHighlight(Label label, Color? from = null, Color? to = null)
+        public async static Task ClickHighlight(this Label label, Color? from = null, Color? to = null)
         {
             if(!from.HasValue)
                 from = ColorPalette.WHITE;
@@ -37,7 +37,7 @@ namespace DrareFen
             return;
         }
 
-        public async static Task ClickHighlightOnView(BoxView view, Color? from = null, Color? to = null)
+        public async static Task ClickHighlightOnView(this BoxView view, Color? from = null, Color? to = null)
         {
             if(!from.HasValue)
                 from = ColorPalette.WHITE;

@@ -9,9 +9,9 @@ namespace UpLive
 	/// </summary>
 	public class PromoterLocationData
 	{
-		public string Name { get; }
-		public double Latitude { get; }
-		public double Longitude { get; }
+		public string Name { get; set; }
+		public double Latitude { get; set; }
+		public double Longitude { get; set; }
 	}
 
 	public class PromotersController

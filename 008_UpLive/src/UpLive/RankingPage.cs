@@ -1,6 +1,5 @@
 namespace UpLive
 {
-    using Core;
 
     using UpLive.UI.Pages.Ranking;
 

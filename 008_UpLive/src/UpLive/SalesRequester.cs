@@ -5,13 +5,10 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
-using UpLive.Account;
 using UpLive.Entities.List;
 using UpLive.Entities.Ranking;
-using UpLive.Entities.Route;
 using MiviTec.Database;
 using MiviTec.Entities.Sale;
-using MiviTec.Entities.Survey;
 
 namespace UpLive
 {

@@ -38,9 +38,9 @@ namespace UpLive
 
 		private void InitDefinitions()
 		{
-			AddRow(GridUnitType.Auto); // header
-			AddRow(GridUnitType.Star); // list
-			AddColumn(GridUnitType.Star);
+			this.AddRow(GridUnitType.Auto); // header
+			this.AddRow(GridUnitType.Star); // list
+			this.AddColumn(GridUnitType.Star);
 
 			RowSpacing = 0;
 			ColumnSpacing = 0;
@@ -85,15 +85,15 @@ namespace UpLive
 			};
 
 			// Both arrows share the header cell and cross-fade, so only one is visible at a time.
-			AddChild(ArrowUp, 1, 1, 1, 1);
-			AddChild(ArrowDown, 1, 1, 1, 1);
+			this.AddChild(ArrowUp, 1, 1, 1, 1);
+			this.AddChild(ArrowDown, 1, 1, 1, 1);
 		}
 
 		private void InitHeader()
 		{
 			Title = SectionHelpers.InitLabel("Promotores", 40);
 
-			AddChild(Title, 1, 1, 1, 1);
+			this.AddChild(Title, 1, 1, 1, 1);
 		}
 
 		/// <summary>
@@ -119,7 +119,7 @@ namespace UpLive
 
 			Promoters.ItemTapped += Promoters_ItemTapped;
 
-			AddChild(Promoters, 2, 1, 1, 1);
+			this.AddChild(Promoters, 2, 1, 1, 1);
 		}
 
 		private void InitPositions()

@@ -7,10 +7,7 @@ using ValmeNia;
 
 using UpLive.Mvc;
 using UpLive.UI;
-using UpLive.Mvc.Campaign;
 using UpLive.Util;
-using UpLive.Reference;
-using UpLive.UI.Pages.Util;
 using UpLive.Util.DataState;
 using UpLive.UI.Pages.Indicators;
 

@@ -1,5 +1,5 @@
 using Xamarin.Forms;
-using Telneza.Messaging;
+using telneza.Messaging;
 using Plugin.Messaging;
 
 namespace UpLive.Droid.Messaging

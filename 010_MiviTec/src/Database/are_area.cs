@@ -12,9 +12,11 @@ namespace MiviTec.Database
     public class are_area : IDatabaseEntity, IComparable<are_area>
     {
         [PrimaryKey]
-        public int? are_id { get; }
-        public int? cty_id { get; }
-        public string are_name { get; }
+        public int? are_id { get; set; }
+        public int? cty_id { get; set; }
+        public string are_name { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS are_area (are_id INTEGER PRIMARY KEY, cty_id INTEGER, are_name TEXT)";
 
         public cty_city City;
 

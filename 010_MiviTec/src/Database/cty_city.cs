@@ -14,9 +14,11 @@ namespace MiviTec.Database
         [PrimaryKey]
         public int? cty_id { get; set; }
         public int? sta_id { get; set; }
-        public int? cty_ddd { get; }
+        public int? cty_ddd { get; set; }
         public string cty_name { get; set; }
-        public int? cty_has_nine_digits { get; }
+        public int? cty_has_nine_digits { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS cty_city (cty_id INTEGER PRIMARY KEY, sta_id INTEGER, cty_ddd INTEGER, cty_name TEXT, cty_has_nine_digits INTEGER)";
 
         public sta_state State;
 

@@ -1,5 +1,4 @@
 using PclData.Entities;
-using PclData.Helpers;
 using SQLite;
 using System;
 
@@ -11,8 +10,10 @@ namespace MiviTec.Database
     public class prd_product : IDatabaseEntity, IComparable<prd_product>
     {
         [PrimaryKey]
-        public int? prd_id { get; }
-        public string prd_name { get; }
+        public int? prd_id { get; set; }
+        public string prd_name { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS prd_product (prd_id INTEGER PRIMARY KEY, prd_name TEXT)";
 
         public override string ToString()
         {

@@ -10,8 +10,10 @@ namespace MiviTec.Database
     public class prm_permission : IDatabaseEntity, IComparable<prm_permission>
     {
         [PrimaryKey]
-        public int? prm_id { get; }
-        public string prm_name { get; }
+        public int? prm_id { get; set; }
+        public string prm_name { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS prm_permission (prm_id INTEGER PRIMARY KEY, prm_name TEXT)";
 
         public override string ToString()
         {

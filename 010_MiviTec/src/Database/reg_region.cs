@@ -10,8 +10,10 @@ namespace MiviTec.Database
     public class reg_region : IDatabaseEntity, IComparable<reg_region>
     {
         [PrimaryKey]
-        public int? reg_id { get; }
-        public string reg_name { get; }
+        public int? reg_id { get; set; }
+        public string reg_name { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS reg_region (reg_id INTEGER PRIMARY KEY, reg_name TEXT)";
 
         public override string ToString()
         {

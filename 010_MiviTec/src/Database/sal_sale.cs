@@ -1,6 +1,5 @@
 using PclData.Business.Database;
 using PclData.Entities;
-using PclData.Helpers;
 using SQLite;
 using System;
 
@@ -12,7 +11,7 @@ namespace MiviTec.Database
     public class sal_sale : IDatabaseEntity, IComparable<sal_sale>
     {
         [PrimaryKey]
-        public int? sal_id { get; }
+        public int? sal_id { get; set; }
         public int? usr_id { get; set; }
         public int? usr_supervisor { get; set; }
         public int? stn_id { get; set; }
@@ -21,6 +20,8 @@ namespace MiviTec.Database
         public int? sal_ddd { get; set; }
         public string sal_number { get; set; }
         public DateTime? sal_timestamp { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS sal_sale (sal_id INTEGER PRIMARY KEY, usr_id INTEGER, usr_supervisor INTEGER, stn_id INTEGER, sbp_id INTEGER, vlr_id INTEGER, sal_ddd INTEGER, sal_number TEXT, sal_timestamp DATETIME)";
 
         public usr_user Promoter;
         public usr_user Supervisor;

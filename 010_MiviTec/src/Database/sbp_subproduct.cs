@@ -12,9 +12,11 @@ namespace MiviTec.Database
     public class sbp_subproduct : IDatabaseEntity, IComparable<sbp_subproduct>
     {
         [PrimaryKey]
-        public int? sbp_id { get; }
-        public int? prd_id { get; }
-        public string sbp_name { get; }
+        public int? sbp_id { get; set; }
+        public int? prd_id { get; set; }
+        public string sbp_name { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS sbp_subproduct (sbp_id INTEGER PRIMARY KEY, prd_id INTEGER, sbp_name TEXT)";
 
         public prd_product Product;
 

@@ -9,11 +9,13 @@ namespace MiviTec.Database
     public class slg_sales_goal : IDatabaseEntity
     {
         [PrimaryKey]
-        public int? slg_id { get; }
-        public int? slg_year { get; }
-        public int? slg_month { get; }
-        public int? prd_id { get; }
-        public int? slg_value { get; }
+        public int? slg_id { get; set; }
+        public int? slg_year { get; set; }
+        public int? slg_month { get; set; }
+        public int? prd_id { get; set; }
+        public int? slg_value { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS slg_sales_goal (slg_id INTEGER PRIMARY KEY, slg_year INTEGER, slg_month INTEGER, prd_id INTEGER, slg_value INTEGER)";
 
         public int GetId()
         {

@@ -12,10 +12,12 @@ namespace MiviTec.Database
     public class spv_supervisor : IDatabaseEntity, IComparable<spv_supervisor>
     {
         [PrimaryKey]
-        public int? spv_id { get; }
-        public int? usr_supervisor { get; }
-        public int? usr_promoter { get; }
-        public int? stn_id { get; }
+        public int? spv_id { get; set; }
+        public int? usr_supervisor { get; set; }
+        public int? usr_promoter { get; set; }
+        public int? stn_id { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS spv_supervisor (spv_id INTEGER PRIMARY KEY, usr_supervisor INTEGER, usr_promoter INTEGER, stn_id INTEGER)";
 
         public usr_user Supervisor;
         public usr_user Promoter;

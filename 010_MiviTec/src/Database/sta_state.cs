@@ -12,9 +12,11 @@ namespace MiviTec.Database
     public class sta_state : IDatabaseEntity, IComparable<sta_state>
     {
         [PrimaryKey]
-        public int? sta_id { get; }
-        public int? reg_id { get; }
-        public string sta_name { get; }
+        public int? sta_id { get; set; }
+        public int? reg_id { get; set; }
+        public string sta_name { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS sta_state (sta_id INTEGER PRIMARY KEY, reg_id INTEGER, sta_name TEXT)";
 
         public reg_region Region;
 

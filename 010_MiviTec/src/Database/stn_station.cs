@@ -12,9 +12,11 @@ namespace MiviTec.Database
     public class stn_station : IDatabaseEntity, IComparable<stn_station>
     {
         [PrimaryKey]
-        public int? stn_id { get; }
-        public int? are_id { get; }
-        public string stn_name { get; }
+        public int? stn_id { get; set; }
+        public int? are_id { get; set; }
+        public string stn_name { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS stn_station (stn_id INTEGER PRIMARY KEY, are_id INTEGER, stn_name TEXT)";
 
         public are_area Area;
 

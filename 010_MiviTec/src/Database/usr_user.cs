@@ -13,8 +13,10 @@ namespace MiviTec.Database
     {
         [PrimaryKey]
         public int? usr_id { get; set; }
-        public int? prm_id { get; }
+        public int? prm_id { get; set; }
         public string usr_name { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS usr_user (usr_id INTEGER PRIMARY KEY, prm_id INTEGER, usr_name TEXT)";
 
         public prm_permission Permission;
 

@@ -1,7 +1,6 @@
 using PclData;
 using PclData.Business.Database;
 using PclData.Entities;
-using PclData.Helpers;
 using SQLite;
 using System;
 
@@ -13,10 +12,12 @@ namespace MiviTec.Database
     public class vlr_value_range : IDatabaseEntity, IComparable<vlr_value_range>
     {
         [PrimaryKey]
-        public int? vlr_id { get; }
-        public int? prd_id { get; }
-        public string vlr_range { get; }
-        public int? vlr_state { get; }
+        public int? vlr_id { get; set; }
+        public int? prd_id { get; set; }
+        public string vlr_range { get; set; }
+        public int? vlr_state { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS vlr_value_range (vlr_id INTEGER PRIMARY KEY, prd_id INTEGER, vlr_range TEXT, vlr_state INTEGER)";
 
         public prd_product Product;
 

@@ -1,6 +1,5 @@
 using PclData;
 using PclData.Business;
-using PclData.Business.File;
 using PclData.Entities;
 using SQLite;
 using System;
@@ -14,10 +13,12 @@ namespace MiviTec.System
     public class LoggedUser
     {
         [PrimaryKey]
-        public int Id { get; }
-        public int Permission { get; }
-        public string Name { get; }
-        public string Phone { get; }
+        public int Id { get; set; }
+        public int Permission { get; set; }
+        public string Name { get; set; }
+        public string Phone { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS LoggedUser (Id INTEGER PRIMARY KEY, Permission INTEGER, Name TEXT, Phone TEXT)";
 
         /// <summary>
         /// Text up to the first space, or the whole name when there is none; "Ana Lima" gives

@@ -23,22 +23,24 @@ namespace PclData.Entities.TableInfo
         /// Id
         /// </summary>
         [PrimaryKey]
-        public int Id { get; }
+        public int Id { get; set; }
 
         /// <summary>
         /// Nombre Tabla
         /// </summary>
-        public string TableName { get; }
+        public string TableName { get; set; }
 
         /// <summary>
         /// Version
         /// </summary>
-        public int Version { get; }
+        public int Version { get; set; }
 
         /// <summary>
         /// String con sentencia de creación de tablas.
         /// </summary>
-        public string SqlQuery { get; }
+        public string SqlQuery { get; set; }
+
+        public static string SQLITE_TABLE_DEFINITION = "CREATE TABLE IF NOT EXISTS TableInfo (Id INTEGER PRIMARY KEY, TableName TEXT, Version INTEGER, SqlQuery TEXT)";
 
         #endregion Public Properties
     }

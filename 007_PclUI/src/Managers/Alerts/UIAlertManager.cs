@@ -47,7 +47,7 @@ namespace PclUI.Managers.Alerts
         /// Returns true when the request timed out or has errors, and false otherwise, including
         /// for a null result. A timeout takes precedence, so only one alert is shown.
         /// </summary>
-        public static async Task<bool> CheckRequestResult(ResponseMessage result)
+        public static async Task<bool> CheckRequestResult(this ResponseMessage result)
         {
             var response = false;
 

@@ -2,16 +2,16 @@ using ValmeNia;
 using telneza.connectionManager.action;
 using telneza.requests.structures;
 using System;
-using DrareFen.UI;
-using DrareFen.Behaviour.User;
+using UpLive.UI;
+using UpLive.Behaviour.User;
 using System.Threading.Tasks;
 using telneza.data.model;
-using DrareFen.Behaviour.Sale;
+using UpLive.Behaviour.Sale;
 using telneza.data.sqlite;
-using DrareFen.Util.DataState;
+using UpLive.Util.DataState;
 
 
-namespace DrareFen.Requests
+namespace UpLive.Requests
 {
                 /// <summary>
                 /// Each request method awaits the server, stores or forwards the JSON answer, and
@@ -129,7 +129,7 @@ namespace DrareFen.Requests
                                 {
                                                 // Only the current user's id is sent, so the result
                                                 // is limited to that user's sales for today.
-                                                var requestCall = await ConnectionManagerAction.Call(SALES_TODAY, DrareFen.Behaviour.User.BehaviourUser.id, RequestData.HTTP_VERB.GET, requestLoose: false);
+                                                var requestCall = await ConnectionManagerAction.Call(SALES_TODAY, UpLive.Behaviour.User.BehaviourUser.id, RequestData.HTTP_VERB.GET, requestLoose: false);
 
                                                 var request = new RequestCallback(requestCall);
                                                 var jsonData = request.GetResult<ModelJSOn[]>();
@@ -143,7 +143,7 @@ namespace DrareFen.Requests
                                 {
                                                 // Unlike salesToday, a null result here is dropped
                                                 // with no warning and no event.
-                                                var requestCall = await ConnectionManagerAction.Call(SALES_NOT_TODAY, DrareFen.Behaviour.User.BehaviourUser.id, RequestData.HTTP_VERB.GET, requestLoose: false);
+                                                var requestCall = await ConnectionManagerAction.Call(SALES_NOT_TODAY, UpLive.Behaviour.User.BehaviourUser.id, RequestData.HTTP_VERB.GET, requestLoose: false);
 
                                                 var request = new RequestCallback(requestCall);
                                                 var jsonData = request.GetResult<ModelJSOn[]>();

@@ -8,7 +8,6 @@ using UpLive.Mvc.SalSale;
 using UpLive.Mvc.SpvSupervisor;
 using UpLive.Mvc.UsrUser;
 using UpLive.Behaviour.User;
-using UpLive.Mvc.UsrPromoter;
 using UpLive.Util.ErrorMessage;
 using UpLive.Collection.Usr;
 using System.Threading.Tasks;

@@ -5,7 +5,6 @@ using UpLive.UI.Pages.Login;
 using UpLive.UI.Pages.Main;
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using UpLive.UI.Pages.AddSales;
 
 namespace UpLive.UI
 {

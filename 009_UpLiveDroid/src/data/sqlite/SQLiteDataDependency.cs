@@ -4,9 +4,11 @@ using Xamarin.Forms;
 using UpLive.Droid.data.sqlite;
 using SQLite;
 
+[assembly: Dependency(typeof(SQLiteDataDependency))]
+
 namespace UpLive.Droid.data.sqlite
 {
-    public class SQLiteDataDependency : telneza.data.sqlite.ISQLiteData
+    public class SQLiteDataDependency : telneza.data.sqlite.ISQLiteData, PclData.Business.Core.ISQLiteData
     {
         string fullPath;
         SQLiteConnection conn;
@@ -28,6 +30,14 @@ namespace UpLive.Droid.data.sqlite
         public SQLiteConnection getDb()
         {
             return conn = new SQLiteConnection(fullPath, false);
+        }
+        public void Connect(string dbPath)
+        {
+            connect(dbPath);
+        }
+        public SQLiteConnection GetDb()
+        {
+            return getDb();
         }
     }
 }

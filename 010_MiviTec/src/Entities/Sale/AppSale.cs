@@ -1,5 +1,4 @@
 using PclData.Entities;
-using PclData.Helpers;
 using SQLite;
 using System;
 
@@ -10,14 +9,14 @@ namespace MiviTec.Entities.Sale
     /// </summary>
     public class AppSale
     {
-        public int Supervisor { get; }
-        public int Promoter { get; }
-        public int Ddd { get; }
-        public int Region { get; }
-        public string Number { get; }
-        public DateTime Date { get; }
-        public int Subproduct { get; }
-        public int Product { get; }
+        public int Supervisor { get; set; }
+        public int Promoter { get; set; }
+        public int Ddd { get; set; }
+        public int Region { get; set; }
+        public string Number { get; set; }
+        public DateTime Date { get; set; }
+        public int Subproduct { get; set; }
+        public int Product { get; set; }
         
         public string GetNumber()
         {

@@ -1,5 +1,4 @@
 using PclData.Entities;
-using PclData.Helpers;
 using SQLite;
 using System;
 using MiviTec.Database;
@@ -11,9 +10,9 @@ namespace MiviTec.Entities.Sale
     /// </summary>
     public class AppSaleResult : IEquatable<sal_sale>
     {
-        public int Ddd { get; }
-        public int Success { get; }
-        public string Number { get; }
+        public int Ddd { get; set; }
+        public int Success { get; set; }
+        public string Number { get; set; }
 
         public string GetNumber
         {

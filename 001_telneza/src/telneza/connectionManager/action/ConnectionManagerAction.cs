@@ -20,18 +20,27 @@ namespace telneza.connectionManager.action
     {
         public static async Task<string> Call(string url)
         {
-            var data = new RequestData(url, null, RequestData.HTTP_VERB.Get);
+            var data = new RequestData(url, null, RequestData.HTTP_VERB.GET);
             string rString = await Call(data);
 
             return rString;
         }
 
-        public static async Task<string> Call(string url, object[] data, RequestData.HTTP_VERB verb, bool external = false)
+        public static async Task<string> Call(string url, object[] data, RequestData.HTTP_VERB verb = RequestData.HTTP_VERB.POST, bool external = false)
         {
             var rdata = new RequestData(url, Requester.setData(data), verb);
             string rString = await Call(rdata, external);
 
             return rString;
+        }
+
+        /// <summary>
+        /// A single value (an id, a prepared batch text) sent as the only item of the data.
+        /// requestLoose: the answer is returned as it came (see external).
+        /// </summary>
+        public static async Task<string> Call(string url, object data, RequestData.HTTP_VERB verb = RequestData.HTTP_VERB.POST, bool requestLoose = false)
+        {
+            return await Call(url, new object[] { data }, verb, requestLoose);
         }
 
         public static async Task<string> Call(RequestData data, bool external = false)
@@ -76,9 +85,10 @@ namespace telneza.connectionManager.action
         {
             HttpClient httpClient = new HttpClient();
             HttpResponseMessage response = null;
-            if (data.httpVerb.Equals(RequestData.HTTP_VERB.Get))
-                response = await httpClient.GetAsync(data.url);
-            else if (data.httpVerb.Equals(RequestData.HTTP_VERB.Put))
+            if (data.httpVerb.Equals(RequestData.HTTP_VERB.GET))
+                // the data, when there is some, goes in the query string
+                response = await httpClient.GetAsync(data.data == null ? data.url : $"{data.url}?data={Uri.EscapeDataString(data.data)}");
+            else if (data.httpVerb.Equals(RequestData.HTTP_VERB.PUT))
             {
                 FormUrlEncodedContent formContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
                 {
@@ -86,12 +96,18 @@ namespace telneza.connectionManager.action
                 });
                 response = await httpClient.PutAsync(data.url, formContent);
             }
-            else if (data.httpVerb.Equals(RequestData.HTTP_VERB.Post))
+            else if (data.httpVerb.Equals(RequestData.HTTP_VERB.POST))
             {
                 FormUrlEncodedContent formContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
                 {
                     new KeyValuePair<string, string>("data", data.data)
                 });
+                response = await httpClient.PostAsync(data.url, formContent);
+            }
+            else if (data.httpVerb.Equals(RequestData.HTTP_VERB.MULTIPART))
+            {
+                MultipartFormDataContent formContent = new MultipartFormDataContent();
+                formContent.Add(new StringContent(data.data ?? string.Empty), "data");
                 response = await httpClient.PostAsync(data.url, formContent);
             }
 

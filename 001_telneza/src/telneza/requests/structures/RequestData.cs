@@ -7,10 +7,11 @@ namespace telneza.requests.structures
         public string                               data;
         public enum HTTP_VERB
         {
-            Get,
-            Put,
-            Post,
-            Delete = Post
+            GET,
+            PUT,
+            POST,
+            MULTIPART,
+            DELETE = POST
         }
 
         public RequestData(string url)
@@ -18,7 +19,7 @@ namespace telneza.requests.structures
             url = Requester.remoteUrl + url;
             this.url = url;
             data = null;
-            httpVerb = HTTP_VERB.Get;
+            httpVerb = HTTP_VERB.GET;
         }
 
         public RequestData(string url, string data, HTTP_VERB verb)

@@ -13,7 +13,7 @@ namespace telneza.util.strings
         /// "OrderItemId" becomes "order_item_id". On null input the loop throws and the catch
         /// returns the input unchanged.
         /// </summary>
-        public static string underscoreFromUpperCase(string text)
+        public static string underscoreFromUpperCase(this string text)
         {
             try
             {
@@ -210,7 +210,7 @@ namespace telneza.util.strings
         /// <summary> 
         /// Returns a formated value to server
         /// </summary>
-        public static string formatDecimalToServer(decimal value)
+        public static string formatDecimalToServer(this decimal value)
         {
             // Assumes the current culture writes decimals like "1.234,56", giving "1234.56". Under
             // a culture using "." as the decimal mark, that point is removed and the value
@@ -242,7 +242,7 @@ namespace telneza.util.strings
             return dateTime.ToString(System.Globalization.CultureInfo.CurrentCulture.DateTimeFormat);
         }
 
-        public static string formatDatetimeToBrazil(DateTime? dateTime, bool booWithTime = false, bool booWithSeconds = false)
+        public static string formatDatetimeToBrazil(this DateTime? dateTime, bool booWithTime = false, bool booWithSeconds = false)
         {
             if(!dateTime.HasValue)
                 return string.Empty;

@@ -1,12 +1,12 @@
 using System;
 using System.Collections;
 using System.Collections.Generic;
-using DrareFen.Behaviour.Search;
-using DrareFen.Behaviour.User;
-using DrareFen.Mvc.UsrUser;
+using UpLive.Behaviour.Search;
+using UpLive.Behaviour.User;
+using UpLive.Mvc.UsrUser;
 
 using telneza.data.sqlite;
-namespace DrareFen.Collection.Sal
+namespace UpLive.Collection.Sal
 {
     public static class CollectionSal
     {

@@ -1,9 +1,9 @@
 using System;
-using DrareFen.Behaviour.Search;
-using DrareFen.Behaviour.User;
+using UpLive.Behaviour.Search;
+using UpLive.Behaviour.User;
 
 using telneza.data.sqlite;
-namespace DrareFen.Collection.Slg
+namespace UpLive.Collection.Slg
 {
     public static class CollectionSlg
     {

@@ -1,12 +1,12 @@
 using Syncfusion.SfChart.XForms;
 using System;
 using System.Collections.ObjectModel;
-using DrareFen.Behaviour.Search;
-using DrareFen.Behaviour.User;
-using DrareFen.Util.Date;
+using UpLive.Behaviour.Search;
+using UpLive.Behaviour.User;
+using UpLive.Util.Date;
 
 using telneza.data.sqlite;
-namespace DrareFen.Collection.Srp
+namespace UpLive.Collection.Srp
 {
     public static class CollectionSrp
     {

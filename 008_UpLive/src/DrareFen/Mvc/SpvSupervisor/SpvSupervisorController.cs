@@ -5,9 +5,9 @@ using telneza.connectionManager.action;
 using telneza.data.model;
 using telneza.requests.structures;
 
-using DrareFen.Mvc.SpvSupervisor;
+using UpLive.Mvc.SpvSupervisor;
 
-namespace DrareFen.Mvc.SpvSupervisor
+namespace UpLive.Mvc.SpvSupervisor
 {
     /// <summary>
     /// Sends supervisor assignment changes to the server and raises static events once the server

@@ -7,14 +7,11 @@ using System.Collections.Generic;
 using telneza.data.model;
 using telneza.data.sqlite;
 using telneza.util.casts;
-using telneza.data.sqlite.exceptions;
 
-using DrareFen.Mvc.UsrUser;
-using DrareFen.Mvc.StnStation;
-using DrareFen.Mvc.Constants.Language;
-using DrareFen.Mvc.Constants.Connection;
+using UpLive.Mvc.UsrUser;
+using UpLive.Mvc.StnStation;
 
-namespace DrareFen.Mvc.SpvSupervisor
+namespace UpLive.Mvc.SpvSupervisor
 {
     /// <summary>
     /// SQLite-net maps the snake_case properties to columns. The camelCase twins are marked Ignore

@@ -5,9 +5,9 @@ using telneza.connectionManager.action;
 using telneza.data.model;
 using telneza.requests.structures;
 
-using DrareFen.Mvc.SrpSalesReport;
+using UpLive.Mvc.SrpSalesReport;
 
-namespace DrareFen.Mvc.SrpSalesReport
+namespace UpLive.Mvc.SrpSalesReport
 {
     /// <summary>
     /// Sends sales report changes to the server and raises static events once the server confirms

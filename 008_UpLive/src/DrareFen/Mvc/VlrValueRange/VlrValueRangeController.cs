@@ -1,12 +1,12 @@
 using System;
-using DrareFen.Requests;
+using UpLive.Requests;
 using ValmeNia;
 using telneza.connectionManager.action;
 using telneza.requests.structures;
 using telneza.data.model;
 using telneza.data.sqlite;
 
-namespace DrareFen.Mvc.VlrValueRange
+namespace UpLive.Mvc.VlrValueRange
 {
 	/// <summary>
 	/// Wraps one VlrValueRangeModel and sends its changes to the server; results come back through

@@ -5,9 +5,9 @@ using telneza.data.model;
 using telneza.data.sqlite;
 using telneza.util.casts;
 using SQLite;
-using DrareFen.Mvc.PrdProduct;
+using UpLive.Mvc.PrdProduct;
 
-namespace DrareFen.Mvc.VlrValueRange
+namespace UpLive.Mvc.VlrValueRange
 {
 	/// <summary>
 	/// Row of vlr_value_range: a text value range tied to one product through prd_id.

@@ -1,14 +1,14 @@
 using telneza.data.model;
 using Syncfusion.SfChart.XForms;
-using DrareFen.Collection.Srp;
-using DrareFen.Collection.Slg;
-using DrareFen.Mvc.PrdProduct;
-using DrareFen.Requests;
+using UpLive.Collection.Srp;
+using UpLive.Collection.Slg;
+using UpLive.Mvc.PrdProduct;
+using UpLive.Requests;
 using Xamarin.Forms;
 using System.Collections.ObjectModel;
-using DrareFen.Mvc.SlgSalesGoal;
+using UpLive.Mvc.SlgSalesGoal;
 
-namespace DrareFen.Util.Charts
+namespace UpLive.Util.Charts
 {
 	public static class UtilCharts
 	{

@@ -21,7 +21,7 @@ namespace UpLive.Business.Data
         /// For example, ddd 11 becomes id 11 with name "11". The rows returned by DbContext are
         /// modified in place.
         /// </summary>
-        public static List<cty_city> All(bool firstNull)
+        public static List<cty_city> All(bool firstNull = true)
         {
             var ddds = new List<cty_city>();
             var dddsFromDb = DbContext.GetList<cty_city>();
@@ -44,7 +44,7 @@ namespace UpLive.Business.Data
             return ddds;
         }
 
-        public static List<cty_city> GetDddFromRegion(int region, bool firstNull)
+        public static List<cty_city> GetDddFromRegion(int region, bool firstNull = true)
         {
             // Cities that have no State are kept for every region.
             var ddd = All(false)?.Where(c => (c.State?.reg_id == region) || (c.State == null))?.ToList();

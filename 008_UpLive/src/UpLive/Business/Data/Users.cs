@@ -70,7 +70,7 @@ namespace UpLive.Business.Data
             return GetSupervisors(false);
         }
 
-        public static List<usr_user> GetPromoters(bool firstNull)
+        public static List<usr_user> GetPromoters(bool firstNull = true)
         {
             var promoters = DbContext.GetListLinq<usr_user>(u => u.prm_id == 1);
             promoters?.Sort();
@@ -81,7 +81,7 @@ namespace UpLive.Business.Data
             return promoters;
         }
 
-        public static List<usr_user> GetPromotersFromDdd(int ddd, bool firstNull)
+        public static List<usr_user> GetPromotersFromDdd(int ddd, bool firstNull = true)
         {
             // The null-conditional chain makes a supervisor row with no station, area or city
             // compare as null, so it never matches a ddd.
@@ -107,7 +107,7 @@ namespace UpLive.Business.Data
             return promoters;
         }
 
-        public static List<usr_user> GetPromotersFromRegion(int regionId, bool firstNull)
+        public static List<usr_user> GetPromotersFromRegion(int regionId, bool firstNull = true)
         {
             var supervisors = DbContext.GetListLinq<spv_supervisor>(s => s.Station?.Area?.City?.State?.reg_id == regionId);
             // Promoters are not de-duplicated, so a promoter linked to two stations in the region
@@ -129,7 +129,7 @@ namespace UpLive.Business.Data
             return promoters;
         }
 
-        public static List<usr_user> GetPromotersFromSupervisor(int id, bool firstNull)
+        public static List<usr_user> GetPromotersFromSupervisor(int id, bool firstNull = true)
         {
             var supervisors = DbContext.GetListLinq<spv_supervisor>(s => s.usr_supervisor == id);
             var supervisorIds = supervisors?.Select(s => s.usr_promoter).ToList();
@@ -160,7 +160,7 @@ namespace UpLive.Business.Data
             return supervisors;
         }
 
-        public static List<usr_user> GetSupervisorsFromDdd(int ddd, bool firstNull)
+        public static List<usr_user> GetSupervisorsFromDdd(int ddd, bool firstNull = true)
         {
             var supervisors = DbContext.GetListLinq<spv_supervisor>(s => s.Station?.Area?.City?.cty_ddd == ddd);
             // Distinct keeps one entry per supervisor, because one supervisor can cover several
@@ -182,7 +182,7 @@ namespace UpLive.Business.Data
             return supervisorsUsers;
         }
 
-        public static List<usr_user> GetSupervisorsFromRegion(int regionId, bool firstNull)
+        public static List<usr_user> GetSupervisorsFromRegion(int regionId, bool firstNull = true)
         {
             var supervisors = DbContext.GetListLinq<spv_supervisor>(s => s.Station?.Area?.City?.State?.reg_id == regionId);
             var supervisorIds = supervisors?.Select(s => s.usr_supervisor)?.Distinct()?.ToList();

@@ -5,7 +5,6 @@ namespace UpLive.Collection.Lct
     using telneza.data.model;
     using telneza.data.sqlite;
     using UpLive.Mvc.LctLocation;
-    using UpLive.Mvc.SrpReportBackup;
 
     public static class CollectionLct
     {

@@ -2,9 +2,10 @@ namespace UpLive.Entities.Ranking
 {
 	public class RankingItem
 	{
-		/// <summary>
-		/// Has no setter, so Name only changes through reflection or a subclass.
-		/// </summary>
-		public string Name { get; }
+		public string Name { get; set; }
+		public int Total { get; set; }
+		public int Control { get; set; }
+		public int Recharge { get; set; }
+		public int PrePaid { get; set; }
 	}
 }

@@ -6,7 +6,7 @@ namespace UpLive.Entities.Ranking
 	{
 		private string _name;
 
-		public string Name { set => _name = value; }
+		public string Name { get => _name; set => _name = value; }
 		public int Amount { get; set; }
 
 		/// <summary>

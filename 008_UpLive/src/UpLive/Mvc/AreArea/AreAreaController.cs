@@ -4,7 +4,6 @@ using ValmeNia;
 
 using Xamarin.Forms;
 
-using UpLive.Services;
 
 using telneza.data.model;
 using telneza.connectionManager.action;

@@ -2,10 +2,8 @@ using System;
 
 using ValmeNia;
 using telneza.data.model;
-using telneza.util.events;
 using telneza.util.strings;
 using telneza.connectionManager.action;
-using telneza.requests.structures.RequestData;
 
 namespace UpLive.Mvc.LctLocation
 {

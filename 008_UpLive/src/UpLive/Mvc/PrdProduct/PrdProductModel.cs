@@ -12,7 +12,6 @@ using Newtonsoft.Json.Linq;
 using telneza.util;
 using telneza.util.casts;
 using telneza.connectionManager;
-using telneza.connectionManager.structures;
 
 using telneza.data;
 using telneza.data.model;

@@ -3,7 +3,6 @@ using System;
 using ValmeNia;
 
 using telneza.connectionManager.action;
-using telneza.connectionManager.structures;
 
 using telneza.requests;
 using telneza.requests.structures;

@@ -2,7 +2,6 @@ using System;
 using Xamarin.Forms;
 using System.Linq.Expressions;
 
-using telneza.util.rest;
 using telneza.util.casts;
 using telneza.data.model;
 using telneza.util.strings;

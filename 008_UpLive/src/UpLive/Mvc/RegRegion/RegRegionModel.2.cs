@@ -6,10 +6,6 @@ using telneza.data.model;
 using telneza.data.sqlite;
 using telneza.util.casts;
 using telneza.requests.structures;
-using telneza.connectionManager.response;
-using telneza.requests.response.structures;
-using telneza.connectionManager.response.read;
-using telneza.connectionManager.response.structures;
 
 namespace UpLive.Mvc.RegRegion
 {

@@ -2,19 +2,9 @@ namespace UpLive.Mvc.SalSale
 {
 #region imports
 using System;
-using telneza.data.json;
-using telneza.delegates;
-using telneza.enumerators;
 using telneza.data.model;
-using telneza.models.aid;
-using telneza.models.json;
-using telneza.compressor;
-using telneza.config.AppConfig;
 using telneza.util.strings;
-using telneza.data.custom;
-using telneza.data.structure;
 using telneza.requests.structures;
-using telneza.data.validator.structure;
 using telneza.connectionManager.action;
 using ValmeNia;
 #endregion

@@ -1,6 +1,5 @@
 using System;
 using telneza.data.model;
-using telneza.data.structures;
 using telneza.connectionManager.action;
 using telneza.requests.structures;
 

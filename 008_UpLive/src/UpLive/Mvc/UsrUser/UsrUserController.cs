@@ -1,7 +1,6 @@
 using Plugin.Geolocator.Abstractions;
 using System;
 using System.Threading.Tasks;
-using UpLive.Location;
 using UpLive.Mvc.SpvSupervisor;
 using UpLive.Requests;
 using UpLive.Collection.Cty;
@@ -11,13 +10,9 @@ using XLabs.Forms.Controls;
 using ValmeNia;
 using telneza.connectionManager.action;
 using telneza.requests.structures;
-using telneza.util.log;
 using telneza.data.model;
 using telneza.data.sqlite;
-using telneza.checks;
 using UpLive.Behaviour.User;
-using UpLive.Behaviour.Permission;
-using UpLive.Controllers;
 
 namespace UpLive.Mvc.UsrUser
 {

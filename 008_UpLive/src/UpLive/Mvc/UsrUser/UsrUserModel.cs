@@ -5,7 +5,6 @@ using SQLite;
 using telneza.util.casts;
 using System.Reflection;
 using telneza.data.sqlite;
-using telneza.checks;
 using UpLive.Mvc.PrmPermission;
 
 namespace UpLive.Mvc.UsrUser

@@ -1,4 +1,3 @@
-using PclUI.Elements;
 
 namespace UpLive.UI.Constants
 {

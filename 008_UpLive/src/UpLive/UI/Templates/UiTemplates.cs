@@ -1,6 +1,5 @@
 using System;
 using Xamarin.Forms;
-using UpLive.UI.Widgets;
 using UpLive.Collection.Sal;
 
 namespace UpLive.UI.Templates

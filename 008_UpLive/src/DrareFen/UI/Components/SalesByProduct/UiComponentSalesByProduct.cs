@@ -1,17 +1,17 @@
 using System;
 using Xamarin.Forms;
-using DrareFen.Behaviour.Search;
-using DrareFen.Collection.Srp;
-using DrareFen.Collection.Slg;
-using DrareFen.Mvc.PrdProduct;
-using DrareFen.Requests;
-using DrareFen.UI.Templates;
+using UpLive.Behaviour.Search;
+using UpLive.Collection.Srp;
+using UpLive.Collection.Slg;
+using UpLive.Mvc.PrdProduct;
+using UpLive.Requests;
+using UpLive.UI.Templates;
 using ValmeNia;
 using Syncfusion.SfChart.XForms;
 using System.Collections.ObjectModel;
 using telneza.data.sqlite;
 
-namespace DrareFen.UI.Components.SalesByProduct
+namespace UpLive.UI.Components.SalesByProduct
 {
 	/// <summary>
 	/// Bar chart comparing each product's current sales with its sales goal, drawn again whenever

@@ -4,13 +4,13 @@ using PclCommunication.Response;
 using PclUI.Extensions;
 using PclUI.Managers.Alerts;
 using PclUI.Pages.Navigation;
-using DrareFen.Business.Core.Login;
-using DrareFen.UI.Actions;
-using DrareFen.UI.Constants;
-using DrareFen.UI.Extensions;
+using UpLive.Business.Core.Login;
+using UpLive.UI.Actions;
+using UpLive.UI.Constants;
+using UpLive.UI.Extensions;
 using Xamarin.Forms;
 
-namespace DrareFen.UI.Pages.Login
+namespace UpLive.UI.Pages.Login
 {
     /// <summary>
     /// Sign-in screen: a login field, a numeric password field capped at four characters, and a
@@ -84,7 +84,7 @@ namespace DrareFen.UI.Pages.Login
             button.Margin = MARGIN;
             button.AutomationId = "button-login";
             button.VerticalOptions = LayoutOptions.End;
-            button.AddTapHandler(async () => await UIAnimations.ClickHighlight(button, LoginAction()));
+            button.AddTapHandler(new Command(async () => await UIAnimations.ClickHighlight(button, LoginAction())));
 
             CenterRegion = new StackLayout()
             {

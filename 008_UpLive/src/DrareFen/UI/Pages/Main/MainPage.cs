@@ -1,10 +1,9 @@
-using PclUI.Managers.Navigation;
 using PclUI.Managers.Pages;
-using DrareFen.UI.Pages.Menu;
-using DrareFen.UI.Pages.Stats;
+using UpLive.UI.Pages.Menu;
+using UpLive.UI.Pages.Stats;
 using Xamarin.Forms;
 
-namespace DrareFen.UI.Pages.Main
+namespace UpLive.UI.Pages.Main
 {
     public class MainPage : MasterDetailPage
     {

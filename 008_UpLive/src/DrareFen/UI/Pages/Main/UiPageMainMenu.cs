@@ -1,22 +1,18 @@
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using DrareFen.Behaviour.AppManager;
-using DrareFen.Behaviour.User;
-using DrareFen.Entities.User;
-using DrareFen.UI.Pages.Search;
-using DrareFen.UI.Pages.Settings;
+using UpLive.Behaviour.User;
+using UpLive.UI.Pages.Search;
 using Xamarin.Forms;
-using DrareFen.Behaviour.Search;
-using DrareFen.UI.Pages.GenericContentList;
-using DrareFen.Behaviour.Sale;
-using DrareFen.Entities.Stores;
-using DrareFen.UI.Pages.WhereAreThePromoters;
-using DrareFen.Behaviour.Location;
-using DrareFen.UI.Pages.Ranking;
+using UpLive.Behaviour.Search;
+using UpLive.UI.Pages.GenericContentList;
+using UpLive.Behaviour.Sale;
+using UpLive.UI.Pages.WhereAreThePromoters;
+using UpLive.Behaviour.Location;
+using UpLive.UI.Pages.Ranking;
 
 
-namespace DrareFen.UI.Pages.Main
+namespace UpLive.UI.Pages.Main
 {
     public class UiPageMainMenu : ContentPage
     {

@@ -1,8 +1,8 @@
 using PclUI.Extensions;
-using DrareFen.UI.Constants;
+using UpLive.UI.Constants;
 using Xamarin.Forms;
 
-namespace DrareFen.UI.Pages.Menu
+namespace UpLive.UI.Pages.Menu
 {
     /// <summary>
     /// Side menu: a red page stacking header, body and footer vertically with no spacing between

@@ -2,12 +2,12 @@ using PclUI.Extensions;
 using PclUI.Pages.Navigation;
 using System;
 using System.Threading.Tasks;
-using DrareFen.Business.Core.Sale;
-using DrareFen.UI.Constants;
-using DrareFen.UI.Extensions;
+using UpLive.Business.Core.Sale;
+using UpLive.UI.Constants;
+using UpLive.UI.Extensions;
 using Xamarin.Forms;
 
-namespace DrareFen.UI.Pages.NewSale
+namespace UpLive.UI.Pages.NewSale
 {
     /// <summary>
     /// Entry screen for new sales: the upper row holds the input section, and the lower row lists
@@ -79,11 +79,11 @@ namespace DrareFen.UI.Pages.NewSale
 
             switch (response.Status)
             {
-                case DrareFen.Entities.NewSale.NewSaleResult.Result.Error:
+                case UpLive.Entities.NewSale.NewSaleResult.Result.Error:
                     await PclUI.Managers.Alerts.UIAlertManager.AlertError(response.Message);
                     break;
 
-                case DrareFen.Entities.NewSale.NewSaleResult.Result.Success:
+                case UpLive.Entities.NewSale.NewSaleResult.Result.Success:
                     await PclUI.Managers.Alerts.UIAlertManager.AlertSuccess(response.Message);
                     break;
 

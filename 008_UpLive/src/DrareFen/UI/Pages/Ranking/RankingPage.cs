@@ -1,25 +1,22 @@
 using System;
 using System.Collections.Generic;
-using DrareFen.Business.Core.Sale;
-using DrareFen.Entities.Ranking;
+using UpLive.Business.Core.Sale;
+using UpLive.Entities.Ranking;
 using PclUI.Managers.Alerts;
 using Xamarin.Forms;
-using DrareFen.UI.Components.Sections;
-using DrareFen.UI.Components.Templates;
-using DrareFen.UI.Constants;
-using DrareFen.UI.Actions;
-using DrareFen.UI.Lang;
+using UpLive.UI.Components.Sections;
+using UpLive.UI.Components.Templates;
+using UpLive.UI.Constants;
+using UpLive.UI.Actions;
 using PclUI.Pages.Navigation;
 using System.Threading.Tasks;
-using DrareFen.Entities.Enums;
-using DrareFen.Entities.Security;
-using DrareFen.UI.Extensions;
+using UpLive.UI.Extensions;
 using XLabs.Forms.Controls;
 using PclUI;
 using PclUI.Extensions;
 using PclCommunication.Response;
 
-namespace DrareFen.UI.Pages.Ranking
+namespace UpLive.UI.Pages.Ranking
 {
 	public class RankingPage : UINavigationPage
 	{

@@ -1,24 +1,20 @@
 using Syncfusion.SfDataGrid.XForms;
 using ValmeNia;
-using telneza.actions.Xamarin.Forms;
 using telneza.data.sqlite;
 using System;
 using System.Collections.Generic;
 using System.Threading.Tasks;
-using DrareFen.Behaviour.Location;
-using DrareFen.Collection.Lct;
-using DrareFen.Collection.Usr;
-using DrareFen.Event.Events;
-using DrareFen.Mvc.ClAddComment;
-using DrareFen.Mvc.LctLocation;
-using DrareFen.Mvc.UsrAttendant;
-using DrareFen.Mvc.UsrUser;
-using DrareFen.Requests;
-using DrareFen.UI.Templates;
+using UpLive.Behaviour.Location;
+using UpLive.Collection.Lct;
+using UpLive.Collection.Usr;
+using UpLive.Mvc.LctLocation;
+using UpLive.Mvc.UsrUser;
+using UpLive.Requests;
+using UpLive.UI.Templates;
 using Xamarin.Forms;
 using Xamarin.Forms.Maps;
 
-namespace DrareFen.UI.Pages.WhereAreThePromoters
+namespace UpLive.UI.Pages.WhereAreThePromoters
 {
 	public class UiPageWhereAreThePromoters : ContentPage
 	{
@@ -32,7 +28,7 @@ namespace DrareFen.UI.Pages.WhereAreThePromoters
 
 		public UiPageWhereAreThePromoters()
 		{
-			this.Title = "DrareFen!";
+			this.Title = "UpLive!";
 			
 			UiNavigationPage.clearBackText(this);
 			// A constructor cannot await, so Init is posted to the main thread. The alerts, the

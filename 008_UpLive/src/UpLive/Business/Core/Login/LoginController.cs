@@ -10,6 +10,16 @@ namespace UpLive.Business.Core.Login
     public static class LoginController
     {
         /// <summary>
+        /// prm_id of each role in prm_permission.
+        /// </summary>
+        public static class Permissions
+        {
+            public const int Promoter = 1;
+            public const int Supervisor = 2;
+            public const int Manager = 3;
+        }
+
+        /// <summary>
         /// This is the in-memory session. IsLogged restores it from local storage when it is null.
         /// </summary>
         public static MiviTec.System.LoggedUser User;

@@ -1,7 +1,5 @@
 using System;
 using System.Collections.Generic;
-using UpLive.Business.Core.General;
-using PclCommunication.Requests;
 using MiviTec.Database;
 using PclData.Entities;
 using System.Threading.Tasks;
@@ -9,10 +7,8 @@ using MiviTec.Entities.Sale;
 using PclCommunication.Response;
 using System.Collections.ObjectModel;
 using PclCommunication.Response.Core;
-using UpLivePcl.Core.Requests;
 using PclData.Business.Database;
 using UpLive.Entities.NewSale;
-using UpLive.Pcl.Core.Requests;
 
 namespace UpLive.Business.Core.Sale
 {

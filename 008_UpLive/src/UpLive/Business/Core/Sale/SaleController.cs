@@ -3,13 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Threading.Tasks;
 using PclCommunication.Response;
-using PclData.WebService.Request;
 using UpLive.Business.Core.Login;
-using UpLive.Core.Invoker.Message.SalesMessage;
-using UpLive.Entities.Analysis;
 using UpLive.Entities.List;
 using UpLive.Entities.Ranking;
-using UpLive.Models.Analysis;
 using MiviTec.Entities.Sale;
 
 namespace UpLive.Business.Core.Sale

@@ -1,7 +1,7 @@
 using System;
 using Xamarin.Forms;
 using XLabs.Forms.Controls;
-using Telneza.UI;
+using telneza.UI;
 
 using UpLive.Behaviour.Search;
 using UpLive.Collection.Cty;

@@ -304,7 +304,7 @@ namespace UpLive.UI.Components.Sections
                 SupervisorPromotor.InitLeftPicker("Supervisor", new List<usr_user> { sup });
                 // Preselects the single supervisor entry, since the list always holds exactly one
                 // user.
-                SupervisorPromotor.SelectFirstItem();
+                SupervisorPromotor.SelectFirstItem(true);
                 SupervisorPromotor.InitRightPicker("Promotor", Users.GetPromotersFromSupervisor(LoginController.User.Id));
             }
 

@@ -1,4 +1,3 @@
-using PclUI.Elements;
 using Xamarin.Forms;
 
 namespace UpLive.UI.Components.Selectors

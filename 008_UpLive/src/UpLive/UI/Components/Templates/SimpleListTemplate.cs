@@ -1,3 +1,4 @@
+using UpLive.UI.Constants;
 using Xamarin.Forms;
 
 namespace UpLive.UI.Components.Templates
@@ -8,5 +9,18 @@ namespace UpLive.UI.Components.Templates
         /// Named "Item" like the SingleListItem property.
         /// </summary>
         static string PROPERTY = "Item";
+
+        public SimpleListTemplate()
+        {
+            var label = new Label
+            {
+                Margin = new Thickness(10, 0),
+                TextColor = ColorPalette.RED,
+                VerticalTextAlignment = TextAlignment.Center
+            };
+            label.SetBinding(Label.TextProperty, PROPERTY);
+
+            View = label;
+        }
     }
 }

@@ -1,6 +1,5 @@
 using UpLive.UI.Components.Selectors;
 using Xamarin.Forms;
-using PclUI.Elements;
 
 namespace UpLive.UI.Pages.FindPromoters
 {

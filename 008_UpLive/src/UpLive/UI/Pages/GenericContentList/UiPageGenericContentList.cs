@@ -1,5 +1,4 @@
 using ValmeNia;
-using ValmeNia.Input;
 using telneza.data.sqlite;
 using System;
 using System.Collections;

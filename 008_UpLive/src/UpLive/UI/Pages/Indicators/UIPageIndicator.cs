@@ -4,37 +4,22 @@ namespace UpLive.UI.Pages.Indicators
 
     using ValmeNia;
     using telneza;
-    using telneza.async;
     using telneza.data;
-    using telneza.data.properties;
-    using telneza.elements;
-    using telneza.google.maps.http;
     using telneza.requests.structures;
-    using telneza.ui.font;
-    using telneza.ui.pages;
-    using telneza.utils;
 
     using UpLive.Mvc.LctLocation;
     using UpLive.UI.Components.GroupingSelector;
-    using UpLive.Util.Map;
     using UpLive.Behaviour.Search;
-    using UpLive.UI.Pages.Lct;
-    using UpLive.Util.Namings;
-    using UpLive.Mvc.SrpReportBackup;
-    using UpLive.Mvc.SrpLocation;
     using UpLive.Collection.Lct;
 
     using Xamarin.Forms;
     using Syncfusion.SfDataGrid.XForms;
 
-    using UpLive.UI.Components.UiGrid;
     using UpLive.Collection.Srp;
     using Syncfusion.SfChart.XForms;
 
-    using Mvc.Log;
     using Util.Charts;
     using Behaviour.User;
-    using UpLive.UI.Components.UiPopup;
 
     /// <summary>
     /// Base page for the monthly indicators: a title, a grouping selector, a chart and a grid.

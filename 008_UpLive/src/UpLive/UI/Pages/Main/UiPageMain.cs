@@ -1,9 +1,7 @@
 using System.Threading.Tasks;
 using Xamarin.Forms;
-using Xamarin.Forms.Xaml;
 using ValmeNia;
 using UpLive.UI.Pages.Stats;
-using UpLive.UI.Pages.AddSales;
 namespace UpLive.UI.Pages.Main
 {
 	/// <summary>

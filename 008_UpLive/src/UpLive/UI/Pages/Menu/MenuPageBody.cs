@@ -32,10 +32,10 @@ namespace UpLive.UI.Pages.Menu
 
             // Permissions are compared by order, so a level above Supervisor gets the supervisor
             // items and then the manager items. The promoter items are added for every level.
-            if (LoginController.Permission > AppPermissions.Promoter)
+            if (LoginController.Permission > LoginController.Permissions.Promoter)
                 this.InitActionsSupervisor();
 
-            if (LoginController.Permission > AppPermissions.Supervisor)
+            if (LoginController.Permission > LoginController.Permissions.Supervisor)
                 this.InitActionsManager();
         }
 

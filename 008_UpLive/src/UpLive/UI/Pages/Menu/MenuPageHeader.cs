@@ -65,9 +65,9 @@ namespace UpLive.UI.Pages.Menu
 
             Separator = UISeparator.Horizontal(ColorPalette.WHITE, 1);
 
-            AddChild(Name);
-            AddChild(Role);
-            AddChild(Separator);
+            this.AddChild(Name);
+            this.AddChild(Role);
+            this.AddChild(Separator);
         }
     }
 }

@@ -20,11 +20,11 @@ namespace UpLive.UI.Pages.Search
 	{
 		SectionFilters Filters;
 
-		public SearchPage() : base(backgroundColor: ColorPalette.WHITE, foregroundColor: ColorPalette.RED)
+		public SearchPage() : base(indicatorBackgroundColor: ColorPalette.WHITE, indicatorForegroundColor: ColorPalette.RED)
 		{
 			Title = "Pesquisar Vendas";
 
-			this.DefaultNavigation(fullMenu: true, backButton: true);
+			this.DefaultNavigation(hasBack: true, addNewSaleButton: true);
 			InitDefinitions();
 			InitComponents();
 		}
@@ -38,7 +38,7 @@ namespace UpLive.UI.Pages.Search
 
 		void InitComponents()
 		{
-			Filters = new SectionFilters(onlyAdmins: false)
+			Filters = new SectionFilters(canAnimate: false)
 			{
 				VerticalOptions = LayoutOptions.StartAndExpand
 			};

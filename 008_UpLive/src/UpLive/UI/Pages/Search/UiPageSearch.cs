@@ -9,7 +9,6 @@ using UpLive.Collection.Reg;
 using UpLive.Collection.Usr;
 using UpLive.Behaviour.User;
 using UpLive.Behaviour.Search;
-using UpLive.Utils;
 using UpLive.Collection.Cty;
 using UpLive.UI.Templates;
 using UpLive.UI.Pages.GenericContentList;

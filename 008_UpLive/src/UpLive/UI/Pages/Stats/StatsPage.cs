@@ -22,11 +22,11 @@ namespace UpLive.UI.Pages.Stats
         
 		StatsPageChartSalesByProduct StatsChartProductSales;
 
-        public StatsPage() : base(backgroundColor: ColorPalette.WHITE, foregroundColor: ColorPalette.RED)
+        public StatsPage() : base(indicatorBackgroundColor: ColorPalette.WHITE, indicatorForegroundColor: ColorPalette.RED)
         {
 			Title = "Suas Estatísticas";
 
-            this.DefaultNavigation(fullMenu: false, backButton: true);
+            this.DefaultNavigation(hasBack: false, addNewSaleButton: true);
             InitDefinitions();
             InitComponents();
         }
@@ -54,7 +54,7 @@ namespace UpLive.UI.Pages.Stats
 
         void InitComponents()
 		{
-			Filters = new SectionFilters(onlyAdmins: true);
+			Filters = new SectionFilters(canAnimate: true);
 
             SalesByProduct = new StatsPageAnalytics();
 
