@@ -10,6 +10,9 @@ public static class Phone
     /// (Forms.Init, LoadApplication); the host then starts the loaded application.
     public static UiHost Start()
     {
+        // the device's own folders, where the app keeps its databases and settings
+        Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.Personal, Environment.SpecialFolderOption.DoNotVerify));
+        Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData, Environment.SpecialFolderOption.DoNotVerify));
         var application = new UpLive.Droid.MainApplication(IntPtr.Zero, JniHandleOwnership.DoNotTransfer);
         application.OnCreate();
         var activity = new UpLive.Droid.MainActivity();

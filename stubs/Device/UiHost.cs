@@ -211,7 +211,7 @@ public sealed class UiHost
     {
         switch (Find(key))
         {
-            case InputView iv: SetFocus(iv); iv.Text = text; break;   // Entry, Editor, SearchBar: Focused + TextChanged
+            case InputView iv: SetFocus(iv); if (!string.IsNullOrEmpty(iv.Text)) iv.Text = ""; foreach (var c in text) iv.Text += c; break;   // typed key by key: Focused + TextChanged
             case EntryCell ec: ec.Text = text; break;
             case var t: throw new InvalidOperationException($"cannot type into {t}");
         }
