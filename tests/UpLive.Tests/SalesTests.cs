@@ -30,15 +30,15 @@ public class SalesTests
         Assert.Contains("StackingBarSeries: Pré-Pago=2", screen);
 
         phone.Do(h => { h.Pick("DatePeriod-date-picker-left", "2001-01-01"); h.Pick("DatePeriod-date-picker-right", "2001-01-31"); h.Tap("Filtrar"); });
-        screen = phone.WaitFor("StackingBarSeries: Controle=0");
-        Assert.Contains(Row("Controle", 0, 115), screen);
+        screen = phone.WaitFor(Row("Controle", 0, 115));
+        Assert.DoesNotContain("StackingBarSeries", screen);
     }
 
     [Fact]
     public void SupervisorDrillsTodaySalesDownToPromoterLines()
     {
         var phone = new TestPhone().Login("carlos", "2222");
-        phone.WaitFor("[StatsPage]");
+        phone.WaitFor("StackingBarSeries");
         phone.Do(h => { h.Tap("menu"); h.Tap("Vendas de Hoje"); });
         var screen = phone.WaitFor("Total de Vendas (3)");
         Assert.Contains("\"Controle Fácil (1)\"", screen);
@@ -55,7 +55,7 @@ public class SalesTests
     public void ManagerSearchByDateRangeCountsPerLevel()
     {
         var phone = new TestPhone().Login("marina", "1111");
-        phone.WaitFor("[StatsPage]");
+        phone.WaitFor("StackingBarSeries");
         phone.Do(h => { h.Tap("menu"); h.Tap("Pesquisar Vendas"); });
         phone.WaitFor("[SearchPage]");
         var last = DateTime.Today.AddMonths(-1);
