@@ -4,6 +4,7 @@ using System.Threading.Tasks;
 using telneza.data.device;
 using telneza.data.sqlite;
 using telneza.requests;
+using telneza.connectionManager;
 using UpLive.Behaviour.Location;
 using UpLive.Behaviour.User;
 using UpLive.Mvc.SrpSalesReport;
@@ -28,6 +29,7 @@ namespace UpLive.Behaviour
             try
             {
                 Requester.remoteUrl = REMOTE_URL;
+                ConnectionManager.init(0, 30, false, false);
                 CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("pt-BR");
                 DataDevice.init();
                 UiColorPallete.init();

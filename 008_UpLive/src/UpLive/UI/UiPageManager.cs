@@ -194,22 +194,22 @@ namespace UpLive.UI
 
         public static async Task showSplash()
         {
-            await pushNewRoot(new UiPageSplash());
+            await pushNewRoot(new SplashPage());
         }
 
         public static async Task showLogin()
         {
-            await pushNewRoot(new UiPageLogin());
+            await pushNewRoot(new LoginPage());
         }
 
         public static async Task showMain()
         {
-            await pushNewRoot(new UiPageMain());
+            await pushNewRoot(new MainPage());
         }
 
         public static async Task showAddSale()
         {
-            var tab = new UiPageAddSales();
+            var tab = new UpLive.UI.Pages.NewSale.NewSalePage();
             var cancel = "Cancela";
             // The cancel action pops the modal this call pushed.
             await pushModal(tab, cancel, async () =>

@@ -4,6 +4,7 @@ using ValmeNia;
 using telneza.data.model;
 using telneza.util.strings;
 using telneza.connectionManager.action;
+using static telneza.requests.structures.RequestData;
 
 namespace UpLive.Mvc.LctLocation
 {

@@ -1,6 +1,5 @@
 namespace UpLive.UI.Pages.Indicators
 {
-    using global::UpLive.UI.Components.UiGrid;
     using global::UpLive.Collection.Srp;
 
     using Syncfusion.SfDataGrid.XForms;

@@ -43,7 +43,7 @@ namespace UpLive.UI.Pages.Main
 
         private async Task showSaleRegistry()
         {
-            var navegationPage = new NavigationPage(new UiPageAddSales());   
+            var navegationPage = new NavigationPage(new UpLive.UI.Pages.NewSale.NewSalePage());   
             navegationPage.BarTextColor = Color.White; 
             navegationPage.BarBackgroundColor = UiColorPallete.RED;      
             // The cancel button pops the modal from the detail's navigation stack, the same stack

@@ -10,10 +10,10 @@ namespace UpLive.UI.Pages.Main
 		public Command command;
 		internal Label component;
 		internal RoundedBoxView.Forms.Plugin.Abstractions.RoundedBoxView Background;
-		public UiPageMainMenuItem(string _label, Command _command, double fontSize = 18d, bool isBold = false)
+		public UiPageMainMenuItem(string text, Command command, double fontSize = 18d, bool isBold = false)
 		{
-			label = _label;
-			command = _command;
+			label = text;
+			this.command = command;
 			this.Padding = 5;
 			this.addRow(GridUnitType.Star);
 			this.addColumn(GridUnitType.Star);
