@@ -6,6 +6,8 @@ using System.IO;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Bson;
 
+[assembly: Dependency(typeof(DeviceData))]
+
 namespace UpLive.Droid.Device
 {
     public class DeviceData : telneza.data.device.IDataDevice

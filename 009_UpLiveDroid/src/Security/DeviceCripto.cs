@@ -4,6 +4,8 @@ using System.Text;
 using System.IO.Compression;
 using System.IO;
 
+[assembly: Xamarin.Forms.Dependency(typeof(UpLive.Droid.Security.DeviceCripto))]
+
 namespace UpLive.Droid.Security
 {
     public class DeviceCripto : telneza.security.ISecurity
