@@ -6,8 +6,8 @@ using PclData.Business.Init;
 using PclData.Business.Remote;
 using PclUI.Managers.Alerts;
 using PclUI.Managers.Pages;
-using UpLive.Business.Core.Login;
-using UpLive.UI.Actions;
+using UpLive.Behaviour;
+using UpLive.UI;
 using UpLive.UI.Pages.Splash;
 using Xamarin.Forms;
 
@@ -32,6 +32,7 @@ namespace UpLive
 
             UIPageManager.SetRootNavigationPage(navigation);
             UIAlertManager.MainPage = navigation;
+            UiPageManager.navigation = navigation;
 
             MainPage = navigation;
         }
@@ -45,10 +46,8 @@ namespace UpLive
 
             DbContext.Init();
 
-            if (LoginController.IsLogged)
-                await UIActions.MainPage();
-            else
-                await UIActions.BackToLogin();
+            // The older start: its tables and the user's data, then the main or the login page.
+            await BehaviourApp.init();
         }
     }
 }

@@ -28,7 +28,7 @@ namespace UpLive.Behaviour
         {
             try
             {
-                Requester.remoteUrl = REMOTE_URL;
+                Requester.remoteUrl = PclCommunication.ServerSetting.Apply(REMOTE_URL);
                 ConnectionManager.init(0, 30, false, false);
                 CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("pt-BR");
                 DataDevice.init();

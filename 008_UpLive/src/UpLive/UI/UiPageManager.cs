@@ -205,6 +205,7 @@ namespace UpLive.UI
         public static async Task showMain()
         {
             await pushNewRoot(new MainPage());
+            await LocationController.SendLocation();
         }
 
         public static async Task showAddSale()

@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using PclUI.Managers.Pages;
+using UpLive.Behaviour.User;
 using UpLive.UI.Pages.Login;
 using UpLive.UI.Pages.NewSale;
 using UpLive.UI.Pages.SalesResult;
@@ -58,9 +59,14 @@ namespace UpLive.UI.Actions
             await Push(new SalesResultPage("Pesquisa de Vendas", fetchData));
         }
 
+        /// <summary>
+        /// After a login: the user's data for the older screens is loaded, then the main page opens
+        /// as at a start with a stored session.
+        /// </summary>
         public static async Task MainPage()
         {
-            await UIPageManager.PushNewRoot(new Pages.Main.MainPage());
+            await BehaviourUser.load();
+            await UiPageManager.showMain();
         }
 
         public static async Task BackToLogin()
