@@ -273,12 +273,9 @@ namespace UpLive.Mvc.RegRegion
 		{
 		}
 
-		/// <summary>
-		/// Returns the type name, so sort and CompareTo see every instance as equal.
-		/// </summary>
 		public override string ToString()
 		{
-            return base.ToString();
+            return regName;
 		}
 
 		public int CompareTo(IModelObject compare)

@@ -49,9 +49,7 @@ namespace UpLive.UI.Pages.Menu
         {
             this.AddChild(new MenuPageBodyItem(new Command(async () => { await UIActions.Push(new NoSalesToday.NoSalesTodayPage()); }), "Não enviaram vendas hoje"), -1);
             this.AddChild(new MenuPageBodyItem(new Command(async () => { await UIActions.Push(new FindPromotersPage()); }), "Localização dos promotores"), -1);
-            // With a null command the tap still plays the highlight and hides the menu, but
-            // nothing opens.
-            this.AddChild(new MenuPageBodyItem(null, "Indicadores"), -1);
+            this.AddChild(new MenuPageBodyItem(new Command(async () => { await UIActions.Push(new UiPageIndicators()); }), "Indicadores"), -1);
             this.AddChild(new MenuPageBodyItem(new Command(async () => { await UIActions.Push(new RankingPagePromoters()); }), "Ranking dos Promotores"), -1);
         }
 
