@@ -236,7 +236,7 @@ public sealed class UiHost
             case Element e:
                 for (var x = e; x != null; x = x.Parent)
                 {
-                    if (x is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().FirstOrDefault() is { } g) { g.SendTapped(v); return; }
+                    if (x is View v && v.GestureRecognizers.OfType<TapGestureRecognizer>().ToList() is { Count: > 0 } gs) { foreach (var g in gs) g.SendTapped(v); return; }   // every recognizer, as a device does
                     if (_rowOf.TryGetValue(x, out var row)) { Tap(row, key); return; }   // plain view inside a list row taps the row
                 }
                 throw new InvalidOperationException($"{key} is not tappable");

@@ -15,10 +15,12 @@ public sealed class TestPhone
     public UiHost Host { get; private set; }
     public string Home { get; }
 
-    public TestPhone(string position = null)
+    /// A new phone talks to a server started afresh from its seed, unless it shares the last one.
+    public TestPhone(string position = null, bool sameServer = false)
     {
-        if (server == null)
+        if (server == null || !sameServer)
         {
+            if (server != null) Task.Run(() => server.StopAsync()).Wait();
             server = UpLive.Server.ReplacementServer.Start("http://127.0.0.1:0");
             Environment.SetEnvironmentVariable("UPLIVE_SERVER", server.Urls.First());
         }
@@ -44,6 +46,13 @@ public sealed class TestPhone
     {
         Assert.True(HostPlatform.Loop.RunUntil(() => { Host.Settle(0); return Host.Render().Contains(text); }, ms), $"waited for {text}:\n{Host.Render()}");
         return Host.Render();
+    }
+
+    /// The "#n" of the first line on screen that holds the fragment.
+    public string Target(string fragment)
+    {
+        var line = Screen.Split('\n').First(l => l.Contains(fragment)).Trim();
+        return line.Substring(0, line.IndexOf(' '));
     }
 
     public TestPhone Do(Action<UiHost> act) { act(Host); Host.Settle(); return this; }
