@@ -1,24 +1,14 @@
-using UpLive.UI.Constants;
-using Xamarin.Forms;
+using UpLive.UI.Components.Templates;
 
 namespace UpLive
 {
     /// <summary>
     /// One queued sal_sale row: its line number as "(ddd) number".
     /// </summary>
-    public class NewSaleItemTemplate : ViewCell
+    public class NewSaleItemTemplate : SimpleListTemplate
     {
-        public NewSaleItemTemplate()
+        public NewSaleItemTemplate() : base("GetNumber")
         {
-            var label = new Label
-            {
-                Margin = new Thickness(10, 0),
-                TextColor = ColorPalette.RED,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-            label.SetBinding(Label.TextProperty, "GetNumber");
-
-            View = label;
         }
     }
 }

@@ -1,24 +1,14 @@
-using UpLive.UI.Constants;
-using Xamarin.Forms;
+using UpLive.UI.Components.Templates;
 
 namespace UpLive
 {
     /// <summary>
     /// One PromoterLocationData row: the promoter's name.
     /// </summary>
-    public class PromoterLocationTemplate : ViewCell
+    public class PromoterLocationTemplate : SimpleListTemplate
     {
-        public PromoterLocationTemplate()
+        public PromoterLocationTemplate() : base("Name")
         {
-            var label = new Label
-            {
-                Margin = new Thickness(10, 0),
-                TextColor = ColorPalette.RED,
-                VerticalTextAlignment = TextAlignment.Center
-            };
-            label.SetBinding(Label.TextProperty, "Name");
-
-            View = label;
         }
     }
 }

@@ -10,7 +10,14 @@ namespace UpLive.UI.Components.Templates
         /// </summary>
         static string PROPERTY = "Item";
 
-        public SimpleListTemplate()
+        public SimpleListTemplate() : this(PROPERTY)
+        {
+        }
+
+        /// <summary>
+        /// One label showing the row's property of that name.
+        /// </summary>
+        protected SimpleListTemplate(string property)
         {
             var label = new Label
             {
@@ -18,7 +25,7 @@ namespace UpLive.UI.Components.Templates
                 TextColor = ColorPalette.RED,
                 VerticalTextAlignment = TextAlignment.Center
             };
-            label.SetBinding(Label.TextProperty, PROPERTY);
+            label.SetBinding(Label.TextProperty, property);
 
             View = label;
         }
