@@ -86,8 +86,7 @@ namespace telneza.connectionManager.action
             HttpClient httpClient = new HttpClient();
             HttpResponseMessage response = null;
             if (data.httpVerb.Equals(RequestData.HTTP_VERB.GET))
-                // the data, when there is some, goes in the query string
-                response = await httpClient.GetAsync(data.data == null ? data.url : $"{data.url}?data={Uri.EscapeDataString(data.data)}");
+                response = await httpClient.GetAsync(data.url);
             else if (data.httpVerb.Equals(RequestData.HTTP_VERB.PUT))
             {
                 FormUrlEncodedContent formContent = new FormUrlEncodedContent(new List<KeyValuePair<string, string>>()
@@ -102,12 +101,6 @@ namespace telneza.connectionManager.action
                 {
                     new KeyValuePair<string, string>("data", data.data)
                 });
-                response = await httpClient.PostAsync(data.url, formContent);
-            }
-            else if (data.httpVerb.Equals(RequestData.HTTP_VERB.MULTIPART))
-            {
-                MultipartFormDataContent formContent = new MultipartFormDataContent();
-                formContent.Add(new StringContent(data.data ?? string.Empty), "data");
                 response = await httpClient.PostAsync(data.url, formContent);
             }
 
