@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace Android.Runtime
 {
-    public enum JniHandleOwnership { DoNotTransfer = 0, TransferLocalRef = 1, TransferGlobalRef = 2 }
+    public enum JniHandleOwnership { DoNotTransfer = 0 }
 }
 namespace Android.OS { public class Bundle { } }
 namespace Android.Content { public class Context { } }
@@ -49,7 +49,7 @@ namespace Android.App
 }
 namespace Xamarin.Forms
 {
-    public static class Forms { public static bool IsInitialized { get; private set; } public static void Init(Android.Content.Context activity, Android.OS.Bundle bundle) => IsInitialized = true; }
+    public static class Forms { public static void Init(Android.Content.Context activity, Android.OS.Bundle bundle) { } }
 }
 namespace Xamarin.Forms.Platform.Android
 {

@@ -1,3 +1,4 @@
+// The phone stand-in's platform: Xamarin.Forms' platform services, timers and a single UI thread, without Android.
 using System.Collections.Concurrent;
 using System.Reflection;
 using Xamarin.Forms;

@@ -1,3 +1,4 @@
+// The phone stand-in's screen: draws the shown page as lines of text and taps, types and goes back on it.
 using System.Collections;
 using System.Runtime.CompilerServices;
 using System.Text;

@@ -43,7 +43,6 @@ namespace Plugin.Geolocator.Abstractions
     public enum GeolocationError
     {
         PositionUnavailable,
-        Unauthorized,
     }
 
     public class GeolocationException : Exception

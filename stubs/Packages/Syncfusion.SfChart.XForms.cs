@@ -171,8 +171,6 @@ namespace Syncfusion.SfChart.XForms
     public enum TrackballLabelDisplayMode
     {
         FloatAllPoints,
-        GroupAllPoints,
-        NearestPoint,
     }
 
     public class ChartTrackballBehavior : ChartBehavior

@@ -12,8 +12,6 @@ namespace Syncfusion.SfDataGrid.XForms
         None,
         LastColumnFill,
         Star,
-        Auto,
-        SizeToHeader,
     }
 
     public class SfDataGrid : View

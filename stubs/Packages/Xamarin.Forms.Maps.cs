@@ -36,9 +36,7 @@ namespace Xamarin.Forms.Maps
 
         public double Meters { get; }
         public double Kilometers => Meters / MetersPerKilometer;
-        public double Miles => Meters / MetersPerMile;
 
-        public static Distance FromMeters(double meters) => new Distance(meters);
         public static Distance FromKilometers(double kilometers) => new Distance(kilometers * MetersPerKilometer);
         public static Distance FromMiles(double miles) => new Distance(miles * MetersPerMile);
     }
@@ -60,17 +58,6 @@ namespace Xamarin.Forms.Maps
         public double LatitudeDegrees { get; }
         public double LongitudeDegrees { get; }
 
-        /// <summary>Half the smaller side of the span, as in the real type.</summary>
-        public Distance Radius
-        {
-            get
-            {
-                double latKm = LatitudeDegrees / 360 * EarthCircumferenceKm;
-                double lonKm = LongitudeDegrees / 360 * LatitudeCircumferenceKm(Center);
-                return new Distance(1000 * Math.Min(latKm, lonKm) / 2);
-            }
-        }
-
         public static MapSpan FromCenterAndRadius(Position center, Distance radius)
         {
             return new MapSpan(center,
@@ -87,23 +74,19 @@ namespace Xamarin.Forms.Maps
     public enum MapType
     {
         Street,
-        Satellite,
-        Hybrid,
     }
 
     public enum PinType
     {
-        Generic,
         Place,
         SavedPin,
-        SearchResult,
     }
 
     public class Pin
     {
         public string Label { get; set; }
         public Position Position { get; set; }
-        public PinType Type { get; set; } = PinType.Generic;
+        public PinType Type { get; set; }
     }
 
     public class Map : View

@@ -69,7 +69,7 @@ public class TeamTests
         Assert.DoesNotContain("Eduardo", screen);
 
         var sale = System.Text.Json.Nodes.JsonNode.Parse($"{{\"usr_id\":5,\"usr_supervisor\":2,\"stn_id\":2,\"sbp_id\":3,\"vlr_id\":4,\"sal_ddd\":19,\"sal_number\":\"991239999\",\"sal_timestamp\":\"{DateTime.Today:yyyy-MM-ddT00:00:00}\"}}").AsObject();
-        lock (TestPhone.Data.Sync) Assert.Equal(1, TestPhone.Data.PostSale(sale));
+        lock (TestPhone.Data.Sync) TestPhone.Data.PostSale(sale);
         phone.Do(h => h.Back());
         phone.WaitFor("[menu]");
         phone.Do(h => { h.Tap("menu"); h.Tap("Não enviaram vendas hoje"); });

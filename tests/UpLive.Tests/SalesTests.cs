@@ -11,12 +11,10 @@ public class SalesTests
     {
         var phone = new TestPhone().Login("ana", "4444");
         var screen = phone.WaitFor("StackingBarSeries");
-        var data = TestPhone.Data;
-        var mine = data.SalesInScope(4).Where(s => UpLive.Server.DataStore.SaleDate(s) >= new DateTime(DateTime.Today.Year, DateTime.Today.Month, 1)).ToList();
-        int Count(string category) => mine.Count(s => data.Category(UpLive.Server.DataStore.I(s, "sbp_id")) == category);
-        Assert.Contains(Row("Controle", Count("CONTROL"), 115), screen);
-        Assert.Contains(Row("Recarga", Count("RECHARGE"), 180), screen);
-        Assert.Contains(Row("Pré-Pago", Count("PREPAID"), 90), screen);
+        // seed.json, Ana this month: today Controle Fácil, Controle Giga, Recarga Online; earlier Controle Fácil, Chip Pré-Pago.
+        Assert.Contains(Row("Controle", 3, 115), screen);
+        Assert.Contains(Row("Recarga", 1, 180), screen);
+        Assert.Contains(Row("Pré-Pago", 1, 90), screen);
     }
 
     [Fact]
@@ -48,7 +46,7 @@ public class SalesTests
         screen = phone.WaitFor("(11) 98765-0001");
         Assert.Contains("Ana Pereira (1)", screen);
         phone.Do(h => h.Back());
-        Assert.Contains("Ana Pereira (1)", phone.WaitFor("row"));
+        Assert.Contains("      Label \"Ana Pereira (1)\"", phone.WaitFor("\"Controle Fácil (1)\"\n  ListView"));
     }
 
     [Fact]

@@ -5,7 +5,7 @@ namespace UpLive
 	using System.Threading.Tasks;
 
 	/// <summary>
-	/// Read-only with no constructor, so values only come from reflection or deserialization.
+	/// No constructor: values come from deserializing the server's answer.
 	/// </summary>
 	public class PromoterLocationData
 	{

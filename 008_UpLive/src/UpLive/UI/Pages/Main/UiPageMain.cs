@@ -1,5 +1,6 @@
 using System.Threading.Tasks;
 using Xamarin.Forms;
+using Xamarin.Forms.Xaml;
 using ValmeNia;
 using UpLive.UI.Pages.Stats;
 namespace UpLive.UI.Pages.Main
