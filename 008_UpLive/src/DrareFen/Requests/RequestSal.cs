@@ -82,18 +82,12 @@ namespace UpLive.Requests
 
                                 private void updateInfoCallback(ModelJSOn[] jsonData)
                                 {
-                                                var db = new SQLiteData();
                                                 // The connection is opened once and shared by every
                                                 // item, then disposed after the loop;
                                                 // onSalesInfoUpdated still fires when jsonData is
                                                 // null, so listeners refresh even when nothing was
                                                 // stored.
-                                                using (var connection = db?.getDb())
-                                                {
-                                                                if (jsonData != null)
-                                                                               foreach (var item in jsonData)
-                                                                                              item.initializeData(connection);
-                                                }
+                                                ModelJSOn.initializeData(jsonData);
 
                                                 // The event is static, so every subscribed screen is
                                                 // notified, whichever instance made the request.

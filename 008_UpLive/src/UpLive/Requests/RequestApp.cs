@@ -1,7 +1,5 @@
 using System;
-using SQLite;
 using telneza.data.model;
-using telneza.data.sqlite;
 using telneza.connectionManager.action;
 using ValmeNia;
 using System.Threading.Tasks;
@@ -16,23 +14,6 @@ namespace UpLive.Requests
 	{
 		const string APP_LOAD = "Apps/load";
 		
-		void appRequestCallback(ModelJSOn[] jsonData)
-		{
-			SQLiteConnection db;
-			SQLiteData data = new SQLiteData ();
-			
-			using (db = data.getDb())
-			{
-				if(jsonData != null)
-				{
-					foreach(ModelJSOn model in jsonData)
-					{
-						model.initializeData(db);
-					}
-				}
-			}
-		}
-		
 		public async Task load()
 		{
 			try
@@ -43,7 +24,7 @@ namespace UpLive.Requests
 				if (errorCode == null)
 				{
 					ModelJSOn[] data = requestCallback.GetResult <ModelJSOn[]> ();
-					appRequestCallback (data);
+					ModelJSOn.initializeData (data);
 				}
 			}
 			catch (Exception)

@@ -33,21 +33,8 @@ namespace UpLive.Requests
 		
 		void locationsCallback(ModelJSOn[] jsonData)
 		{
-			SQLiteConnection db;
-			SQLiteData data = new SQLiteData ();
-
-			using (db = data.getDb())
-			{
-				// A null payload stores nothing but still opens and disposes a connection.
-				if(jsonData != null)
-				{
-					foreach(ModelJSOn model in jsonData)
-					{
-						model.initializeData(db);
-					}
-				}
-			}
-		
+			// A null payload stores nothing but still opens and disposes a connection.
+			ModelJSOn.initializeData(jsonData);
 		}
 		
 		void SendLocationCallback(int returnFlag)
@@ -63,19 +50,7 @@ namespace UpLive.Requests
 			telneza.data.sqlite.SQLiteModel.clear<UsrUserModel> ();
 			telneza.data.sqlite.SQLiteModel.clear<SpvSupervisorModel> ();
 			
-			SQLiteConnection db;
-			SQLiteData data = new SQLiteData ();
-			
-			using (db = data.getDb())
-			{
-				if(jsonData != null)
-				{
-					foreach(ModelJSOn model in jsonData)
-					{
-						model.initializeData(db);
-					}
-				}
-			}
+			ModelJSOn.initializeData(jsonData);
 			
 			// A positive stored id wins; otherwise the user is looked up by the login saved in
 			// login(), which is null if login() never ran on this instance.

@@ -2,7 +2,6 @@ using System;
 using System.Collections;
 using System.Threading.Tasks;
 using telneza.data.model;
-using telneza.data.sqlite;
 using telneza.util.strings;
 using UpLive.Behaviour.Search;
 using UpLive.Collection.Sal;
@@ -61,12 +60,7 @@ namespace UpLive.Behaviour.Sale
         {
             try
             {
-                using (var connection = new SQLiteData().getDb())
-                {
-                    if (data != null && connection != null)
-                        foreach (var item in data)
-                            item.initializeData(connection);
-                }
+                ModelJSOn.initializeData(data);
                 promotersWithoutSaleToday = CollectionSal.getNoSales();
 
                 if (OnNoSaleInfoUpdated != null)
