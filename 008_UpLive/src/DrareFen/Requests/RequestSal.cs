@@ -82,12 +82,18 @@ namespace UpLive.Requests
 
                                 private void updateInfoCallback(ModelJSOn[] jsonData)
                                 {
+                                                var db = new SQLiteData();
                                                 // The connection is opened once and shared by every
                                                 // item, then disposed after the loop;
                                                 // onSalesInfoUpdated still fires when jsonData is
                                                 // null, so listeners refresh even when nothing was
                                                 // stored.
-                                                ModelJSOn.initializeData(jsonData);
+                                                using (var connection = db?.getDb())
+                                                {
+                                                                if (jsonData != null)
+                                                                               foreach (var item in jsonData)
+                                                                                              item.initializeData(connection);
+                                                }
 
                                                 // The event is static, so every subscribed screen is
                                                 // notified, whichever instance made the request.

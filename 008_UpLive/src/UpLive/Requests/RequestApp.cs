@@ -1,5 +1,7 @@
 using System;
+using SQLite;
 using telneza.data.model;
+using telneza.data.sqlite;
 using telneza.connectionManager.action;
 using ValmeNia;
 using System.Threading.Tasks;
@@ -14,6 +16,23 @@ namespace UpLive.Requests
 	{
 		const string APP_LOAD = "Apps/load";
 		
+		void appRequestCallback(ModelJSOn[] jsonData)
+		{
+			SQLiteConnection db;
+			SQLiteData data = new SQLiteData ();
+			
+			using (db = data.getDb())
+			{
+				if(jsonData != null)
+				{
+					foreach(ModelJSOn model in jsonData)
+					{
+						model.initializeData(db);
+					}
+				}
+			}
+		}
+		
 		public async Task load()
 		{
 			try
@@ -24,7 +43,7 @@ namespace UpLive.Requests
 				if (errorCode == null)
 				{
 					ModelJSOn[] data = requestCallback.GetResult <ModelJSOn[]> ();
-					ModelJSOn.initializeData (data);
+					appRequestCallback (data);
 				}
 			}
 			catch (Exception)

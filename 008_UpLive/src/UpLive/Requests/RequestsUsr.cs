@@ -33,8 +33,21 @@ namespace UpLive.Requests
 		
 		void locationsCallback(ModelJSOn[] jsonData)
 		{
-			// A null payload stores nothing but still opens and disposes a connection.
-			ModelJSOn.initializeData(jsonData);
+			SQLiteConnection db;
+			SQLiteData data = new SQLiteData ();
+
+			using (db = data.getDb())
+			{
+				// A null payload stores nothing but still opens and disposes a connection.
+				if(jsonData != null)
+				{
+					foreach(ModelJSOn model in jsonData)
+					{
+						model.initializeData(db);
+					}
+				}
+			}
+		
 		}
 		
 		void SendLocationCallback(int returnFlag)
@@ -50,7 +63,19 @@ namespace UpLive.Requests
 			telneza.data.sqlite.SQLiteModel.clear<UsrUserModel> ();
 			telneza.data.sqlite.SQLiteModel.clear<SpvSupervisorModel> ();
 			
-			ModelJSOn.initializeData(jsonData);
+			SQLiteConnection db;
+			SQLiteData data = new SQLiteData ();
+			
+			using (db = data.getDb())
+			{
+				if(jsonData != null)
+				{
+					foreach(ModelJSOn model in jsonData)
+					{
+						model.initializeData(db);
+					}
+				}
+			}
 			
 			// A positive stored id wins; otherwise the user is looked up by the login saved in
 			// login(), which is null if login() never ran on this instance.

@@ -30,19 +30,6 @@ namespace telneza.data.model
             return JsonConvert.DeserializeObject(this.json_data, type);
         }
         
-        /// <summary>
-        /// Stores every model in its table over one connection; a null array stores nothing.
-        /// </summary>
-        public static void initializeData(ModelJSOn[] models)
-        {
-            using (var conn = new SQLiteData().getDb())
-            {
-                if (models != null)
-                    foreach (var model in models)
-                        model.initializeData(conn);
-            }
-        }
-
         public bool initializeData(SQLiteConnection conn)
         {
             try

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Threading.Tasks;
 using telneza.data.model;
+using telneza.data.sqlite;
 using telneza.util.strings;
 using UpLive.Behaviour.Search;
 using UpLive.Collection.Sal;
@@ -60,7 +61,12 @@ namespace UpLive.Behaviour.Sale
         {
             try
             {
-                ModelJSOn.initializeData(data);
+                using (var connection = new SQLiteData().getDb())
+                {
+                    if (data != null && connection != null)
+                        foreach (var item in data)
+                            item.initializeData(connection);
+                }
                 promotersWithoutSaleToday = CollectionSal.getNoSales();
 
                 if (OnNoSaleInfoUpdated != null)
