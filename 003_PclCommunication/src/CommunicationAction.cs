@@ -22,57 +22,69 @@ namespace PclCommunication
             request.Url = ServerSetting.Apply(request.Url);
             using (var requestMessage = new HttpClient())
             {
-				switch (request.Verb){
-					case Request.Core.HttpVerb.HTTP_VERB.GET:
-					{
-						var response = await requestMessage
-							.GetStringAsync(request.Url);
-
-						if(response != null)
-							t = Newtonsoft.Json.JsonConvert.DeserializeObject<T>(response) ?? t;
-					}
-					break;
-
-					default:
-						// This 30-second race is separate from TIMEOUT. When the delay wins, the
-						// post keeps running and its outcome is ignored.
-						var timeout = Task.Delay(30000);
-						var postTask = Post(requestMessage, request);
-						Task winningTask = await Task.WhenAny(timeout, postTask);
-
-		                if (winningTask == timeout)
-		                {
-		                    t.ConnectionTimedOut = true;
-		                    return t;
-						}
-
-						var postResponse = await postTask;
-						if(postResponse.IsSuccessStatusCode)
+				try
+				{
+					switch (request.Verb){
+						case Request.Core.HttpVerb.HTTP_VERB.GET:
 						{
-							var content = await postResponse.Content.ReadAsStringAsync();
-							if(content != null )
-							{
-								// The body is deserialized only when it holds both a brace and the
-								// text "Errors". Anything else yields an empty T.
-								var match = content.Contains("{") && content.Contains("Errors") ? 
-									Newtonsoft.Json.JsonConvert.DeserializeObject<T>(content) : 
-									new T();
+							var response = await requestMessage
+								.GetStringAsync(request.Url);
 
-								t = match;
-							}
+							if(response != null)
+								t = Newtonsoft.Json.JsonConvert.DeserializeObject<T>(response) ?? t;
 						}
-						else
-						{
-		                    var message = await postResponse.Content.ReadAsByteArrayAsync();
-		                    if (t.Errors == null)
-		                        t.Errors = new List<OperationError>();
-		                    t.Errors.Add(new OperationError() { DeveloperMessage = Encoding.UTF8.GetString(message, 0, message.Length) });
-		                    // A non-success status is also flagged as timed out, so callers cannot
-		                    // tell a rejection from a timeout by this flag alone.
-		                    t.ConnectionTimedOut = true;
-						}
-
 						break;
+
+						default:
+							// This 30-second race is separate from TIMEOUT. When the delay wins, the
+							// post keeps running and its outcome is ignored.
+							var timeout = Task.Delay(30000);
+							var postTask = Post(requestMessage, request);
+							Task winningTask = await Task.WhenAny(timeout, postTask);
+
+			                if (winningTask == timeout)
+			                {
+			                    t.ConnectionTimedOut = true;
+			                    return t;
+							}
+
+							var postResponse = await postTask;
+							if(postResponse.IsSuccessStatusCode)
+							{
+								var content = await postResponse.Content.ReadAsStringAsync();
+								if(content != null )
+								{
+									// The body is deserialized only when it holds both a brace and the
+									// text "Errors". Anything else yields an empty T.
+									var match = content.Contains("{") && content.Contains("Errors") ? 
+										Newtonsoft.Json.JsonConvert.DeserializeObject<T>(content) : 
+										new T();
+
+									t = match;
+								}
+							}
+							else
+							{
+			                    var message = await postResponse.Content.ReadAsByteArrayAsync();
+			                    if (t.Errors == null)
+			                        t.Errors = new List<OperationError>();
+			                    t.Errors.Add(new OperationError() { DeveloperMessage = Encoding.UTF8.GetString(message, 0, message.Length) });
+			                    // A non-success status is also flagged as timed out, so callers cannot
+			                    // tell a rejection from a timeout by this flag alone.
+			                    t.ConnectionTimedOut = true;
+							}
+
+							break;
+					}
+				}
+				catch (HttpRequestException ex)
+				{
+					// An unreachable host, or a GET answered with an error status, is reported as a
+					// non-success POST status is.
+					if (t.Errors == null)
+						t.Errors = new List<OperationError>();
+					t.Errors.Add(new OperationError() { DeveloperMessage = ex.Message });
+					t.ConnectionTimedOut = true;
 				}
             }
 
@@ -80,12 +92,8 @@ namespace PclCommunication
         }
 
 		private static Task<HttpResponseMessage> Post(HttpClient client, RequestMessage message){
-			// Data from JSOnPost is already a JSON string, so serializing it again wraps it in
-			// quotes and escapes. Removing backslashes and the outer quotes undoes that, but it
-			// also removes any backslashes inside the data.
-			var bodyData = Newtonsoft.Json.JsonConvert.SerializeObject(message.Data);
-			bodyData = bodyData.Replace("\\",string.Empty);
-			bodyData = bodyData.Substring(1, bodyData.Length - 2);
+			// Data from JSOnPost is already a JSON string, so it is sent as it is.
+			var bodyData = message.Data as string ?? Newtonsoft.Json.JsonConvert.SerializeObject(message.Data);
 
 			var content = new StringContent(bodyData, Encoding.UTF8, message.Protocol);
 			// Each call adds another Accept header to this client's defaults.

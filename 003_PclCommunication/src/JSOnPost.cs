@@ -8,7 +8,7 @@ namespace PclCommunication
         public JSOnPost(string url, object data)
         {
 			this.Url = url;
-			// Stored already serialized; Post serializes again and strips the result.
+			// Stored already serialized; Post sends it as it is.
 			this.Data = JsonConvert.SerializeObject(data);
 			this.Verb = HttpVerb.HTTP_VERB.POST;
 			this.DataProtocol = RequestDataProtocol.Protocol.JSON;

@@ -96,11 +96,12 @@ public class TeamTests
     public void SupervisorMapShowsOwnPromotersAndAPromoterMovesHisPin()
     {
         new TestPhone("-23.6,-46.7").Login("ana", "4444").WaitFor("StackingBarSeries");
-        var phone = new TestPhone(sameServer: true).Login("carlos", "2222");
+        var phone = new TestPhone("-22.9,-47.1", sameServer: true).Login("carlos", "2222");
         phone.WaitFor("StackingBarSeries");
         phone.Do(h => { h.Tap("menu"); h.Tap("Localização dos promotores"); });
         var screen = phone.WaitFor("pin \"Bruno Alves\"");
         Assert.Contains("pin \"Ana Pereira\" at -23.6, -46.7", screen);
+        Assert.Contains("Map centre -22.9, -47.1", screen);
         Assert.DoesNotContain("Daniela", screen);
     }
 }

@@ -1,5 +1,6 @@
 using MiviTec.Database;
 using PclData.Business.Database;
+using PclData.Business.Remote;
 using Xunit;
 
 namespace UpLive.Tests;
@@ -24,6 +25,8 @@ public class StartAndLoginTests
         Assert.Equal(TestPhone.Data.Table("cty_city").Count, Db.All<cty_city>().Count);
         Assert.Equal(TestPhone.Data.Table("usr_user").Count, Db.All<usr_user>().Count);
         Assert.Contains(Db.All<prm_permission>(), p => p.prm_name == "Promotor");
+        Assert.All(Db.All<usr_user>(), u => Assert.NotNull(u.prm_id));
+        Assert.All(Db.All<cty_city>(), c => Assert.NotNull(c.cty_ddd));
 
         // Local edits survive a restart while the server's versions stay the same...
         Db.InsertOrReplace(new reg_region { reg_id = 1, reg_name = "edited" });
@@ -36,6 +39,14 @@ public class StartAndLoginTests
         phone.Restart().WaitFor("[LoginPage]");
         Assert.DoesNotContain(Db.All<reg_region>(), r => r.reg_name == "edited");
         Assert.Contains(Db.All<prd_product>(), p => p.prd_name == "edited");
+
+        // A table whose download fails keeps its old version, so the next start fetches it.
+        lock (TestPhone.Data.Sync) TestPhone.Data.Touch("prd_product");
+        RemoteData.SetUrlFetchData("http://mobile-backend.example/nowhere");
+        Task.Run(RemoteData.CheckTableInfo).Wait();
+        Assert.Contains(Db.All<prd_product>(), p => p.prd_name == "edited");
+        phone.Restart().WaitFor("[LoginPage]");
+        Assert.DoesNotContain(Db.All<prd_product>(), p => p.prd_name == "edited");
     }
 
     [Fact]
@@ -65,6 +76,22 @@ public class StartAndLoginTests
         phone.Do(h => { h.Type("text-entry-password", "9999"); h.Tap("Login"); });
         phone.WaitFor("Usuário e/ou senha inválidos");
         Assert.Contains("[LoginPage]", phone.Screen);
+
+        // A server that can't be reached is reported, and the login screen stays usable.
+        PclCommunication.ServerSetting.Server = "http://127.0.0.1:9";
+        phone.Do(h => { h.Answer("ok"); h.Tap("Login"); });
+        phone.WaitFor("Tempo limite da solicitação atingido");
+        Assert.Contains("[LoginPage]", phone.Screen);
+    }
+
+    [Fact]
+    public void SyncRequestKeepsQuotesInWhatItPosts()
+    {
+        new TestPhone().WaitFor("[LoginPage]");
+        var outdated = new List<PclData.Entities.TableInfo.TableInfo> { new() { TableName = "reg_region", SqlQuery = "CREATE TABLE \"reg_region\" (reg_id)" } };
+        var request = new PclCommunication.JSOnPost("http://mobile-backend.example/MobileAppData/GetTablesData", outdated);
+        var response = Task.Run(() => PclCommunication.CommunicationAction.Call<PclCommunication.Response.BatchResponse<PclCommunication.JSOnList>>(request)).Result;
+        Assert.Equal("reg_region", Assert.Single(response.Entities).TypeName);
     }
 
     [Fact]

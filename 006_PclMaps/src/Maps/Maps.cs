@@ -48,10 +48,11 @@ namespace PclMaps.Maps
                 return;
 
             this.Map.MoveToRegion(
-                new Xamarin.Forms.Maps.MapSpan(
-                    Map?.VisibleRegion?.Center ?? new Xamarin.Forms.Maps.Position(0, 0),
-                    PclGeo.CurrentLocation.Location?.Latitude ?? 0,
-                    PclGeo.CurrentLocation.Location?.Longitude ?? 0
+                Xamarin.Forms.Maps.MapSpan.FromCenterAndRadius(
+                    PclGeo.CurrentLocation.Location != null
+                        ? new Xamarin.Forms.Maps.Position(PclGeo.CurrentLocation.Location.Latitude, PclGeo.CurrentLocation.Location.Longitude)
+                        : Map?.VisibleRegion?.Center ?? new Xamarin.Forms.Maps.Position(0, 0),
+                    Xamarin.Forms.Maps.Distance.FromKilometers(DefaultDistanceOnMoveToRegion)
                     )
                 );
         }

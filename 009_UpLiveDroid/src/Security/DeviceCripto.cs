@@ -42,7 +42,7 @@ namespace UpLive.Droid.Security
             }
             catch (Exception)
             {
-                return stringToCrypt;
+                return null;
             }
         }
         public string DescriptografarString(string criptStr)
@@ -65,7 +65,7 @@ namespace UpLive.Droid.Security
             }
             catch (Exception)
             {
-                return criptStr;
+                return null;
             }
         }
         public void GenerateKeyIV(out string key, out string IV)
@@ -123,9 +123,9 @@ namespace UpLive.Droid.Security
 
                 return fromEncrypt;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                return ex.Message;
+                return null;
             }
         }
         public string EncryptMessage(byte[] text)
@@ -150,9 +150,9 @@ namespace UpLive.Droid.Security
 
                 return Convert.ToBase64String(System.Text.Encoding.GetEncoding(encodeName).GetBytes(System.Text.Encoding.GetEncoding(encodeName).GetString(encryptor.TransformFinalBlock(plainText, 0, plainText.Length)) + iv)); ;
             }
-            catch (Exception ex)
+            catch (Exception)
             {
-                return ex.Message;
+                return null;
             }
         }
         private string unCompress(string text)

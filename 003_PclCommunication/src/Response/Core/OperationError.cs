@@ -3,8 +3,8 @@ using System.Diagnostics;
 namespace PclCommunication.Response.Core
 {
 	/// <summary>
-	/// Only Message can be read back. The other values are write-only, and StackTrace writes into
-	/// the message field, not into Message.
+	/// Message and DeveloperMessage can be read back. The other values are write-only, and
+	/// StackTrace writes into the message field, not into Message.
 	/// </summary>
 	public class OperationError
     {
@@ -39,6 +39,7 @@ namespace PclCommunication.Response.Core
 
 		public string DeveloperMessage
         {
+            get { return this.developerMessage; }
             set { this.developerMessage = value; }
         }
     }

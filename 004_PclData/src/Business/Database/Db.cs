@@ -62,9 +62,8 @@ namespace PclData.Business.Database
 
             if (conn != null && conn.IsInTransaction)
             {
-                // True only when exactly one row was deleted, so emptying a table of several rows
-                // returns false.
-                return conn.CreateCommand(query).ExecuteNonQuery() == 1;
+                // True once the delete has run, whatever the number of rows it emptied.
+                return conn.CreateCommand(query).ExecuteNonQuery() >= 0;
             }
             else
             {
@@ -72,7 +71,7 @@ namespace PclData.Business.Database
                 {
                     using (conn = new SQLiteData().GetDb())
                     {
-                        return conn.CreateCommand(query).ExecuteNonQuery() == 1;
+                        return conn.CreateCommand(query).ExecuteNonQuery() >= 0;
                     }
                 }
             }

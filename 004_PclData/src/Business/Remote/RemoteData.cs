@@ -60,9 +60,8 @@ namespace PclData.Business.Remote
         {
             // Remote table list, or null when the check url is unset.
             List<TableInfo> update = await FetchTablesInfo();
-            // CompareTables also rewrites the local TableInfo rows to the remote versions before
-            // any data is downloaded, so a failed download still leaves those rows at the new
-            // version.
+            // The local TableInfo rows take the remote versions only once their data is stored,
+            // so a failed download leaves them outdated and the next check fetches them again.
             update = CompareTables(update);
             // The null-conditional makes a null list compare false, so no fetch happens.
             if (update?.Count > 0)
@@ -107,6 +106,11 @@ namespace PclData.Business.Remote
                         // received fully replace the local ones rather than merging with them.
                         Db.DeleteFromTable(item.TypeName, db);
                         Db.StoreList(list);
+                        //actualizo con la version remota
+                        Db.Delete<TableInfo>(t => t.TableName == item.TypeName);
+                        // The old row is deleted by name and the remote entry is stored, so
+                        // each table name keeps at most one TableInfo row.
+                        Db.Store(toFetch.Find(t => t.TableName == item.TypeName));
                     }
                     // Commit is called on the shared connection once the loop has finished.
                     db.Commit();
@@ -133,8 +137,7 @@ namespace PclData.Business.Remote
 
             var result = new List<TableInfo>();
 
-            // The connection is opened here, so the counts and the TableInfo changes below run on
-            // it.
+            // The connection is opened here, so the counts below run on it.
             using (var db = new SQLiteData().GetDb())
             {
                 //Cargamos los datos locales de cada entidad
@@ -161,11 +164,6 @@ namespace PclData.Business.Remote
                             // version, or is empty; for example local 3 with remote 4 is marked,
                             // and local 4 with remote 4 and 10 rows is not.
                             result.Add(fetchedTable);
-                            //actualizo con la version remota
-                            Db.Delete<TableInfo>(item => item.TableName == fetchedTable.TableName);
-                            // The old row is deleted by name and the remote entry is stored, so
-                            // each table name keeps at most one TableInfo row.
-                            Db.Store(fetchedTable);
                         }
                     }
                 }
