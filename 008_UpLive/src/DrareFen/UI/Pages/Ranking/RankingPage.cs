@@ -242,8 +242,8 @@ namespace UpLive.UI.Pages.Ranking
 
 		private void Show()
 		{
-			// Data stays null until the first successful fetch, so a tab tap before that leaves
-			// the list empty instead of throwing.
+			// Data stays null until the first successful fetch; a tab tapped before that shows an
+			// empty list and is kept for the redraw here.
 			if (Data == null)
 			{
 				return;
@@ -273,7 +273,7 @@ namespace UpLive.UI.Pages.Ranking
 			ShowType = SelectedType.Total;
 			List<RankingListItem> rankingData = new List<RankingListItem>();
 
-			foreach (var rankingItem in Data)
+			foreach (var rankingItem in Data ?? new List<RankingItem>())
 			{
 				// The string key picks which figure of the item becomes Amount. It has to match
 				// what RankingListItem.GetItem expects.
@@ -289,7 +289,7 @@ namespace UpLive.UI.Pages.Ranking
 			ShowType = SelectedType.Control;
 			List<RankingListItem> rankingData = new List<RankingListItem>();
 
-			foreach (var rankingItem in Data)
+			foreach (var rankingItem in Data ?? new List<RankingItem>())
 			{
 				rankingData.Add(RankingListItem.GetItem(rankingItem, "Control"));
 			}
@@ -302,7 +302,7 @@ namespace UpLive.UI.Pages.Ranking
 			ShowType = SelectedType.PrePaid;
 			List<RankingListItem> rankingData = new List<RankingListItem>();
 
-			foreach (var rankingItem in Data)
+			foreach (var rankingItem in Data ?? new List<RankingItem>())
 			{
 				rankingData.Add(RankingListItem.GetItem(rankingItem, "PrePaid"));
 			}
@@ -315,7 +315,7 @@ namespace UpLive.UI.Pages.Ranking
 			ShowType = SelectedType.Recharge;
 			List<RankingListItem> rankingData = new List<RankingListItem>();
 
-			foreach (var rankingItem in Data)
+			foreach (var rankingItem in Data ?? new List<RankingItem>())
 			{
 				rankingData.Add(RankingListItem.GetItem(rankingItem, "Recharge"));
 			}
