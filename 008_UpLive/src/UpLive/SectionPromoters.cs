@@ -171,9 +171,9 @@ namespace UpLive
 			//check result and set up UI
 			await UIAlertManager.CheckRequestResult(r);
 
-			// Also true when the response is null, so a null response still reaches the sort and
-			// throws.
-			if (r?.HasErrors != true)
+			// False for a null response as well as for one with errors, so only a successful
+			// answer reaches the sort.
+			if (r?.HasErrors == false)
 			{
 				// Sorts in place by name, so the list raised to listeners is the same sorted
 				// instance shown here.
