@@ -70,7 +70,11 @@ namespace UpLive.Behaviour.Location
 
         private static async void TrackPosition(object sender, PositionEventArgs e)
         {
-            await GetPosition();
+            try
+            {
+                await GetPosition();
+            }
+            catch (Exception) { }
         }
 
         #region main
