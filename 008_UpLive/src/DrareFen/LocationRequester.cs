@@ -1,3 +1,4 @@
+using System;
 using System.Threading.Tasks;
 using PclCommunication;
 using PclCommunication.Response;
@@ -10,7 +11,7 @@ namespace UpLive
         {
             var getResult =
                 new JSOnGet(
-                    $"http://mobile-backend.example/MobileAppLocation/SendLocation?userId={userId}&latitude={latitude}&longitude={longitude}",
+                    FormattableString.Invariant($"http://mobile-backend.example/MobileAppLocation/SendLocation?userId={userId}&latitude={latitude}&longitude={longitude}"),
                     null);
             var response = await CommunicationAction.Call<StatusResponse>(getResult);
 
