@@ -179,8 +179,11 @@ namespace UpLive.Requests
                                                 // the server rejects some numbers in the batch.
                                                 await update();
                                                 // The server answers with the invalid numbers; an
-                                                // empty or null reply means every sale in the batch
-                                                // was accepted, so only then does this return true.
+                                                // empty reply means every sale in the batch was
+                                                // accepted, so only then does this return true. A
+                                                // null one is no readable answer.
+                                                if (jsonData == null)
+                                                               return false;
                                                 if (!String.IsNullOrEmpty(jsonData))
                                                 {
                                                                 BehaviourSale.checkInvalidNumbers(jsonData);
