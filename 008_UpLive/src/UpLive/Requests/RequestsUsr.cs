@@ -183,7 +183,8 @@ namespace UpLive.Requests
 		
 		public async Task<bool> reload()
 		{
-			// Same request and handling as load(); onUserReloaded is not raised here.
+			// Same request and handling as load(); onUserReloaded is raised once the data is
+			// stored.
 			RequestCallback requestCallback = new RequestCallback (await ConnectionManagerAction.Call (USR_LOAD, new object [] { BehaviourUser.loggedUser() }));
 			int? errorCode = requestCallback.GetResult <int?> ();
 			
@@ -191,6 +192,8 @@ namespace UpLive.Requests
 			{
 				ModelJSOn[] data = requestCallback.GetResult <ModelJSOn[]> ();
 				userRequestCallback (data);
+				if (onUserReloaded != null)
+					onUserReloaded ();
 				return true;
 			}
 			return false;
