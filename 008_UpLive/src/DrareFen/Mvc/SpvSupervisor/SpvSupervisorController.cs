@@ -166,11 +166,13 @@ namespace UpLive.Mvc.SpvSupervisor
         #region insert
         /// <summary>
         /// The order matters. The id must be set before Model.insert, or the local row would be
-        /// stored without its key. A null or non-numeric id throws before anything is stored or
-        /// announced.
+        /// stored without its key. An id that is no positive integer returns before anything is
+        /// stored or announced.
         /// </summary>
         private void insertCallback(object id)
         {
+            if (!(id is int) || (int)id <= 0)
+                return;
             model.spvId = int.Parse(id.ToString());
             Model.insert(model);
             if (onInserted != null)

@@ -157,11 +157,13 @@ namespace UpLive.Mvc.SrpSalesReport
         #endregion
         #region insert
         /// <summary>
-        /// The id is assigned before Model.insert so the local row is saved with its server key. A
-        /// null id throws before anything is stored or announced.
+        /// The id is assigned before Model.insert so the local row is saved with its server key. An
+        /// id that is no positive integer returns before anything is stored or announced.
         /// </summary>
         private void insertCallback(object id)
         {
+            if (!(id is int) || (int)id <= 0)
+                return;
             model.srpId = int.Parse(id.ToString());
             Model.insert(model);
             if (onInserted != null)

@@ -135,6 +135,8 @@ namespace UpLive.Mvc.VlrValueRange
 		{
 			// The local copy is written only after the server assigns the id, so SQLite never
 			// holds a row without a vlr_id.
+			if (!(id is int) || (int)id <= 0)
+				return;
 			model.vlrId = Int32.Parse(id.ToString());
 			telneza.data.model.Model.insert(model);
 			if (onInserted != null)

@@ -125,12 +125,13 @@ namespace UpLive.Mvc.AreArea
             }
         }
         /// <summary>
-        /// The returned id must parse as an integer; it is stored on the model before the local
-        /// cache insert so the record is keyed by the server id. onInserted fires without checking
-        /// that id.
+        /// Only a positive id is taken; it is stored on the model before the local cache insert so
+        /// the record is keyed by the server id. Any other answer stores and raises nothing.
         /// </summary>
         private void insertCallback(Object id)
         {
+            if (!(id is int) || (int)id <= 0)
+                return;
             model.areId = int.Parse(id.ToString());
             Model.insert(this.model);
             

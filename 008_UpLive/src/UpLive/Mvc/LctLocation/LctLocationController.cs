@@ -169,8 +169,10 @@ namespace UpLive.Mvc.LctLocation
 		private void insertCallback(object id)
 		{
 			// The server's new id is written into the model before it is stored locally, so the
-			// local row carries the server key. onInserted is raised whatever the id, while
-			// int.Parse throws on a non-numeric result before anything is stored.
+			// local row carries the server key. A result that is no positive integer returns
+			// before anything is stored or raised.
+			if (!(id is int) || (int)id <= 0)
+				return;
 			model.lctId = int.Parse(id.ToString());
 			Model.insert(model);
 

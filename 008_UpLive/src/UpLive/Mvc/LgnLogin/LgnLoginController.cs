@@ -156,8 +156,10 @@ namespace UpLive.Mvc.LgnLogin
 
 		private void insertCallback(object id)
 		{
-			// The returned id is parsed as an int before the local save, so a non-numeric reply
-			// throws and nothing is stored or raised.
+			// Only a positive id is taken before the local save; any other reply returns and
+			// nothing is stored or raised.
+			if (!(id is int) || (int)id <= 0)
+				return;
 			model.lgnId = int.Parse(id.ToString());
 			Model.insert(model);
 

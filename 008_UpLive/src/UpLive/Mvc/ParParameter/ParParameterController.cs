@@ -125,11 +125,13 @@ namespace UpLive.Mvc.ParParameter
             }
         }
         /// <summary>
-        /// The id returned by the server must parse as an int. Only after that is the model stored
+        /// The id returned by the server must be a positive int. Only then is the model stored
         /// locally, and then onInserted gets the raw id.
         /// </summary>
         void insertCallback(object id)
         {
+            if (!(id is int) || (int)id <= 0)
+                return;
             model.parId = int.Parse(id.ToString());
             Model.insert(model);
             if(onInserted != null)

@@ -122,10 +122,12 @@ namespace UpLive.Mvc.PrdProduct {
 		}
 		
 		/// <summary>
-		/// The returned id must be present and parse as an int, or this throws before the local
-		/// copy is written and before listeners run.
+		/// The returned id must be a positive int, or this returns before the local copy is
+		/// written and before listeners run.
 		/// </summary>
 		private void insertCallback(object id) {
+			if (!(id is int) || (int)id <= 0)
+				return;
 			model.prdId =  int.Parse(id.ToString());
 			Model.insert(model);
 	        

@@ -120,10 +120,12 @@ namespace UpLive.Mvc.PrmPermission {
 		}
 		
 		/// <summary>
-		/// The id must parse as an int before the local copy is written; the raw returned value,
-		/// not the parsed one, is passed to listeners.
+		/// Only a positive id (not an error code or other answer) is written locally; the raw
+		/// returned value, not the parsed one, is passed to listeners.
 		/// </summary>
 		private void insertCallback(object id) {
+			if (!(id is int) || (int)id <= 0)
+				return;
 			model.prmId =  int.Parse(id.ToString());
 			Model.insert(model);
 	        

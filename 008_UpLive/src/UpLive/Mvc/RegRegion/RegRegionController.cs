@@ -123,8 +123,10 @@ namespace UpLive.Mvc.RegRegion
         /// </summary>
         private void insertCallback(object id)
         {
-            // Throws if the server result is null or not an integer text, before anything is
-            // stored or raised.
+            // A result that is no positive integer (null, an error code) returns before anything
+            // is stored or raised.
+            if (!(id is int) || (int)id <= 0)
+                return;
             model.regId		    = int.Parse(id.ToString());
             Model.insert(model);
 

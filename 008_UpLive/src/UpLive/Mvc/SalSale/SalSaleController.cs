@@ -152,8 +152,10 @@ public class SalSaleController
     }
     private void insertCallback(Object id)
     {
-        // The returned id must parse as an int. Otherwise this throws inside an async void call,
-        // and the record is neither stored nor announced.
+        // Only a positive id is a new key; an error code or any other answer leaves the record
+        // neither stored nor announced.
+        if (!(id is int) || (int)id <= 0)
+            return;
         this.model.salId = int.Parse(id.ToString());
         // The record is stored locally only after the server returns an id, so the cache never
         // holds a sale without salId.

@@ -146,6 +146,8 @@ namespace UpLive.Mvc.SbpSubproduct
 		/// </summary>
 		private void insertCallback(object id)
 		{
+			if (!(id is int) || (int)id <= 0)
+				return;
 			this.model.sbpId = int.Parse(id.ToString());
 			Model.insert(this.model);
 	

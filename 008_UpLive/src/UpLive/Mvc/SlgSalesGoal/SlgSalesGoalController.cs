@@ -129,8 +129,7 @@ namespace UpLive.Mvc.SlgSalesGoal
             var _callback = new ValmeNia.RequestCallback(_returnCode);
             var _newId = _callback.GetResult<object>();
             
-            // Unlike delete and update there is no success check here, so whatever the server
-            // returns is treated as the new id.
+            // insertCallback takes only a positive result as the new id.
             insertCallback(_newId);
         }
         /// <summary>asynchronously updates the current model on the server</summary>
@@ -167,9 +166,11 @@ namespace UpLive.Mvc.SlgSalesGoal
         /// <param name="newId">the id of the newly inserted row</param>
         private void insertCallback(Object newId)
         {
-            // The id is stored locally before listeners are told, so they see a saved row; a null
-            // result throws here and a non-integer text throws a FormatException, so no event is
-            // raised either way.
+            // The id is stored locally before listeners are told, so they see a saved row; a result
+            // that is no positive integer (no answer, an error code) returns here, so nothing is
+            // stored or raised.
+            if (!(newId is int) || (int)newId <= 0)
+                return;
             model.slgId = int.Parse(newId.ToString());
             Model.insert(model);
             if(onInserted != null)

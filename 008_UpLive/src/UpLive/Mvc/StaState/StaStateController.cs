@@ -108,7 +108,9 @@ namespace UpLive.Mvc.StaState
 		private void insertCallback (object id)
 		{
 			// Stores the server-assigned id locally before onInserted fires, so handlers see the
-			// saved model. A reply that is not an integer throws before anything is stored.
+			// saved model. A reply that is no positive integer returns before anything is stored.
+			if (!(id is int) || (int)id <= 0)
+				return;
 			model.staId = int.Parse(id.ToString());
 			Model.insert (model);
 			if (onInserted != null)

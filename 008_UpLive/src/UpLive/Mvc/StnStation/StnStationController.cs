@@ -125,7 +125,9 @@ namespace UpLive.Mvc.StnStation
         /// </summary>
         private void insertCallback(object id)
         {
-            // Throws on a null or non-integer result, before storing.
+            // Returns on a result that is no positive integer, before storing.
+            if (!(id is int) || (int)id <= 0)
+                return;
             model.stnId		    = int.Parse(id.ToString());
             Model.insert(model);
 

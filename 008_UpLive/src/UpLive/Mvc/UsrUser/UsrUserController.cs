@@ -185,6 +185,8 @@ namespace UpLive.Mvc.UsrUser
 		}
 		private     void insertCallback(Object id)
 		{
+			if (!(id is int) || (int)id <= 0)
+				return;
 			model.usrId = int.Parse(id.ToString());
 			Model.insert(model);
 			
