@@ -154,11 +154,16 @@ namespace UpLive.Mvc.SpvSupervisor
         #region callbacks
         #region delete
         /// <summary>
-        /// A flag of zero or below is treated as failure and is not announced. The local row is not
-        /// removed here.
+        /// A flag of zero or below is treated as failure and is not announced. On success the local
+        /// row is removed from the cache and the database.
         /// </summary>
         private void deleteCallback(int successFlag)
         {
+            if (successFlag > 0)
+            {
+                Model.delete(model);
+                model.delete();
+            }
             if (successFlag > 0 && onDeleted != null)
                 onDeleted(successFlag);
         }

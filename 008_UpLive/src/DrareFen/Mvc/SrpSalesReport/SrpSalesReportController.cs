@@ -147,10 +147,15 @@ namespace UpLive.Mvc.SrpSalesReport
         #region callbacks
         #region delete
         /// <summary>
-        /// Only a positive flag is announced. The local row is not removed here.
+        /// Only a positive flag is announced, after the local row is removed.
         /// </summary>
         private void deleteCallback(int successFlag)
         {
+            if (successFlag > 0)
+            {
+                Model.delete(model);
+                model.delete();
+            }
             if (successFlag > 0 && onDeleted != null)
                 onDeleted(successFlag);
         }

@@ -126,6 +126,8 @@ namespace UpLive.Mvc.VlrValueRange
 		{
 			if (successFlag > 0)
 			{
+				telneza.data.model.Model.delete(model);
+				model.delete();
 				if (onDeleted != null)
 					onDeleted(successFlag);
 			}

@@ -119,6 +119,11 @@ namespace UpLive.Mvc.AreArea
         /// </summary>
         private void deleteCallback(int successFlag)
         {
+            if (successFlag > 0)
+            {
+                Model.delete(model);
+                model.delete();
+            }
             if (successFlag > 0 && AreAreaController.onDeleted != null)
             {
                 AreAreaController.onDeleted.Invoke(successFlag);

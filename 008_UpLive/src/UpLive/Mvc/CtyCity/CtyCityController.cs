@@ -115,6 +115,11 @@ namespace UpLive.Mvc.CtyCity
 
         private void deleteCallback(int successFlag)
         {
+            if (successFlag > 0)
+            {
+                Model.delete(model);
+                model.delete();
+            }
             if (successFlag > 0 && CtyCityController.onDeleted != null)
             {
                 CtyCityController.onDeleted.Invoke(successFlag);

@@ -157,6 +157,11 @@ namespace UpLive.Mvc.LctLocation
 		/// <param name="successFlag">0 (zero) if the delete was unsuccessful and 1 (one) if it was.</param>
 		private void deleteCallback(int successFlag)
 		{
+			if (successFlag > 0)
+			{
+				Model.delete(model);
+				model.delete();
+			}
 			// Only a positive flag raises onDeleted. A failed delete raises nothing.
 			if(successFlag > 0 && onDeleted != null)
 				onDeleted (successFlag);

@@ -147,6 +147,11 @@ namespace UpLive.Mvc.LgnLogin
 
 		private void deleteCallback(int successFlag)
 		{
+			if (successFlag > 0)
+			{
+				Model.delete(model);
+				model.delete();
+			}
 			// A flag of zero or less raises no event, so listeners hear only of success.
 			if (successFlag > 0 && onDeleted != null)
 			{

@@ -120,6 +120,8 @@ namespace UpLive.Mvc.ParParameter
         {
             if(successFlag > 0)
             {
+                Model.delete(model);
+                model.delete();
                 if(onDeleted != null)
                     onDeleted(successFlag);
             }

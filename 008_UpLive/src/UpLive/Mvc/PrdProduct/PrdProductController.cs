@@ -116,6 +116,10 @@ namespace UpLive.Mvc.PrdProduct {
 		/// silent.
 		/// </summary>
 		private void deleteCallback(int successFlag) {
+	        if (successFlag > 0) {
+	            Model.delete(model);
+	            model.delete();
+	        }
 	        if (successFlag > 0 && onDeleted != null) {
 	            onDeleted(successFlag);
 	        }

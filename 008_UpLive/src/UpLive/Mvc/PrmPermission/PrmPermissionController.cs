@@ -114,6 +114,10 @@ namespace UpLive.Mvc.PrmPermission {
 		/// A zero or negative server result raises nothing.
 		/// </summary>
 		private void deleteCallback(int successFlag) {
+	        if (successFlag > 0) {
+	            Model.delete(model);
+	            model.delete();
+	        }
 	        if (successFlag > 0 && onDeleted != null) {
 	            onDeleted(successFlag);
 	        }

@@ -114,6 +114,11 @@ namespace UpLive.Mvc.RegRegion
         private void deleteCallback(int successFlag)
         {
             if (successFlag > 0)
+            {
+                Model.delete(model);
+                model.delete();
+            }
+            if (successFlag > 0)
                 if (onDeleted != null)
                     onDeleted(successFlag);
         }

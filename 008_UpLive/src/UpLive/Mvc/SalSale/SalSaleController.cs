@@ -145,6 +145,11 @@ public class SalSaleController
     }
     private void deleteCallback(int successFlag)
     {
+        if (successFlag > 0)
+        {
+            Model.delete(model);
+            model.delete();
+        }
         // Subscribers hear only about success (a flag above zero). A zero or negative result is
         // dropped silently.
         if (successFlag > 0 && onDeleted != null)

@@ -136,6 +136,11 @@ namespace UpLive.Mvc.SbpSubproduct
 		/// </summary>
 		private void deleteCallback(int successFlag)
 		{
+			if (successFlag > 0)
+			{
+				Model.delete(model);
+				model.delete();
+			}
 			if (successFlag > 0 && onDeleted != null)
 				onDeleted(successFlag);
 		}

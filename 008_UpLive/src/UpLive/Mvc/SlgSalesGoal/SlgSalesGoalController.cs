@@ -103,8 +103,8 @@ namespace UpLive.Mvc.SlgSalesGoal
         /// <summary>asynchronously deletes the current model from the server</summary>
         public async void delete()
         {
-            // The server is sent only the key, and the local row is not removed here; a listener
-            // has to do that if needed.
+            // The server is sent only the key; deleteCallback removes the local row once the
+            // server confirms.
             var _returnCode = await ConnectionManagerAction.Call(SLG_DELETE, new object[] { model.slgId });
             var _callback = new ValmeNia.RequestCallback(_returnCode);
             // Handlers run only when this flag is above zero, so a zero or negative result ends
@@ -157,6 +157,11 @@ namespace UpLive.Mvc.SlgSalesGoal
         /// <summary>callback for the delete operation</summary>
         private void deleteCallback(int successFlag)
         {
+            if (successFlag > 0)
+            {
+                Model.delete(model);
+                model.delete();
+            }
             if(successFlag > 0 && onDeleted != null)
             {
                 onDeleted(successFlag);

@@ -102,6 +102,10 @@ namespace UpLive.Mvc.StaState
 		/// event.
 		/// </summary>
 		private void deleteCallback(int successFlag){
+			if (successFlag > 0) {
+				Model.delete(model);
+				model.delete();
+			}
 			if (successFlag > 0 && onDeleted != null)
 				onDeleted(successFlag);
 		}

@@ -114,6 +114,11 @@ namespace UpLive.Mvc.StnStation
 		}
         private void deleteCallback(int successFlag)
         {
+            if (successFlag > 0)
+            {
+                Model.delete(model);
+                model.delete();
+            }
             // Only a positive flag raises onDeleted.
             if (successFlag > 0)
                 if (onDeleted != null)

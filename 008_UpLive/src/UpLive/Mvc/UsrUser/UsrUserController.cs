@@ -180,6 +180,11 @@ namespace UpLive.Mvc.UsrUser
         #region CALLBACKS
         private     void deleteCallback(int successFlag)
 		{
+            if (successFlag > 0)
+            {
+                Model.delete(model);
+                model.delete();
+            }
             if (successFlag > 0 && onDeleted != null)
 				onDeleted(successFlag);
 		}
