@@ -117,8 +117,8 @@ namespace UpLive.Mvc.LctLocation
 		public async void insert()
 		{
 		    // Null coordinates are sent as "0". A null timestamp is sent as null, and otherwise as
-		    // an unpadded date; 5 March 2024 becomes "2024-3-5". The time of day is not sent.
-		    var request 		= await ConnectionManagerAction.Call(LCT_INSERT, new object[] { model.usrId, model.lctLatitude != null ? model.lctLatitude.Value.formatDecimalToServer () : "0", model.lctLongitude != null ? model.lctLongitude.Value.formatDecimalToServer () : "0", model.lctTimestamp != null ? model.lctTimestamp.Value.ToString ("yyyy-M-d") : null }, HTTP_VERB.POST, false);
+		    // an unpadded date with the time; 5 March 2024 at 9:07 becomes "2024-3-5 09:07:00".
+		    var request 		= await ConnectionManagerAction.Call(LCT_INSERT, new object[] { model.usrId, model.lctLatitude != null ? model.lctLatitude.Value.formatDecimalToServer () : "0", model.lctLongitude != null ? model.lctLongitude.Value.formatDecimalToServer () : "0", model.lctTimestamp != null ? model.lctTimestamp.Value.ToString ("yyyy-M-d HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) : null }, HTTP_VERB.POST, false);
 		    var requestData 	= new RequestCallback(request);
 
 		    var id 				= requestData.GetResult<object>();
@@ -128,7 +128,7 @@ namespace UpLive.Mvc.LctLocation
 		public async void update()
 		{
 		    // The argument order matches insert, with lctId prepended.
-		    var request 		= await ConnectionManagerAction.Call(LCT_UPDATE, new object[] { model.lctId, model.usrId, model.lctLatitude != null ? model.lctLatitude.Value.formatDecimalToServer () : "0", model.lctLongitude != null ? model.lctLongitude.Value.formatDecimalToServer () : "0", model.lctTimestamp != null ? model.lctTimestamp.Value.ToString ("yyyy-M-d") : null }, HTTP_VERB.POST, false);
+		    var request 		= await ConnectionManagerAction.Call(LCT_UPDATE, new object[] { model.lctId, model.usrId, model.lctLatitude != null ? model.lctLatitude.Value.formatDecimalToServer () : "0", model.lctLongitude != null ? model.lctLongitude.Value.formatDecimalToServer () : "0", model.lctTimestamp != null ? model.lctTimestamp.Value.ToString ("yyyy-M-d HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) : null }, HTTP_VERB.POST, false);
 		    var requestData 	= new RequestCallback(request);
 
 		    var flag 			= requestData.GetResult<int>();

@@ -95,13 +95,13 @@ public class SalSaleController
     {
         // The field order must match what the server expects for insert. It is the same as in
         // update but without salId, which the server assigns.
-        RequestCallback rcReturn = new RequestCallback(await ConnectionManagerAction.Call(SAL_INSERT, new object[] { model.usrId, model.usrSupervisor, model.stnId, model.sbpId, model.vlrId, model.salDdd, model.salNumber, model.salDate.HasValue ? model.salDate.Value.ToString("yyyy-M-d") : null, model.salYear, model.salMonth, model.salTimestamp.HasValue ? model.salTimestamp.Value.ToString("yyyy-M-d") : null }, RequestData.HTTP_VERB.POST, false));
+        RequestCallback rcReturn = new RequestCallback(await ConnectionManagerAction.Call(SAL_INSERT, new object[] { model.usrId, model.usrSupervisor, model.stnId, model.sbpId, model.vlrId, model.salDdd, model.salNumber, model.salDate.HasValue ? model.salDate.Value.ToString("yyyy-M-d") : null, model.salYear, model.salMonth, model.salTimestamp.HasValue ? model.salTimestamp.Value.ToString("yyyy-M-d HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) : null }, RequestData.HTTP_VERB.POST, false));
         object oNewId = rcReturn.GetResult<object>();
          insertCallback(oNewId);
     }
 	public async void update()
 	{
-        RequestCallback rcReturn = new RequestCallback(await ConnectionManagerAction.Call(SAL_UPDATE, new object[] { model.salId, model.usrId, model.usrSupervisor, model.stnId, model.sbpId, model.vlrId, model.salDdd, model.salNumber, model.salDate.HasValue ? model.salDate.Value.ToString("yyyy-M-d") : null, model.salYear, model.salMonth, model.salTimestamp.HasValue ? model.salTimestamp.Value.ToString("yyyy-M-d") : null }, RequestData.HTTP_VERB.POST, false));
+        RequestCallback rcReturn = new RequestCallback(await ConnectionManagerAction.Call(SAL_UPDATE, new object[] { model.salId, model.usrId, model.usrSupervisor, model.stnId, model.sbpId, model.vlrId, model.salDdd, model.salNumber, model.salDate.HasValue ? model.salDate.Value.ToString("yyyy-M-d") : null, model.salYear, model.salMonth, model.salTimestamp.HasValue ? model.salTimestamp.Value.ToString("yyyy-M-d HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) : null }, RequestData.HTTP_VERB.POST, false));
         int iSuccessFlag = rcReturn.GetResult<int>();
          updateCallback(iSuccessFlag);
     }
