@@ -429,7 +429,7 @@ namespace UpLive.Mvc.SpvSupervisor
         public static int sort(SpvSupervisorModel model_01, SpvSupervisorModel model_02)
         {
             if (model_01 == null)
-                return -1;
+                return model_02 == null ? 0 : -1;
             if (model_02 == null)
                 return 1;
             return model_01.ToString().CompareTo(model_02.ToString());

@@ -212,7 +212,7 @@ namespace UpLive.Mvc.VlrValueRange
 		public static int sort(VlrValueRangeModel model_01, VlrValueRangeModel model_02)
 		{
 			if (model_01 == null)
-				return -1;
+				return model_02 == null ? 0 : -1;
 			if (model_02 == null)
 				return 1;
 			return model_01.ToString().CompareTo(model_02.ToString());
@@ -223,10 +223,9 @@ namespace UpLive.Mvc.VlrValueRange
 		#endregion
 		#region override methods
 		/// <summary>
-		/// Returns null when vlrRange is null, so callers comparing with ToString() get a
-		/// NullReferenceException.
+		/// Returns an empty text when vlrRange is null.
 		/// </summary>
-		public override string ToString() { try { return vlrRange; } catch (Exception) { } return base.ToString(); }
+		public override string ToString() { try { return vlrRange ?? string.Empty; } catch (Exception) { } return base.ToString(); }
 		public int CompareTo(IModelObject compare) { return (compare == null)? 1 : ToString().CompareTo(compare.ToString()); }
 		public int CompareTo(Object compare) { return (compare == null)? 1 : ToString().CompareTo(compare.ToString()); }
 		#endregion override methods

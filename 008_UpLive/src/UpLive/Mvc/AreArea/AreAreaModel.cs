@@ -212,11 +212,11 @@ namespace UpLive.Mvc.AreArea
         }
 
         /// <summary>
-        /// Orders null models first, then by name; ToString returns areName, which may be null and
-        /// would throw in CompareTo.
+        /// Orders null models first, then by name; ToString returns areName, empty when it is
+        /// null.
         /// </summary>
         public static int sort(AreAreaModel model_01, AreAreaModel model_02) {
-            if (model_01 == null) return -1;
+            if (model_01 == null) return model_02 == null ? 0 : -1;
             if (model_02 == null) return 1;
             return model_01.ToString().CompareTo(model_02.ToString());
         }
@@ -227,7 +227,7 @@ namespace UpLive.Mvc.AreArea
         /// <summary>
         /// The display and sort key is the area name, which may be null.
         /// </summary>
-        public override String ToString() { return this.areName; }
+        public override String ToString() { return this.areName ?? string.Empty; }
         public int CompareTo(IModelObject compare) { if (compare == null) return 1; return this.ToString().CompareTo(compare.ToString()); }
         public int CompareTo(object compare) { if (compare == null) return 1; return this.ToString().CompareTo(compare.ToString()); }
     }

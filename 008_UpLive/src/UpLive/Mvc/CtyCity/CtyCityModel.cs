@@ -344,13 +344,13 @@ namespace UpLive.Mvc.CtyCity
             return true;
         }
         /// <summary>
-        /// Null sorts before any value, and two nulls give -1. Otherwise the order follows
+        /// Null sorts before any value, and two nulls compare equal. Otherwise the order follows
         /// ToString, so cities with a ddd sort by that number as text ("11" before "9").
         /// </summary>
         public static int sort(CtyCityModel model_01, CtyCityModel model_02)
         {
             if(model_01 == null)
-                return -1;
+                return model_02 == null ? 0 : -1;
 
             if(model_02 == null)
                 return 1;
@@ -370,7 +370,7 @@ namespace UpLive.Mvc.CtyCity
         {
             // Shows the ddd when one is set, otherwise the name; two cities sharing a ddd
             // therefore print and compare the same.
-            return cty_ddd == null ? cty_name : cty_ddd.Value.ToString();
+            return cty_ddd == null ? cty_name ?? string.Empty : cty_ddd.Value.ToString();
         }
         public int CompareTo(IModelObject compare)
         {

@@ -267,12 +267,12 @@ namespace UpLive.Mvc.HlyHolyday {
 			}
 		}
 		/// <summary>
-		/// A null first argument sorts first, even when both are null. Non-null models compare by
+		/// A null argument sorts first; two nulls compare equal. Non-null models compare by
 		/// ToString(), which here returns the type name, so any two non-null models compare as 0.
 		/// </summary>
 		public static int sort(HlyHolydayModel model_01, HlyHolydayModel model_02) {
 			if(model_01 == null)
-				return -1;
+				return model_02 == null ? 0 : -1;
 			if(model_02 == null)
 				return 1;
 			return model_01.ToString().CompareTo(model_02.ToString());

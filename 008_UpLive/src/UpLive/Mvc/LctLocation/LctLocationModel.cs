@@ -368,17 +368,15 @@ namespace UpLive.Mvc.LctLocation
         }
 
         /// <summary>
-        /// A null model sorts first. When both are null the result is -1, so the order is not
-        /// symmetric.
+        /// A null model sorts first; two nulls compare equal.
         /// </summary>
         public static int sort(LctLocationModel model_01, LctLocationModel model_02)
         {
             if (model_01 == null)
-                return -1;
+                return model_02 == null ? 0 : -1;
             if (model_02 == null)
                 return 1;
-            // Compares by user display text. ToString returns null when no user is resolved, which
-            // makes this call throw.
+            // Compares by user display text, empty when no user is resolved.
             return model_01.ToString().CompareTo(model_02.ToString());
         }
 
@@ -423,11 +421,11 @@ namespace UpLive.Mvc.LctLocation
         {
         }
         /// <summary>
-        /// Returns null, not an empty string, when usrIdObject is not set.
+        /// Returns an empty string when usrIdObject is not set.
         /// </summary>
         public override string ToString()
         {
-            return this.usrIdObject == null ? null : this.usrIdObject.ToString();
+            return this.usrIdObject == null ? string.Empty : this.usrIdObject.ToString();
         }
 
         #region IComparable
@@ -435,8 +433,6 @@ namespace UpLive.Mvc.LctLocation
         {
             if (compare == null)
                 return 1;
-            // Throws NullReferenceException when this model has no resolved user, because ToString
-            // then returns null.
             return this.ToString().CompareTo(compare.ToString());
 		}
 

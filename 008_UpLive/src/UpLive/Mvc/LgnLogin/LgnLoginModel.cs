@@ -291,10 +291,10 @@ namespace UpLive.Mvc.LgnLogin
 		//////////////////////////////////////////////////////////////////////////////////////////////////////////////////////
 		public static int sort(LgnLoginModel model_01, LgnLoginModel model_02)
 		{
-			// Two nulls give -1 both ways round, so nulls are not ordered consistently.
+			// A null sorts first; two nulls compare equal.
 			if (model_01 == null)
 			{
-				return -1;
+				return model_02 == null ? 0 : -1;
 			}
 
 			if (model_02 == null)

@@ -236,7 +236,7 @@ namespace UpLive.Mvc.ParParameter
         public static int sort(ParParameterModel model_01, ParParameterModel model_02)
         {
             if (model_01 == null)
-                return -1;
+                return model_02 == null ? 0 : -1;
 
             if (model_02 == null)
                 return 1;

@@ -184,12 +184,12 @@ namespace UpLive.Mvc.PrdProduct {
 
 		#region sorts
 		public static int sort(PrdProductModel model_01, PrdProductModel model_02) {
-			// A null first model sorts before anything, even another null.
-			if (model_01 == null) return-1;
+			// A null model sorts before anything; two nulls compare equal.
+			if (model_01 == null) return model_02 == null ? 0 : -1;
 			if (model_02 == null) return 1;
 			
-			// Names are compared with the current culture; a null name on the first model throws
-			// here.
+			// Names are compared with the current culture; a null name compares as an empty
+			// text.
 			return model_01.ToString().CompareTo(model_02.ToString());
 		}
 		#endregion
@@ -204,11 +204,11 @@ namespace UpLive.Mvc.PrdProduct {
 
 		#region overrides
 		/// <summary>
-		/// Sorting and comparing depend on this text, so records with a null name cannot be the
-		/// receiver of CompareTo.
+		/// Sorting and comparing depend on this text; a record with a null name gives an empty
+		/// text.
 		/// </summary>
 		public override string ToString() {
-			return prdName;
+			return prdName ?? string.Empty;
 		}
 		
 		public int CompareTo(IModelObject compare) {

@@ -181,7 +181,7 @@ namespace UpLive.Mvc.PrmPermission {
 
 		#region sorts
 		public static int sort(PrmPermissionModel model_01, PrmPermissionModel model_02) {
-			if (model_01 == null) return-1;
+			if (model_01 == null) return model_02 == null ? 0 : -1;
 			if (model_02 == null) return 1;
 			
 			// Because ToString returns the type name, every permission compares equal here.

@@ -254,12 +254,12 @@ namespace UpLive.Mvc.RegRegion
 		}
         
 		/// <summary>
-		/// Null sorts first; when both are null the result is -1, not 0.
+		/// Null sorts first; two nulls compare equal.
 		/// </summary>
 		public static int sort(RegRegionModel model_01, RegRegionModel model_02)
 		{
 			if (model_01 == null)
-				return -1;
+				return model_02 == null ? 0 : -1;
 			if (model_02 == null)
 				return 1;
 
@@ -275,7 +275,7 @@ namespace UpLive.Mvc.RegRegion
 
 		public override string ToString()
 		{
-            return regName;
+            return regName ?? string.Empty;
 		}
 
 		public int CompareTo(IModelObject compare)

@@ -640,9 +640,9 @@ namespace UpLive.Mvc.SalSale
 		/// <param name="model_02">Model_02.</param>
 		public static int sort (SalSaleModel model_01, SalSaleModel model_02)
 		{
-			// A null model sorts before anything; two nulls return -1 rather than 0.
+			// A null model sorts before anything; two nulls compare equal.
 			if (model_01 == null)
-				return -1;
+				return model_02 == null ? 0 : -1;
 			if (model_02 == null)
 				return 1;
 
@@ -665,10 +665,10 @@ namespace UpLive.Mvc.SalSale
 		{
 			// Shows the sale as product name, area code in parentheses, then the number with a
 			// dash before its last four digits, e.g. salDdd 11 and number "987654321" give
-			// "<product> (11) 98765-4321". Needs sbpIdObject and its prdIdObject resolved and
-			// salNumber not null; otherwise this throws, and so do sort and both CompareTo
-			// methods, which all compare by this text.
-			return string.Format ("{0} ({1}) {2}", sbpIdObject.prdIdObject.prdName, salDdd, salNumber.Insert (salNumber.Length - 4, "-"));
+			// "<product> (11) 98765-4321". The product is left empty when sbpIdObject or its
+			// prdIdObject is not resolved, and a number shorter than four digits has no dash;
+			// sort and both CompareTo methods compare by this text.
+			return string.Format ("{0} ({1}) {2}", sbpIdObject?.prdIdObject?.prdName, salDdd, salNumber == null || salNumber.Length < 4 ? salNumber : salNumber.Insert (salNumber.Length - 4, "-"));
 		}
 		#region "IComparable<IModelObject> Implementation"
 		/// <summary>

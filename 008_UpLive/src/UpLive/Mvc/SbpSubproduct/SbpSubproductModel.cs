@@ -268,12 +268,12 @@ namespace UpLive.Mvc.SbpSubproduct
 	#region private helpers
 		
 		/// <summary>
-		/// A null first argument sorts before anything, even another null.
+		/// A null argument sorts before anything; two nulls compare equal.
 		/// </summary>
 		public static int sort(SbpSubproductModel model_01, SbpSubproductModel model_02)
 		{
 			if (model_01 == null)
-				return -1;
+				return model_02 == null ? 0 : -1;
 			if (model_02 == null)
 				return 1;
 	
@@ -293,12 +293,11 @@ namespace UpLive.Mvc.SbpSubproduct
 	#region overrides
 
 		/// <summary>
-		/// The name is used for sorting and comparing, so a model with no name makes CompareTo
-		/// throw.
+		/// The name is used for sorting and comparing; a model with no name gives an empty text.
 		/// </summary>
 		public override string ToString()
 		{
-			return sbpName;
+			return sbpName ?? string.Empty;
 		}
 
 		public int CompareTo(IModelObject compare)

@@ -453,10 +453,10 @@ namespace UpLive.Mvc.SlgSalesGoal
         /// <summary>a default static method to sort by 'toString'</summary>
         public static int sort(SlgSalesGoalModel model_01, SlgSalesGoalModel model_02)
         {
-            // When both are null this returns -1, so the order is not symmetric for two nulls.
+            // A null sorts first; two nulls compare equal.
             if (model_01 == null)
             {
-                return -1;
+                return model_02 == null ? 0 : -1;
             }
             if (model_02 == null)
             {

@@ -534,14 +534,14 @@ namespace UpLive.Mvc.SrpSalesReport
 			}
 		}
 		/// <summary>
-		/// Null sorts before non-null. Two nulls return -1 both ways, which is not symmetric.
+		/// Null sorts before non-null, and two nulls compare equal.
 		/// Non-null records compare by ToString, which gives the type name, so they all compare
 		/// equal.
 		/// </summary>
 		public static int sort(SrpSalesReportModel model_01, SrpSalesReportModel model_02)
 		{
 			if (model_01 == null)
-				return -1;
+				return model_02 == null ? 0 : -1;
 			if (model_02 == null)
 				return 1;
 			

@@ -269,12 +269,12 @@ namespace UpLive.Mvc.StaState
 		}
         
 		/// <summary>
-		/// A null first argument sorts first, even when both are null.
+		/// A null argument sorts first; two nulls compare equal.
 		/// </summary>
 		public static int sort(StaStateModel model_01, StaStateModel model_02)
 		{
 			if (model_01 == null)
-				return -1;
+				return model_02 == null ? 0 : -1;
 			if (model_02 == null)
 				return 1;
 

@@ -378,7 +378,7 @@ namespace UpLive.Mvc.UsrUser
 		public static int sort(UsrUserModel model_01, UsrUserModel model_02)
 		{
 			if (model_01 == null)
-				return -1;
+				return model_02 == null ? 0 : -1;
 			if (model_02 == null)
 				return 1;
 
@@ -398,7 +398,7 @@ namespace UpLive.Mvc.UsrUser
 		#region Inherited Methods
 		public override string ToString()
 		{
-			return usrName;
+			return usrName ?? string.Empty;
 		}
 		#region IComparable
 		public int CompareTo(IModelObject compare)
