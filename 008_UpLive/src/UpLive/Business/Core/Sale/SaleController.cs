@@ -27,12 +27,15 @@ namespace UpLive.Business.Core.Sale
         public static Dictionary<int, int> SalesReportPerSupervisor;
 
         /// <summary>
-        /// SalesReportPerDate, SalesReportPerProduct and FilteredSales are not reset here, so after
-        /// a failed load they still hold the counts of the last successful load or filter.
+        /// Resets every list and count, so after a failed load none holds the previous period's
+        /// data.
         /// </summary>
         private static void ClearData()
         {
             Sales = null;
+            FilteredSales = null;
+            SalesReportPerDate = null;
+            SalesReportPerProduct = null;
             SalesReportPerSupervisor = null;
             SalesReportPerSubproduct = null;
             SalesReportPerPromoter = null;
@@ -49,7 +52,7 @@ namespace UpLive.Business.Core.Sale
             DateTime? from,
             DateTime? to)
         {
-            // Clearing first means a failed or null response leaves Sales and most report maps
+            // Clearing first means a failed or null response leaves Sales and the report maps
             // null instead of showing the previous period's data.
             ClearData();
 
