@@ -197,6 +197,8 @@ namespace UpLive.Mvc.UsrUser
 					onChangedUsrLogin(this, EventArgs.Empty);
 			}
 		}
+		// Not stored on the device: the password stays in memory only and its column is left empty.
+		[Ignore]
 		public String usr_password
 		{
 			get { return usrPassword; }
