@@ -154,11 +154,16 @@ namespace UpLive.Mvc.SpvSupervisor
         #region callbacks
         #region delete
         /// <summary>
-        /// A flag of zero or below is treated as failure and is not announced. The local row is not
-        /// removed here.
+        /// A flag of zero or below is treated as failure and is not announced. On success the local
+        /// row is removed from the cache and the database.
         /// </summary>
         private void deleteCallback(int successFlag)
         {
+            if (successFlag > 0)
+            {
+                Model.delete(model);
+                model.delete();
+            }
             if (successFlag > 0 && onDeleted != null)
                 onDeleted(successFlag);
         }
@@ -166,11 +171,13 @@ namespace UpLive.Mvc.SpvSupervisor
         #region insert
         /// <summary>
         /// The order matters. The id must be set before Model.insert, or the local row would be
-        /// stored without its key. A null or non-numeric id throws before anything is stored or
-        /// announced.
+        /// stored without its key. An id that is no positive integer returns before anything is
+        /// stored or announced.
         /// </summary>
         private void insertCallback(object id)
         {
+            if (!(id is int) || (int)id <= 0)
+                return;
             model.spvId = int.Parse(id.ToString());
             Model.insert(model);
             if (onInserted != null)

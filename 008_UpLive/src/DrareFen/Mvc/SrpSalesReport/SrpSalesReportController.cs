@@ -147,21 +147,28 @@ namespace UpLive.Mvc.SrpSalesReport
         #region callbacks
         #region delete
         /// <summary>
-        /// Only a positive flag is announced. The local row is not removed here.
+        /// Only a positive flag is announced, after the local row is removed.
         /// </summary>
         private void deleteCallback(int successFlag)
         {
+            if (successFlag > 0)
+            {
+                Model.delete(model);
+                model.delete();
+            }
             if (successFlag > 0 && onDeleted != null)
                 onDeleted(successFlag);
         }
         #endregion
         #region insert
         /// <summary>
-        /// The id is assigned before Model.insert so the local row is saved with its server key. A
-        /// null id throws before anything is stored or announced.
+        /// The id is assigned before Model.insert so the local row is saved with its server key. An
+        /// id that is no positive integer returns before anything is stored or announced.
         /// </summary>
         private void insertCallback(object id)
         {
+            if (!(id is int) || (int)id <= 0)
+                return;
             model.srpId = int.Parse(id.ToString());
             Model.insert(model);
             if (onInserted != null)

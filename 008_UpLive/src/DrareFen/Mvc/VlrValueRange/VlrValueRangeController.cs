@@ -126,6 +126,8 @@ namespace UpLive.Mvc.VlrValueRange
 		{
 			if (successFlag > 0)
 			{
+				telneza.data.model.Model.delete(model);
+				model.delete();
 				if (onDeleted != null)
 					onDeleted(successFlag);
 			}
@@ -135,6 +137,8 @@ namespace UpLive.Mvc.VlrValueRange
 		{
 			// The local copy is written only after the server assigns the id, so SQLite never
 			// holds a row without a vlr_id.
+			if (!(id is int) || (int)id <= 0)
+				return;
 			model.vlrId = Int32.Parse(id.ToString());
 			telneza.data.model.Model.insert(model);
 			if (onInserted != null)

@@ -117,8 +117,8 @@ namespace UpLive.Mvc.LctLocation
 		public async void insert()
 		{
 		    // Null coordinates are sent as "0". A null timestamp is sent as null, and otherwise as
-		    // an unpadded date; 5 March 2024 becomes "2024-3-5". The time of day is not sent.
-		    var request 		= await ConnectionManagerAction.Call(LCT_INSERT, new object[] { model.usrId, model.lctLatitude != null ? model.lctLatitude.Value.formatDecimalToServer () : "0", model.lctLongitude != null ? model.lctLongitude.Value.formatDecimalToServer () : "0", model.lctTimestamp != null ? model.lctTimestamp.Value.ToString ("yyyy-M-d") : null }, HTTP_VERB.POST, false);
+		    // an unpadded date with the time; 5 March 2024 at 9:07 becomes "2024-3-5 09:07:00".
+		    var request 		= await ConnectionManagerAction.Call(LCT_INSERT, new object[] { model.usrId, model.lctLatitude != null ? model.lctLatitude.Value.formatDecimalToServer () : "0", model.lctLongitude != null ? model.lctLongitude.Value.formatDecimalToServer () : "0", model.lctTimestamp != null ? model.lctTimestamp.Value.ToString ("yyyy-M-d HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) : null }, HTTP_VERB.POST, false);
 		    var requestData 	= new RequestCallback(request);
 
 		    var id 				= requestData.GetResult<object>();
@@ -128,7 +128,7 @@ namespace UpLive.Mvc.LctLocation
 		public async void update()
 		{
 		    // The argument order matches insert, with lctId prepended.
-		    var request 		= await ConnectionManagerAction.Call(LCT_UPDATE, new object[] { model.lctId, model.usrId, model.lctLatitude != null ? model.lctLatitude.Value.formatDecimalToServer () : "0", model.lctLongitude != null ? model.lctLongitude.Value.formatDecimalToServer () : "0", model.lctTimestamp != null ? model.lctTimestamp.Value.ToString ("yyyy-M-d") : null }, HTTP_VERB.POST, false);
+		    var request 		= await ConnectionManagerAction.Call(LCT_UPDATE, new object[] { model.lctId, model.usrId, model.lctLatitude != null ? model.lctLatitude.Value.formatDecimalToServer () : "0", model.lctLongitude != null ? model.lctLongitude.Value.formatDecimalToServer () : "0", model.lctTimestamp != null ? model.lctTimestamp.Value.ToString ("yyyy-M-d HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) : null }, HTTP_VERB.POST, false);
 		    var requestData 	= new RequestCallback(request);
 
 		    var flag 			= requestData.GetResult<int>();
@@ -157,6 +157,11 @@ namespace UpLive.Mvc.LctLocation
 		/// <param name="successFlag">0 (zero) if the delete was unsuccessful and 1 (one) if it was.</param>
 		private void deleteCallback(int successFlag)
 		{
+			if (successFlag > 0)
+			{
+				Model.delete(model);
+				model.delete();
+			}
 			// Only a positive flag raises onDeleted. A failed delete raises nothing.
 			if(successFlag > 0 && onDeleted != null)
 				onDeleted (successFlag);
@@ -169,8 +174,10 @@ namespace UpLive.Mvc.LctLocation
 		private void insertCallback(object id)
 		{
 			// The server's new id is written into the model before it is stored locally, so the
-			// local row carries the server key. onInserted is raised whatever the id, while
-			// int.Parse throws on a non-numeric result before anything is stored.
+			// local row carries the server key. A result that is no positive integer returns
+			// before anything is stored or raised.
+			if (!(id is int) || (int)id <= 0)
+				return;
 			model.lctId = int.Parse(id.ToString());
 			Model.insert(model);
 

@@ -147,6 +147,11 @@ namespace UpLive.Mvc.LgnLogin
 
 		private void deleteCallback(int successFlag)
 		{
+			if (successFlag > 0)
+			{
+				Model.delete(model);
+				model.delete();
+			}
 			// A flag of zero or less raises no event, so listeners hear only of success.
 			if (successFlag > 0 && onDeleted != null)
 			{
@@ -156,8 +161,10 @@ namespace UpLive.Mvc.LgnLogin
 
 		private void insertCallback(object id)
 		{
-			// The returned id is parsed as an int before the local save, so a non-numeric reply
-			// throws and nothing is stored or raised.
+			// Only a positive id is taken before the local save; any other reply returns and
+			// nothing is stored or raised.
+			if (!(id is int) || (int)id <= 0)
+				return;
 			model.lgnId = int.Parse(id.ToString());
 			Model.insert(model);
 

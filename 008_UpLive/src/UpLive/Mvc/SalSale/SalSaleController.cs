@@ -95,13 +95,13 @@ public class SalSaleController
     {
         // The field order must match what the server expects for insert. It is the same as in
         // update but without salId, which the server assigns.
-        RequestCallback rcReturn = new RequestCallback(await ConnectionManagerAction.Call(SAL_INSERT, new object[] { model.usrId, model.usrSupervisor, model.stnId, model.sbpId, model.vlrId, model.salDdd, model.salNumber, model.salDate.HasValue ? model.salDate.Value.ToString("yyyy-M-d") : null, model.salYear, model.salMonth, model.salTimestamp.HasValue ? model.salTimestamp.Value.ToString("yyyy-M-d") : null }, RequestData.HTTP_VERB.POST, false));
+        RequestCallback rcReturn = new RequestCallback(await ConnectionManagerAction.Call(SAL_INSERT, new object[] { model.usrId, model.usrSupervisor, model.stnId, model.sbpId, model.vlrId, model.salDdd, model.salNumber, model.salDate.HasValue ? model.salDate.Value.ToString("yyyy-M-d") : null, model.salYear, model.salMonth, model.salTimestamp.HasValue ? model.salTimestamp.Value.ToString("yyyy-M-d HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) : null }, RequestData.HTTP_VERB.POST, false));
         object oNewId = rcReturn.GetResult<object>();
          insertCallback(oNewId);
     }
 	public async void update()
 	{
-        RequestCallback rcReturn = new RequestCallback(await ConnectionManagerAction.Call(SAL_UPDATE, new object[] { model.salId, model.usrId, model.usrSupervisor, model.stnId, model.sbpId, model.vlrId, model.salDdd, model.salNumber, model.salDate.HasValue ? model.salDate.Value.ToString("yyyy-M-d") : null, model.salYear, model.salMonth, model.salTimestamp.HasValue ? model.salTimestamp.Value.ToString("yyyy-M-d") : null }, RequestData.HTTP_VERB.POST, false));
+        RequestCallback rcReturn = new RequestCallback(await ConnectionManagerAction.Call(SAL_UPDATE, new object[] { model.salId, model.usrId, model.usrSupervisor, model.stnId, model.sbpId, model.vlrId, model.salDdd, model.salNumber, model.salDate.HasValue ? model.salDate.Value.ToString("yyyy-M-d") : null, model.salYear, model.salMonth, model.salTimestamp.HasValue ? model.salTimestamp.Value.ToString("yyyy-M-d HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) : null }, RequestData.HTTP_VERB.POST, false));
         int iSuccessFlag = rcReturn.GetResult<int>();
          updateCallback(iSuccessFlag);
     }
@@ -145,6 +145,11 @@ public class SalSaleController
     }
     private void deleteCallback(int successFlag)
     {
+        if (successFlag > 0)
+        {
+            Model.delete(model);
+            model.delete();
+        }
         // Subscribers hear only about success (a flag above zero). A zero or negative result is
         // dropped silently.
         if (successFlag > 0 && onDeleted != null)
@@ -152,8 +157,10 @@ public class SalSaleController
     }
     private void insertCallback(Object id)
     {
-        // The returned id must parse as an int. Otherwise this throws inside an async void call,
-        // and the record is neither stored nor announced.
+        // Only a positive id is a new key; an error code or any other answer leaves the record
+        // neither stored nor announced.
+        if (!(id is int) || (int)id <= 0)
+            return;
         this.model.salId = int.Parse(id.ToString());
         // The record is stored locally only after the server returns an id, so the cache never
         // holds a sale without salId.

@@ -136,6 +136,11 @@ namespace UpLive.Mvc.SbpSubproduct
 		/// </summary>
 		private void deleteCallback(int successFlag)
 		{
+			if (successFlag > 0)
+			{
+				Model.delete(model);
+				model.delete();
+			}
 			if (successFlag > 0 && onDeleted != null)
 				onDeleted(successFlag);
 		}
@@ -146,6 +151,8 @@ namespace UpLive.Mvc.SbpSubproduct
 		/// </summary>
 		private void insertCallback(object id)
 		{
+			if (!(id is int) || (int)id <= 0)
+				return;
 			this.model.sbpId = int.Parse(id.ToString());
 			Model.insert(this.model);
 	

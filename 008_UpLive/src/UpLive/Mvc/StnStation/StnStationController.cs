@@ -114,6 +114,11 @@ namespace UpLive.Mvc.StnStation
 		}
         private void deleteCallback(int successFlag)
         {
+            if (successFlag > 0)
+            {
+                Model.delete(model);
+                model.delete();
+            }
             // Only a positive flag raises onDeleted.
             if (successFlag > 0)
                 if (onDeleted != null)
@@ -125,7 +130,9 @@ namespace UpLive.Mvc.StnStation
         /// </summary>
         private void insertCallback(object id)
         {
-            // Throws on a null or non-integer result, before storing.
+            // Returns on a result that is no positive integer, before storing.
+            if (!(id is int) || (int)id <= 0)
+                return;
             model.stnId		    = int.Parse(id.ToString());
             Model.insert(model);
 

@@ -180,11 +180,18 @@ namespace UpLive.Mvc.UsrUser
         #region CALLBACKS
         private     void deleteCallback(int successFlag)
 		{
+            if (successFlag > 0)
+            {
+                Model.delete(model);
+                model.delete();
+            }
             if (successFlag > 0 && onDeleted != null)
 				onDeleted(successFlag);
 		}
 		private     void insertCallback(Object id)
 		{
+			if (!(id is int) || (int)id <= 0)
+				return;
 			model.usrId = int.Parse(id.ToString());
 			Model.insert(model);
 			

@@ -197,6 +197,8 @@ namespace UpLive.Mvc.UsrUser
 					onChangedUsrLogin(this, EventArgs.Empty);
 			}
 		}
+		// Not stored on the device: the password stays in memory only and its column is left empty.
+		[Ignore]
 		public String usr_password
 		{
 			get { return usrPassword; }
@@ -378,7 +380,7 @@ namespace UpLive.Mvc.UsrUser
 		public static int sort(UsrUserModel model_01, UsrUserModel model_02)
 		{
 			if (model_01 == null)
-				return -1;
+				return model_02 == null ? 0 : -1;
 			if (model_02 == null)
 				return 1;
 
@@ -398,7 +400,7 @@ namespace UpLive.Mvc.UsrUser
 		#region Inherited Methods
 		public override string ToString()
 		{
-			return usrName;
+			return usrName ?? string.Empty;
 		}
 		#region IComparable
 		public int CompareTo(IModelObject compare)
