@@ -93,6 +93,21 @@ public class TeamTests
     }
 
     [Fact]
+    public void RankingTabTappedBeforeTheRankingArrivesIsShownOnceItArrives()
+    {
+        var phone = new TestPhone().Login("carlos", "2222");
+        phone.WaitFor("StackingBarSeries");
+        lock (TestPhone.Data.Sync)   // the server answers only when this is released
+        {
+            phone.Do(h => { h.Tap("menu"); h.Tap("Ranking dos Promotores"); });
+            phone.WaitFor("Recarga");
+            phone.Do(h => { h.Tap("Recarga"); h.Settle(500); });
+        }
+        var screen = phone.WaitFor("Bruno Alves\"\n      Label \"2\"");
+        Assert.True(screen.IndexOf("Bruno Alves") < screen.IndexOf("Ana Pereira"), screen);
+    }
+
+    [Fact]
     public void SupervisorMapShowsOwnPromotersAndAPromoterMovesHisPin()
     {
         new TestPhone("-23.6,-46.7").Login("ana", "4444").WaitFor("StackingBarSeries");
