@@ -77,6 +77,9 @@ namespace telneza.connectionManager.action
             }
             catch (Exception e)
             {
+                // Offline (connection refused, no network): the request throws instead of answering.
+                if (e.InnerException is HttpRequestException)
+                    return ConnectionManager.USER_OFFLINE.ToString();
                 return e.Message;
             }
         }
