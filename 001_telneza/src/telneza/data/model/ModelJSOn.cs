@@ -18,9 +18,8 @@ namespace telneza.data.model
         private object GetModels()
         {
             var type = Model.getTableModelType(table_prefix);
-            // false marks an unknown table prefix, and initializeData skips it.
-            // initializeDataSQLite only checks for null, so it would pass the boolean to
-            // InsertOrReplace.
+            // false marks an unknown table prefix, and initializeData and initializeDataSQLite
+            // skip it.
             if (type == null)
                 return false;
             // A JSON array is deserialized as an array of the model type so each record can be
@@ -55,7 +54,7 @@ namespace telneza.data.model
             try
             {
                 var models = GetModels();
-                if (models != null)
+                if (models != null && !(models is bool))
                 {
                     var data = new SQLiteData();
                     using (var conn = data.getDb())
@@ -76,10 +75,10 @@ namespace telneza.data.model
                         }
                         catch (Exception)
                         {
-                            // On failure the inserts are rolled back, but the method still returns
-                            // true.
+                            // On failure the inserts are rolled back and the method returns false.
                             if (conn.IsInTransaction)
                                 conn.Rollback();
+                            return false;
                         }
                     }
                 }
