@@ -63,7 +63,7 @@ namespace telneza.data.model
                 {
                     if (json.Name.Equals(field.Name))
                     {
-                        field.SetValue(this, json.Value);
+                        field.SetValue(this, json.Value.ToObject(field.FieldType));
                     }
                 }
             }
@@ -102,7 +102,7 @@ namespace telneza.data.model
             {
                 foreach (object objModel in dict.Values)
                 {
-                    if (property.GetValue(objModel, null).Equals(value))
+                    if (Equals(property.GetValue(objModel, null), value))
                         return objModel;
                 }
             }
@@ -118,7 +118,7 @@ namespace telneza.data.model
             {
                 if (property == null)
                     property = objModel.GetType().GetRuntimeProperty(strProperty);
-                if (property != null && property.GetValue(objModel, null).Equals(value))
+                if (property != null && Equals(property.GetValue(objModel, null), value))
                     rList.Add(objModel);
             }
 
