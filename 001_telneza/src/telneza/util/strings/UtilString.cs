@@ -44,9 +44,11 @@ namespace telneza.util.strings
                 string strSectionStartToken = strSection + " start";
                 // Keeps everything up to and including the start token, a line break, the new
                 // content, then everything from the end token onward. Old content between the
-                // tokens is dropped. If either token is absent, Substring throws and the original
-                // text is returned.
-                strResult = strText.Substring(0, strText.IndexOf(strSectionStartToken) + strSectionStartToken.Length) + "\r\n" + strSectionContent + strText.Substring(strText.IndexOf(strSectionEndToken));
+                // tokens is dropped. If either token is absent, the original text is returned.
+                int intStartIdx = strText.IndexOf(strSectionStartToken);
+                if (intStartIdx < 0)
+                    return strText;
+                strResult = strText.Substring(0, intStartIdx + strSectionStartToken.Length) + "\r\n" + strSectionContent + strText.Substring(strText.IndexOf(strSectionEndToken));
             }
             catch (Exception)
             {
@@ -63,9 +65,7 @@ namespace telneza.util.strings
             string sectionEndToken = strSection + (booHasStarEndSuffixes ? " end" : string.Empty);
             string sectionStartToken = strSection + (booHasStarEndSuffixes ? " start" : string.Empty);
             int startTokenIdx = strContent.IndexOf(sectionStartToken);
-            // A start token at index 0 is treated as not found, so a section beginning the string
-            // yields empty.
-            if (startTokenIdx > 0)
+            if (startTokenIdx >= 0)
             {
                 var stringCopy = strContent.Substring(startTokenIdx + sectionStartToken.Length);
                 int endTokenIdx = stringCopy.IndexOf(sectionEndToken);
@@ -88,15 +88,15 @@ namespace telneza.util.strings
             try
             {
                 int intParamIdx = 0;
-                while (strPattern.Contains(tokenizer) && intParamIdx < objParams.Length)
+                int intIdx = strPattern.IndexOf(tokenizer);
+                while (intIdx >= 0 && intParamIdx < objParams.Length)
                 {
-                    int intIdx = strPattern.IndexOf(tokenizer);
                     // Null parameters become empty text. Tokens beyond the parameter count are
                     // left in place, and parameters beyond the token count are ignored.
                     object parameter = objParams[intParamIdx++] == null ? string.Empty : objParams[intParamIdx - 1];
-                    // Removes only one character, so a tokenizer longer than one character leaves
-                    // its remaining characters behind.
-                    strPattern = strPattern.Remove(intIdx, 1).Insert(intIdx, "" + parameter);
+                    strPattern = strPattern.Remove(intIdx, tokenizer.Length).Insert(intIdx, "" + parameter);
+                    // The next token is searched after the inserted value, so a token inside it stays.
+                    intIdx = strPattern.IndexOf(tokenizer, intIdx + ("" + parameter).Length);
                 }
             }
             catch (Exception)
@@ -212,10 +212,9 @@ namespace telneza.util.strings
         /// </summary>
         public static string formatDecimalToServer(this decimal value)
         {
-            // Assumes the current culture writes decimals like "1.234,56", giving "1234.56". Under
-            // a culture using "." as the decimal mark, that point is removed and the value
-            // changes.
-            return value.ToString().Replace(".", string.Empty).Replace(",", ".");
+            // Written with "." as the decimal mark and no grouping, e.g. "1234.56", whatever the
+            // current culture.
+            return value.ToString(CultureInfo.InvariantCulture);
         }
 
         /// <summary> 
