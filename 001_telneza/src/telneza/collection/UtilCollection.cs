@@ -137,7 +137,7 @@ namespace telneza.collection
                             {
                                 found = true;
                                 current.Add (value, new Dictionary<object, object> ());
-                                break;
+                                current = current [value] as Dictionary<object, object>;
                             }
                             else
                             {

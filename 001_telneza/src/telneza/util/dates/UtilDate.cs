@@ -28,9 +28,9 @@ namespace telneza.util.dates
                         counter++;
                     workingDay = workingDay.AddDays(1);
                 }
-                // The result is the day after the last counted working day, e.g. Friday with 1 day
-                // gives Monday plus one, which is Tuesday.
-                return workingDay;
+                // The loop stops one day past the last counted working day, e.g. Friday with 1 day
+                // gives Monday.
+                return workingDay.AddDays(-1);
             }
             catch (Exception)
             {
