@@ -85,8 +85,8 @@ namespace telneza.ui.dynamic {
 			this.isFilter			= isFilter;
 			this.fieldMandatory		= isMandatory;
 			
-			// An unknown type string leaves fieldType at 0, which falls through setField into the
-			// date-range layout.
+			// An unknown type string leaves fieldType at 0, which setField turns into the date-range
+			// layout.
 			this.fieldType 			= 0;
             type = type.ToLower();
             switch (type)
@@ -231,6 +231,7 @@ namespace telneza.ui.dynamic {
 			} else {
 				// Every type not matched above, including 0, gets the date-range layout and leaves
 				// control null.
+				fieldType								= TYPE_DATETIME_FROM_TO;
 				setFieldDatetimeFromTo ();
 			}
 			// The range layout sets content itself and is not placed in the grid.
@@ -240,11 +241,11 @@ namespace telneza.ui.dynamic {
 			}
 		}
 		/// <summary>
-		/// Rebuilds the grid into label and control columns. It runs after setField; for the date
-		/// range control is null, so the alignment call throws.
+		/// Rebuilds the grid into label and control columns. It runs after setField; the date range
+		/// has no control and keeps its own layout.
 		/// </summary>
 		private void setLabel () {
-			if (!string.IsNullOrEmpty (this.fieldLabelText)) {
+			if (!string.IsNullOrEmpty (this.fieldLabelText) && !fieldType.Equals (TYPE_DATETIME_FROM_TO)) {
 				this.grid.ColumnDefinitions.Clear ();
 				this.grid.ColumnDefinitions.Add (new ColumnDefinition { Width = new GridLength (1, GridUnitType.Auto) });
 				this.grid.ColumnDefinitions.Add (new ColumnDefinition { Width = new GridLength (1, GridUnitType.Star) });
@@ -345,8 +346,6 @@ namespace telneza.ui.dynamic {
 			return dtTo;
 		}
 		private DateTime getDateFrom () {
-			// With the time dropped, a record dated later on the last day is still after dtTo and
-			// is removed.
 			DateTime dtFrom							= (((this.content as StackLayout).Children [1] as StackLayout).Children [1] as DatePicker).Date;
 			dtFrom									= new DateTime (dtFrom.Year, dtFrom.Month, dtFrom.Day);
 			return dtFrom;
@@ -386,7 +385,8 @@ namespace telneza.ui.dynamic {
 					PropertyInfo prop 			= binding.GetType ().GetRuntimeProperty (fieldProperty);
 					for (int i = 0; i < list.Count; i++) {
 						DateTime? tmpDate 		= prop.GetValue (list[i]) as DateTime?;
-						if (!tmpDate.HasValue || !(tmpDate >= dtFrom && tmpDate <= dtTo)) {
+						// Any time on the last day is inside the range.
+						if (!tmpDate.HasValue || !(tmpDate >= dtFrom && tmpDate < dtTo.AddDays (1))) {
 							// Decrementing i keeps the next element from being skipped after
 							// removal.
 							list.RemoveAt (i--);
