@@ -18,8 +18,7 @@ namespace ValmeNia
         public static void login(int id)
         {
             isLogged = true;
-            // userId is written to storage but the static field is not updated, so it keeps its
-            // old value until init runs again.
+            userId = id;
             DataDevice.instance.pushField("telneza.login.userId", id, true);
             DataDevice.instance.pushField("telneza.login.isLogged", isLogged, true);
             DataDevice.instance.store();
@@ -28,7 +27,8 @@ namespace ValmeNia
         public static void logout()
         {
             isLogged = false;
-            // Removes the saved id but leaves the static userId unchanged.
+            // Removes the saved id; the static userId goes back to 0, as init would read it.
+            userId = 0;
             DataDevice.instance.deleteField("telneza.login.userId");
             DataDevice.instance.pushField("telneza.login.isLogged", isLogged, true);
             DataDevice.instance.store();

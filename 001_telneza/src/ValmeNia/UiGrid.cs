@@ -313,7 +313,7 @@ namespace ValmeNia
                         i--;
                     }
                 }
-                return false;
+                return true;
             }
             catch (Exception ex)
             {
@@ -336,7 +336,7 @@ namespace ValmeNia
                         i--;
                     }
                 }
-                return false;
+                return true;
             }
             catch (Exception ex)
             {
@@ -360,7 +360,7 @@ namespace ValmeNia
                         i--;
                     }
                 }
-                return false;
+                return true;
             }
             catch (Exception ex)
             {

@@ -93,6 +93,9 @@ namespace ValmeNia
             initializeIcon();
             initializeLabel();
             addRandomColor();
+
+            if (command != null)
+                GestureRecognizers.Add(new TapGestureRecognizer { Command = command });
         }
         void initializeIcon()
         {

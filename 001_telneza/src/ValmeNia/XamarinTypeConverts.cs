@@ -73,10 +73,9 @@ namespace ValmeNia
         {
             culture = UtilCulture.culture;
             decimal result;
-            // Treats "." as thousands grouping and "," as the decimal mark, e.g. "1.234,56"
-            // becomes 1234.56. It is then parsed with the current culture.
-            var oValue = value.ToString().Replace(".", string.Empty).Replace(",", ".");
-            if (decimal.TryParse(oValue, out result))
+            // Parsed with the converter's culture, e.g. "1.234,56" becomes 1234.56 under pt-BR.
+            var oValue = value.ToString();
+            if (decimal.TryParse(oValue, System.Globalization.NumberStyles.Number, culture, out result))
                 return result;
             return value;
         }
