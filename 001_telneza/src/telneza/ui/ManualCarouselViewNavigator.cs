@@ -100,9 +100,7 @@ namespace telneza.ui
 				}
 				else
 				{
-					// Buttons always start with the off image, so the current page is not marked
-					// in image mode.
-					btnItem = new Button { Image = ImageOff, Command = command };
+					btnItem = new Button { Image = (i == Carousel.CurrentPage ? ImageOn : ImageOff), Command = command };
 				}
 
 				Items.Add (btnItem);
