@@ -9,12 +9,12 @@ namespace UpLive.Collection.Slg
     {
         /// <summary>
         /// Goals are stored per city and reached through the supervisor, station and area chain.
-        /// The sum runs over spv_supervisor rows, so a city's goal is counted once for each
-        /// matching supervisor/promoter pair in it. Null filters are skipped through ifnull.
+        /// The sum runs over slg_sales_goal rows, so a city's goal is counted once however many
+        /// matching supervisor/promoter pairs it has. Null filters are skipped through ifnull.
         /// </summary>
-        private const String QUERY_SALES_GOAL_MANAGER = "select ifnull(sum(slg.slg_value), 0) from spv_supervisor spv join stn_station stn on stn.stn_id = spv.stn_id join are_area are on are.are_id = stn.are_id join slg_sales_goal slg on slg.cty_id = are.cty_id join cty_city cty on cty.cty_id = are.cty_id join sta_state sta on sta.sta_id = cty.sta_id join reg_region reg on reg.reg_id = sta.reg_id where slg.slg_year = ? and slg.slg_month = ? and slg.prd_id = ? and reg.reg_id = ifnull(?, reg.reg_id) and cty.cty_ddd = ifnull(?, cty.cty_ddd) and spv.usr_supervisor = ifnull(?, spv.usr_supervisor) and spv.usr_promoter = ifnull(?, spv.usr_promoter);";
-        private const String QUERY_SALES_GOAL_PROMOTER   = "select ifnull(sum(slg.slg_value), 0) from spv_supervisor spv join stn_station stn on stn.stn_id = spv.stn_id join are_area are on are.are_id = stn.are_id join slg_sales_goal slg on slg.cty_id = are.cty_id where slg.slg_year = ? and slg.slg_month = ? and slg.prd_id = ? and spv.usr_promoter = ?;";
-        private const String QUERY_SALES_GOAL_SUPERVISOR = "select ifnull(sum(slg.slg_value), 0) from spv_supervisor spv join stn_station stn on stn.stn_id = spv.stn_id join are_area are on are.are_id = stn.are_id join slg_sales_goal slg on slg.cty_id = are.cty_id where slg.slg_year = ? and slg.slg_month = ? and slg.prd_id = ? and spv.usr_supervisor = ? and spv.usr_promoter = ifnull(?, spv.usr_promoter);";
+        private const String QUERY_SALES_GOAL_MANAGER = "select ifnull(sum(slg.slg_value), 0) from slg_sales_goal slg join cty_city cty on cty.cty_id = slg.cty_id join sta_state sta on sta.sta_id = cty.sta_id join reg_region reg on reg.reg_id = sta.reg_id where slg.slg_year = ? and slg.slg_month = ? and slg.prd_id = ? and reg.reg_id = ifnull(?, reg.reg_id) and cty.cty_ddd = ifnull(?, cty.cty_ddd) and slg.cty_id in (select are.cty_id from spv_supervisor spv join stn_station stn on stn.stn_id = spv.stn_id join are_area are on are.are_id = stn.are_id where spv.usr_supervisor = ifnull(?, spv.usr_supervisor) and spv.usr_promoter = ifnull(?, spv.usr_promoter));";
+        private const String QUERY_SALES_GOAL_PROMOTER   = "select ifnull(sum(slg.slg_value), 0) from slg_sales_goal slg where slg.slg_year = ? and slg.slg_month = ? and slg.prd_id = ? and slg.cty_id in (select are.cty_id from spv_supervisor spv join stn_station stn on stn.stn_id = spv.stn_id join are_area are on are.are_id = stn.are_id where spv.usr_promoter = ?);";
+        private const String QUERY_SALES_GOAL_SUPERVISOR = "select ifnull(sum(slg.slg_value), 0) from slg_sales_goal slg where slg.slg_year = ? and slg.slg_month = ? and slg.prd_id = ? and slg.cty_id in (select are.cty_id from spv_supervisor spv join stn_station stn on stn.stn_id = spv.stn_id join are_area are on are.are_id = stn.are_id where spv.usr_supervisor = ? and spv.usr_promoter = ifnull(?, spv.usr_promoter));";
 
         // methods
         public static int currentSalesGoalByProduct(int prdId)
