@@ -17,10 +17,10 @@ namespace UpLive.Collection.Srp
         /// </summary>
         private const String QUERY_SALES_GOAL_MANAGER = "select ifnull(sum(srp.srp_value), 0) from srp_sales_report srp where srp.srp_year = ? and srp.srp_month = ? and srp.srp_sub_product in (select sbp.sbp_id from sbp_subproduct sbp where sbp.prd_id = ?) and srp.srp_reg = ifnull(?, srp.srp_reg) and srp.srp_ddd = ifnull(?, srp.srp_ddd) and srp.srp_supervisor = ifnull(?, srp.srp_supervisor);";
         /// <summary>
-        /// Unlike the goal query in CollectionSlg, no promoter parameter is bound here, so the sum
-        /// covers every promoter's rows for the year, month and product.
+        /// Like the goal query in CollectionSlg, the promoter's own id is bound here, so the sum
+        /// covers only that promoter's rows for the year, month and product.
         /// </summary>
-        private const String QUERY_SALES_GOAL_PROMOTER = "select ifnull(sum(srp.srp_value), 0) from srp_sales_report srp where srp.srp_year = ? and srp.srp_month = ? and srp.srp_sub_product in (select sbp.sbp_id from sbp_subproduct sbp where prd_id = ?);";
+        private const String QUERY_SALES_GOAL_PROMOTER = "select ifnull(sum(srp.srp_value), 0) from srp_sales_report srp where srp.srp_year = ? and srp.srp_month = ? and srp.srp_sub_product in (select sbp.sbp_id from sbp_subproduct sbp where prd_id = ?) and srp.srp_promoter = ?;";
         /// <summary>
         /// A null promoter turns the last condition into a no-op, giving the total over all
         /// promoters for the period and product.
@@ -91,8 +91,7 @@ namespace UpLive.Collection.Srp
         /// so one supervisor out of four with 1000 gives 250.00. The subquery binds DDD before
         /// region, the reverse of the outer filters, so callers pass ddd, region, region, ddd. An
         /// integer sum over an integer count truncates before round(), and a count of zero yields
-        /// NULL. Grouping also by srp_supervisor yields several rows per period, one for each
-        /// supervisor.
+        /// NULL. Grouping by period alone gives one average per period.
         /// </summary>
         private const String QUERY_INDICATORS_PRODUCTION_PER_SUPERVISOR_CONTROL =
             "select srp_year || '.' || case when srp_month < 10 then '0' || srp_month else srp_month end as [Period], " +
@@ -108,7 +107,7 @@ namespace UpLive.Collection.Srp
             "where srp_reg = ifnull(?, srp_reg) " +
               "and srp_ddd = ifnull(?, srp_ddd) " +
               "and srp_sub_product in (1, 2) " +
-            "group by srp_year || '.' || case when srp_month < 10 then '0' || srp_month else srp_month end, srp_supervisor " +
+            "group by srp_year || '.' || case when srp_month < 10 then '0' || srp_month else srp_month end " +
             "order by 1";
         private const String QUERY_INDICATORS_PRODUCTION_PER_SUPERVISOR_RECHARGE =
             "select srp_year || '.' || case when srp_month < 10 then '0' || srp_month else srp_month end as [Period], " +
@@ -124,12 +123,12 @@ namespace UpLive.Collection.Srp
             "where srp_reg = ifnull(?, srp_reg) " +
             "and srp_ddd = ifnull(?, srp_ddd) " +
             "and srp_sub_product = 3 " +
-            "group by srp_year || '.' || case when srp_month < 10 then '0' || srp_month else srp_month end, srp_supervisor " +
+            "group by srp_year || '.' || case when srp_month < 10 then '0' || srp_month else srp_month end " +
             "order by 1";
 
         /// <summary>
         /// Period carries the promoter's name here so that rows fit IndicatorData. Only the current
-        /// calendar month from SQLite's strftime counts, compared with the stored year and month.
+        /// local calendar month from SQLite's strftime counts, compared with the stored year and month.
         /// Grouping by product name as well as user name can give one promoter more than one row.
         /// </summary>
         private const String QUERY_RANKING_CONTROL =
@@ -139,8 +138,8 @@ namespace UpLive.Collection.Srp
             "join usr_user usr on usr.usr_id = srp.srp_promoter " +
             "join sbp_subproduct sbp on sbp.sbp_id = srp.srp_sub_product " +
             "join prd_product prd on prd.prd_id = sbp.prd_id " +
-            "where srp.srp_year = strftime ('%Y') " +
-              "and srp.srp_month = strftime ('%m') " +
+            "where srp.srp_year = strftime ('%Y', 'now', 'localtime') " +
+              "and srp.srp_month = strftime ('%m', 'now', 'localtime') " +
               "and srp.srp_sub_product in (1, 2) " +
               "and srp_reg = ifnull(?, srp_reg) " +
               "and srp_ddd = ifnull(?, srp_ddd) " +
@@ -153,8 +152,8 @@ namespace UpLive.Collection.Srp
             "join usr_user usr on usr.usr_id = srp.srp_promoter " +
             "join sbp_subproduct sbp on sbp.sbp_id = srp.srp_sub_product " +
             "join prd_product prd on prd.prd_id = sbp.prd_id " +
-            "where srp.srp_year = strftime ('%Y') " +
-              "and srp.srp_month = strftime ('%m') " +
+            "where srp.srp_year = strftime ('%Y', 'now', 'localtime') " +
+              "and srp.srp_month = strftime ('%m', 'now', 'localtime') " +
               "and srp.srp_sub_product = 3 " +
               "and srp_reg = ifnull(?, srp_reg) " +
               "and srp_ddd = ifnull(?, srp_ddd) " +
@@ -179,7 +178,7 @@ namespace UpLive.Collection.Srp
         {
             try
             {
-                if (BehaviourUser.permission == 1) { return SQLiteModel.scalar(QUERY_SALES_GOAL_PROMOTER, year, month, prdId); }
+                if (BehaviourUser.permission == 1) { return SQLiteModel.scalar(QUERY_SALES_GOAL_PROMOTER, year, month, prdId, BehaviourUser.id); }
                 else if (BehaviourUser.permission == 2) { return SQLiteModel.scalar(QUERY_SALES_GOAL_SUPERVISOR, year, month, prdId, BehaviourSearch.promoter); }
                 else if (BehaviourUser.permission == 3) { return SQLiteModel.scalar(QUERY_SALES_GOAL_MANAGER, year, month, prdId, BehaviourSearch.region, BehaviourSearch.ddd, BehaviourSearch.supervisor); }
                 else return 0;
