@@ -31,10 +31,9 @@ namespace UpLive.Collection.Hly
         {
             try
             {
-                // strftime without a time argument uses 'now' in UTC, so near midnight "today" can
-                // differ from the device's local date. The query returns true only for an exact
-                // count of 1, so duplicate rows give false.
-                var filter = @"select count(0) from hly_holyday hly where hly_year = strftime('%Y') and hly_month = strftime('%m') and hly_date = strftime('%d');";
+                // strftime is given 'now' in local time, so "today" is the device's local date. The
+                // query returns true only for an exact count of 1, so duplicate rows give false.
+                var filter = @"select count(0) from hly_holyday hly where hly_year = strftime('%Y', 'now', 'localtime') and hly_month = strftime('%m', 'now', 'localtime') and hly_date = strftime('%d', 'now', 'localtime');";
                 return SQLiteModel.scalar(filter) == 1;
             }
             catch (Exception)
