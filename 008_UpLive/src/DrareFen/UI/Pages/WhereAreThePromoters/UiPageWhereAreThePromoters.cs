@@ -137,7 +137,7 @@ namespace UpLive.UI.Pages.WhereAreThePromoters
 				var pin = new Pin
 				{
 					Type = PinType.Place,
-					Position = new Position((double)location.lct_longitude.Value, (double)location.lct_latitude.Value),
+					Position = new Position((double)location.lct_latitude.Value, (double)location.lct_longitude.Value),
 					Label = CollectionUsr.NameById(location.usrId)
 				};
 				
@@ -158,8 +158,11 @@ namespace UpLive.UI.Pages.WhereAreThePromoters
 			}
 			catch (Exception)
 			{
-				// On failure the list is emptied, while pins from drawPins may remain.
+				// On failure the list is emptied, while pins from drawPins may remain, and the load
+				// ends so a later refresh can run.
 				listPromoters.ItemsSource = null;
+				IsLoading = false;
+				listPromoters.IsRefreshing = false;
 			}
 		}
 
@@ -170,7 +173,7 @@ namespace UpLive.UI.Pages.WhereAreThePromoters
 				// When GPS was off or missing, InitMap never ran and map is null, yet OnAppearing
 				// still subscribes this handler. Exceptions are swallowed so a location change on
 				// that path does nothing.
-				map.MoveToRegion(new MapSpan(map.VisibleRegion.Center, BehaviourLocation.PositionMaps.Latitude, BehaviourLocation.PositionMaps.Longitude));
+				map.MoveToRegion(new MapSpan(BehaviourLocation.PositionMaps, map.VisibleRegion.LatitudeDegrees, map.VisibleRegion.LongitudeDegrees));
 			}
 			catch (Exception)
 			{
@@ -222,7 +225,7 @@ namespace UpLive.UI.Pages.WhereAreThePromoters
 
 		private void showLocation()
 		{
-			map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position((double)location.lct_longitude.Value, (double)location.lct_latitude.Value), Distance.FromMiles(0.2)));
+			map.MoveToRegion(MapSpan.FromCenterAndRadius(new Position((double)location.lct_latitude.Value, (double)location.lct_longitude.Value), Distance.FromMiles(0.2)));
 		}
 
 		private void onLocationTapped(object sender, ItemTappedEventArgs e)
