@@ -35,8 +35,8 @@ namespace UpLive.UI.Components.SalesByProduct
             this.grid = UiGrid.getGridStart(0, 0);
             this.grid.VerticalOptions = LayoutOptions.Start;
 
-            // Three equal columns and six auto-height rows; only rows 2 to 5 hold products, so a
-            // fifth product would be drawn on row 6 and then cleared.
+            // Three equal columns and six auto-height rows; products start on row 2 and the summary
+            // header and answer take the two rows after the last product.
             UiGrid.addColumns(this.grid, GridUnitType.Star, 3);
             UiGrid.addRows(this.grid, GridUnitType.Auto, 6);
             drawHeaders();
@@ -89,10 +89,10 @@ namespace UpLive.UI.Components.SalesByProduct
             UiGrid.addChild(grid, getHeader("Meta"), 1, 3);
 
             // The header and the summary row below use the same permission test, so a summary
-            // never shows without its header.
+            // never shows without its header. It sits on the row after the products.
             if (BehaviourUser.permission < 3)
             {
-                UiGrid.addChild(grid, getHeader("Meta Alcançada"), 5, 1, 1, 3);
+                UiGrid.addChild(grid, getHeader("Meta Alcançada"), SQLiteModel.all<PrdProductModel>().Count + 2, 1, 1, 3);
             }
         }
 
@@ -131,10 +131,10 @@ namespace UpLive.UI.Components.SalesByProduct
             }
             // The summary row is cleared even for users who never see it, so no stale answer is
             // left behind.
-            UiGrid.clearAtRow(grid, 6);
+            UiGrid.clearAtRow(grid, row + 1);
             if (BehaviourUser.permission < 3)
             {
-                UiGrid.addChild(grid, getInfo(goalReached?"Sim":"Não"), 6, 1, 1, 3);
+                UiGrid.addChild(grid, getInfo(goalReached?"Sim":"Não"), row + 1, 1, 1, 3);
             }
         }
 
