@@ -115,7 +115,7 @@ namespace UpLive.UI.Pages.Main
         }
 
         /// <summary>
-        /// Permission 2 or higher shows the supervisor entries.
+        /// Permission 2 or higher shows the supervisor entries, and 3 or higher adds the manager's.
         /// </summary>
         private void initCustomActions()
         {
@@ -123,7 +123,7 @@ namespace UpLive.UI.Pages.Main
             {
                 initSupervisor();
             }
-            else if (BehaviourUser.permission >= 3) {
+            if (BehaviourUser.permission >= 3) {
                 initManager();
             }
         }
@@ -158,7 +158,7 @@ namespace UpLive.UI.Pages.Main
 
         private void initManager()
         {
-            items.Add(
+            AddItem(
                 item: new UiPageMainMenuItem(
                     text: "Relatórios",
                     command: new Command(async () => await showPageReports()),
