@@ -317,12 +317,13 @@ namespace UpLive.UI.Pages.Search
         {
             try
             {
+                // The supervisor is stored first, so the promoter list is rebuilt for the new one.
                 // The promoter picker exists only from permission 2 up; for lower levels there is
                 // nothing to rebuild.
-                if (pickerPromotor != null)
-                    initPromotor();
                 if (pickerSupervisor.SelectedItem != null)
                     BehaviourSearch.supervisor = (pickerSupervisor.SelectedItem as UpLive.Mvc.UsrUser.UsrUserModel).usrId;
+                if (pickerPromotor != null)
+                    initPromotor();
             }
             catch (Exception ex) { }
         }
