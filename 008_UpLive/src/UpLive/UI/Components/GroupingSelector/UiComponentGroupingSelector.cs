@@ -92,10 +92,10 @@ namespace UpLive.UI.Components.GroupingSelector
 				VerticalOptions 			= LayoutOptions.FillAndExpand,
 				HorizontalOptions 			= LayoutOptions.FillAndExpand
 			};
-			// SelectedIndex is set before the handler is attached, so the default city does not
-			// rebuild the supervisor picker while the panel is being built.
-			pickDdd.SelectedIndex 			= 0;
+			// The handler is attached first, so the default city is stored in BehaviourSearch.ddd
+			// and the supervisor picker follows it.
 			pickDdd.SelectedIndexChanged 	+= ActionDddSelected;
+			pickDdd.SelectedIndex 			= 0;
 
 			// StackRegionDdd is reused when a region change rebuilds the city picker, so the
 			// region picker at index 0 keeps its place.
@@ -122,15 +122,15 @@ namespace UpLive.UI.Components.GroupingSelector
 				VerticalOptions 			= LayoutOptions.FillAndExpand,
 				HorizontalOptions 			= LayoutOptions.FillAndExpand
 			};
-			// Unlike the city picker, the handler is attached first, so selecting index 0 writes
-			// the first region into BehaviourSearch.region. At that moment StackRegionDdd holds
-			// only the city picker, so the rebuild branch in ActionRegionSelected does not run.
-			pickRegions.SelectedIndexChanged 	+= ActionRegionSelected;
-			pickRegions.SelectedIndex 			= 0;
-
 			// Index 0 puts the region picker before the city picker. ActionRegionSelected relies
 			// on the city picker sitting at index 1.
 			StackRegionDdd.Children.Insert(0, pickRegions);
+
+			// The handler is attached first, so selecting index 0 writes the first region into
+			// BehaviourSearch.region. The region picker is already in StackRegionDdd, so the
+			// rebuild branch in ActionRegionSelected lists the cities of that region.
+			pickRegions.SelectedIndexChanged 	+= ActionRegionSelected;
+			pickRegions.SelectedIndex 			= 0;
 		}
 
 		/// <summary>
