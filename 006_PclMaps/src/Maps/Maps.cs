@@ -47,14 +47,10 @@ namespace PclMaps.Maps
             if (Map == null)
                 return;
 
-            this.Map.MoveToRegion(
-                Xamarin.Forms.Maps.MapSpan.FromCenterAndRadius(
-                    PclGeo.CurrentLocation.Location != null
-                        ? new Xamarin.Forms.Maps.Position(PclGeo.CurrentLocation.Location.Latitude, PclGeo.CurrentLocation.Location.Longitude)
-                        : Map?.VisibleRegion?.Center ?? new Xamarin.Forms.Maps.Position(0, 0),
-                    Xamarin.Forms.Maps.Distance.FromKilometers(DefaultDistanceOnMoveToRegion)
-                    )
-                );
+            var center = Map?.VisibleRegion?.Center ?? new Xamarin.Forms.Maps.Position(0, 0);
+            MoveTo(
+                PclGeo.CurrentLocation.Location?.Latitude ?? center.Latitude,
+                PclGeo.CurrentLocation.Location?.Longitude ?? center.Longitude);
         }
 
         /// <summary>
