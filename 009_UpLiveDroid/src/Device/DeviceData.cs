@@ -19,9 +19,8 @@ namespace UpLive.Droid.Device
             get
             {
                 string appData = System.Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-                string dbData = Path.Combine(appData, FILENAME);
 
-                return dbData;
+                return Path.Combine(appData, FILENAME);
             }
         }
 
@@ -94,9 +93,9 @@ namespace UpLive.Droid.Device
                     string baseString = br.ReadString();
                     if (!string.IsNullOrEmpty(baseString))
                     {
-                        byte[] rawSbon = Convert.FromBase64String(baseString);
+                        byte[] rawBson = Convert.FromBase64String(baseString);
 
-                        ms = new MemoryStream(rawSbon);
+                        ms = new MemoryStream(rawBson);
                         using(BsonReader reader = new BsonReader(ms))
                         {
                             JsonSerializer serializer = new JsonSerializer();
@@ -108,7 +107,7 @@ namespace UpLive.Droid.Device
             catch (Exception ex)
             {
                 string msg = ex.Message;
-                string stak = ex.StackTrace;
+                string stackTrace = ex.StackTrace;
                 return null;
             }
             finally
