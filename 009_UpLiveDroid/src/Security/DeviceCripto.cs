@@ -24,8 +24,8 @@ namespace UpLive.Droid.Security
             byte[] randomBytes = new byte[8];
             using (RandomNumberGenerator rng = RandomNumberGenerator.Create())
                 rng.GetBytes(randomBytes);
-            string teste = Convert.ToBase64String(randomBytes);
-            return teste.Substring(0, 8);
+            string key = Convert.ToBase64String(randomBytes);
+            return key.Substring(0, 8);
         }
         public string CriptografarString(string stringToCrypt)
         {
