@@ -202,7 +202,7 @@ namespace UpLive.Droid.Security
             TripleDES des = new TripleDESCryptoServiceProvider();
             CryptoStream cs;
             string plainString;
-            String textoCriptografar = crypt;
+            String textoDescriptografar = crypt;
 
             String senha = (String)info[0];
             byte[] bKey = convertToByteArray(senha, 16);
@@ -212,7 +212,7 @@ namespace UpLive.Droid.Security
                 bIV[i] = 0x01;
 
             MemoryStream ms = new MemoryStream();
-            byte[] infoCrypt = Convert.FromBase64String(textoCriptografar);
+            byte[] infoCrypt = Convert.FromBase64String(textoDescriptografar);
 
             ms.Write(infoCrypt, 0, infoCrypt.Length);
             ms.Seek(0, SeekOrigin.Begin);
