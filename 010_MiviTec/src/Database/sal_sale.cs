@@ -59,9 +59,9 @@ namespace MiviTec.Database
         {
             // Sorts by the formatted text, so the DDD comes first, then the number.
             string n = GetNumber;
-            int? dd = n?.CompareTo(other?.GetNumber);
+            int? comparison = n?.CompareTo(other?.GetNumber);
             // Only a null n yields null; a null other still compares, ranking this after it.
-            return dd.HasValue ? dd.Value : 0;
+            return comparison.HasValue ? comparison.Value : 0;
         }
 
         public override string ToString()
