@@ -50,7 +50,7 @@ namespace UpLive.Mvc.LctLocation
 			model = Model.getModel<LctLocationModel>("lct", id);
 			if(model == null)
 			{
-				model 				 = new LctLocationModel((Object[])null);
+				model 				 = new LctLocationModel(null);
 				model.lctId 		 = int.Parse(id.ToString());
 			}
 			initialize();

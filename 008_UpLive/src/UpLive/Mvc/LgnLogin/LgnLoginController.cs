@@ -54,7 +54,7 @@ namespace UpLive.Mvc.LgnLogin
 		{
 			// Looks the record up by the "lgn" prefix first; when none is found, a blank model is
 			// made carrying only the id, so id must print as a whole number or int.Parse throws.
-			model = (LgnLoginModel) Model.getModel<LgnLoginModel>("lgn", id);
+			model = Model.getModel<LgnLoginModel>("lgn", id);
 			if (model == null)
 			{
                 model = new LgnLoginModel(null);

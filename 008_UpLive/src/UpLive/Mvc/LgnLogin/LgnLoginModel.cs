@@ -136,7 +136,7 @@ namespace UpLive.Mvc.LgnLogin
                 // Every assignment reloads the linked user, including each row read from the
                 // database, so a null or unknown id leaves usrIdObject as whatever getModel
                 // returns.
-                usrIdObject = (UsrUserModel)Model.getModel<UsrUserModel>("usr", value);
+                usrIdObject = Model.getModel<UsrUserModel>("usr", value);
                 
 				if (onChangedUsrId != null)
 				{

@@ -40,7 +40,7 @@ public class SalSaleController
         {
             // If the sale is not in the cache, an empty model is built holding only the id. The id
             // must parse as an int.
-            model = new SalSaleModel((object[])null);
+            model = new SalSaleModel(null);
             model.salId = int.Parse(id.ToString());
         }
         initialize();

@@ -66,7 +66,7 @@ namespace UpLive.Mvc.SpvSupervisor
             model = Model.getModel<SpvSupervisorModel>("spv", id);
             if (model == null)
             {
-                model = new SpvSupervisorModel((object[])null);
+                model = new SpvSupervisorModel(null);
                 model.spvId = int.Parse(id.ToString());
             }
 

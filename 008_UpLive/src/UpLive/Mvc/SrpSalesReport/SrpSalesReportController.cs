@@ -61,7 +61,7 @@ namespace UpLive.Mvc.SrpSalesReport
             model = Model.getModel<SrpSalesReportModel>("srp", id);
             if (model == null)
             {
-                model = new SrpSalesReportModel((object[])null);
+                model = new SrpSalesReportModel(null);
                 model.srpId = int.Parse(id.ToString());
             }
 
