@@ -76,8 +76,8 @@ namespace UpLive.Mvc.StaState
 		public async void delete ()
 		{
 			ValmeNia.RequestCallback callback = new ValmeNia.RequestCallback(await ConnectionManagerAction.Call(STA_DELETE, new object[] {model.staId}, RequestData.HTTP_VERB.GET, false));
-			int newId = callback.GetResult<int>();
-			deleteCallback(newId);
+			int successFlag = callback.GetResult<int>();
+			deleteCallback(successFlag);
 		}
 		public async void insert ()
 		{
@@ -90,8 +90,8 @@ namespace UpLive.Mvc.StaState
 		public async void update ()
 		{
 			ValmeNia.RequestCallback callback = new ValmeNia.RequestCallback(await ConnectionManagerAction.Call(STA_UPDATE, new object[] {model.staId, model.regId, model.staName, model.staAbbreviation}, RequestData.HTTP_VERB.GET, false));
-			int newId = callback.GetResult<int>();
-			updateCallback(newId);
+			int successFlag = callback.GetResult<int>();
+			updateCallback(successFlag);
 		}
 		
 		private void initialize ()
