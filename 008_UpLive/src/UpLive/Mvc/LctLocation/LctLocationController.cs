@@ -107,10 +107,10 @@ namespace UpLive.Mvc.LctLocation
 		/// </summary>
 		public async void delete()
 		{
-		    var request 		= await ConnectionManagerAction.Call(LCT_DELETE, new object[] { model.lctId }, HTTP_VERB.POST, false);
-		    var requestData 	= new RequestCallback(request);
+		    var response 		= await ConnectionManagerAction.Call(LCT_DELETE, new object[] { model.lctId }, HTTP_VERB.POST, false);
+		    var callback 		= new RequestCallback(response);
 
-		    var flag 			= requestData.GetResult<int>();
+		    var flag 			= callback.GetResult<int>();
 		    deleteCallback(flag);
 		}
 		
@@ -118,20 +118,20 @@ namespace UpLive.Mvc.LctLocation
 		{
 		    // Null coordinates are sent as "0". A null timestamp is sent as null, and otherwise as
 		    // an unpadded date with the time; 5 March 2024 at 9:07 becomes "2024-3-5 09:07:00".
-		    var request 		= await ConnectionManagerAction.Call(LCT_INSERT, new object[] { model.usrId, model.lctLatitude != null ? model.lctLatitude.Value.formatDecimalToServer () : "0", model.lctLongitude != null ? model.lctLongitude.Value.formatDecimalToServer () : "0", model.lctTimestamp != null ? model.lctTimestamp.Value.ToString ("yyyy-M-d HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) : null }, HTTP_VERB.POST, false);
-		    var requestData 	= new RequestCallback(request);
+		    var response 		= await ConnectionManagerAction.Call(LCT_INSERT, new object[] { model.usrId, model.lctLatitude != null ? model.lctLatitude.Value.formatDecimalToServer () : "0", model.lctLongitude != null ? model.lctLongitude.Value.formatDecimalToServer () : "0", model.lctTimestamp != null ? model.lctTimestamp.Value.ToString ("yyyy-M-d HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) : null }, HTTP_VERB.POST, false);
+		    var callback 		= new RequestCallback(response);
 
-		    var id 				= requestData.GetResult<object>();
+		    var id 				= callback.GetResult<object>();
 		    insertCallback(id);
 		}
 		
 		public async void update()
 		{
 		    // The argument order matches insert, with lctId prepended.
-		    var request 		= await ConnectionManagerAction.Call(LCT_UPDATE, new object[] { model.lctId, model.usrId, model.lctLatitude != null ? model.lctLatitude.Value.formatDecimalToServer () : "0", model.lctLongitude != null ? model.lctLongitude.Value.formatDecimalToServer () : "0", model.lctTimestamp != null ? model.lctTimestamp.Value.ToString ("yyyy-M-d HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) : null }, HTTP_VERB.POST, false);
-		    var requestData 	= new RequestCallback(request);
+		    var response 		= await ConnectionManagerAction.Call(LCT_UPDATE, new object[] { model.lctId, model.usrId, model.lctLatitude != null ? model.lctLatitude.Value.formatDecimalToServer () : "0", model.lctLongitude != null ? model.lctLongitude.Value.formatDecimalToServer () : "0", model.lctTimestamp != null ? model.lctTimestamp.Value.ToString ("yyyy-M-d HH:mm:ss", System.Globalization.CultureInfo.InvariantCulture) : null }, HTTP_VERB.POST, false);
+		    var callback 		= new RequestCallback(response);
 
-		    var flag 			= requestData.GetResult<int>();
+		    var flag 			= callback.GetResult<int>();
 		    updateCallback(flag);
 		}
 		#endregion
