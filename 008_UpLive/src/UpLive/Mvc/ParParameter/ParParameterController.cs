@@ -93,22 +93,22 @@ namespace UpLive.Mvc.ParParameter
         /// </summary>
         public async void delete()
         {
-            var reqCallback = await ConnectionManagerAction.Call(PAR_DELETE, new object[] { model.parId }, RequestData.HTTP_VERB.POST, false);
-            var strResult = new RequestCallback(reqCallback).GetResult<int>();
-            deleteCallback(strResult);
+            var response = await ConnectionManagerAction.Call(PAR_DELETE, new object[] { model.parId }, RequestData.HTTP_VERB.POST, false);
+            var result = new RequestCallback(response).GetResult<int>();
+            deleteCallback(result);
         }
         public async void insert()
         {
             // No id is sent; the server assigns one and returns it to insertCallback.
-            var reqCallback = await ConnectionManagerAction.Call(PAR_INSERT, new object[] {model.parName,model.parValue }, RequestData.HTTP_VERB.POST, false);
-            var strResult = new RequestCallback(reqCallback).GetResult<object>();
-            insertCallback(strResult);
+            var response = await ConnectionManagerAction.Call(PAR_INSERT, new object[] {model.parName,model.parValue }, RequestData.HTTP_VERB.POST, false);
+            var result = new RequestCallback(response).GetResult<object>();
+            insertCallback(result);
         }
         public async void update()
         {
-            var reqCallback = await ConnectionManagerAction.Call(PAR_UPDATE, new object[] {model.parId,model.parName,model.parValue }, RequestData.HTTP_VERB.POST, false);
-            var strResult = new RequestCallback(reqCallback).GetResult<int>();
-            updateCallback(strResult);
+            var response = await ConnectionManagerAction.Call(PAR_UPDATE, new object[] {model.parId,model.parName,model.parValue }, RequestData.HTTP_VERB.POST, false);
+            var result = new RequestCallback(response).GetResult<int>();
+            updateCallback(result);
         }
 
         void initialize()
