@@ -105,8 +105,8 @@ namespace UpLive.Mvc.SlgSalesGoal
         {
             // The server is sent only the key; deleteCallback removes the local row once the
             // server confirms.
-            var _returnCode = await ConnectionManagerAction.Call(SLG_DELETE, new object[] { model.slgId });
-            var _callback = new ValmeNia.RequestCallback(_returnCode);
+            var _response = await ConnectionManagerAction.Call(SLG_DELETE, new object[] { model.slgId });
+            var _callback = new ValmeNia.RequestCallback(_response);
             // Handlers run only when this flag is above zero, so a zero or negative result ends
             // silently.
             var _successFLag = _callback.GetResult<int>();
@@ -120,13 +120,13 @@ namespace UpLive.Mvc.SlgSalesGoal
         {
             // The argument order must match what the server expects for insert; the key is left
             // out because the server assigns it.
-            var _returnCode = await ConnectionManagerAction.Call(SLG_INSERT, 
+            var _response = await ConnectionManagerAction.Call(SLG_INSERT, 
                                                     new object[] {  model.slgYear,
                                                                     model.slgMonth,
                                                                     model.ctyId,
                                                                     model.prdId,
                                                                     model.slgValue});
-            var _callback = new ValmeNia.RequestCallback(_returnCode);
+            var _callback = new ValmeNia.RequestCallback(_response);
             var _newId = _callback.GetResult<object>();
             
             // insertCallback takes only a positive result as the new id.
@@ -136,14 +136,14 @@ namespace UpLive.Mvc.SlgSalesGoal
         public async void update()
         {
             // The key goes first here, unlike the local SQLITE_UPDATE text, which binds it last.
-            var _returnCode = await ConnectionManagerAction.Call(SLG_UPDATE, 
+            var _response = await ConnectionManagerAction.Call(SLG_UPDATE, 
                                                     new object[] {  model.slgId,
                                                                     model.slgYear,
                                                                     model.slgMonth,
                                                                     model.ctyId,
                                                                     model.prdId,
                                                                     model.slgValue});
-            var _callback = new ValmeNia.RequestCallback(_returnCode);
+            var _callback = new ValmeNia.RequestCallback(_response);
             var _successFLag = _callback.GetResult<int>();
             
             updateCallback(_successFLag);
