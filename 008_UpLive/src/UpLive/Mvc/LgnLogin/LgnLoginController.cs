@@ -117,12 +117,11 @@ namespace UpLive.Mvc.LgnLogin
 
 		public async void insert()
 		{
-            string funct = LGN_INSERT;
             // Only the date part is sent, as "yyyy-M-d" with no zero padding, so 5 March 2024 goes
             // out as "2024-3-5"; a null date is sent as null.
             var arrArgs = new object[] { model.usrId, model.lgnLastDataLoad.HasValue ? model.lgnLastDataLoad.Value.ToString("yyyy-M-d") : null };
 
-            RequestCallback rc = new RequestCallback(await ConnectionManagerAction.Call(funct, arrArgs, RequestData.HTTP_VERB.MULTIPART));
+            RequestCallback rc = new RequestCallback(await ConnectionManagerAction.Call(LGN_INSERT, arrArgs, RequestData.HTTP_VERB.MULTIPART));
 			object id = rc.GetResult<object>();
 
 			insertCallback(id);

@@ -92,13 +92,12 @@ namespace UpLive.Mvc.StnStation
 		}
 		public async void insert()
 		{
-		    string url      = STN_INSERT;
 		    // Coordinates go through formatDecimalToServer; a null one is sent as the text "0", so
 		    // null and zero look the same to the server.
 		    object[] param  = new object [] { model.areId, model.stnName, model.stnLatitude != null ? UtilString.formatDecimalToServer(model.stnLatitude.Value) : "0"
 		                                                                                           , model.stnLongitude != null ? UtilString.formatDecimalToServer(model.stnLongitude.Value) : "0" };
             
-		    var result      = new RequestCallback(await ConnectionManagerAction.Call(url, param));
+		    var result      = new RequestCallback(await ConnectionManagerAction.Call(STN_INSERT, param));
 		    insertCallback(result.GetResult<object>());
 		}
 		public async void update()
