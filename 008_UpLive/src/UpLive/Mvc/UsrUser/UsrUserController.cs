@@ -146,8 +146,7 @@ namespace UpLive.Mvc.UsrUser
         {
             try
             {
-                String entityName = "usr_promoter";
-                SpvSupervisorModel mdl = SQLiteModel.getObjectByProperty<SpvSupervisorModel>(entityName, model.usrId.Value, null);
+                SpvSupervisorModel mdl = SQLiteModel.getObjectByProperty<SpvSupervisorModel>(SpvSupervisorModel.FIELD_USR_PROMOTER, model.usrId.Value, null);
                 if (mdl != null)
                 {
                     ddd = CollectionCty.DddUserInt(model.usrId.Value);
