@@ -199,12 +199,12 @@ namespace UpLive.Mvc.LctLocation
 
 		#region OVERRIDEN
 		/// <summary>
-		/// Returns a json format representation of this object
+		/// Returns the text of the model object
 		/// </summary>
-		/// <returns>A json representation of model.</returns>
+		/// <returns>The text of model.</returns>
 		public override string ToString()
 		{
-			// Falls back to the default type name when model is null or its serialisation throws.
+			// Falls back to the default type name when model is null or its ToString throws.
 			try
 			{
 				return model.ToString();

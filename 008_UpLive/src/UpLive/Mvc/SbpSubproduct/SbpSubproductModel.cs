@@ -175,8 +175,7 @@ namespace UpLive.Mvc.SbpSubproduct
 		}
 
 		/// <summary>
-		/// Must run before propertyData is used; running it twice throws, because the dictionary
-		/// keys repeat.
+		/// Must run before propertyData is used; running it again replaces the dictionary.
 		/// </summary>
 		public static void initPropertyInfoData()
 		{

@@ -223,7 +223,7 @@ namespace UpLive.Mvc.SlgSalesGoal
             get { return ctyId; }
             set { ctyId = value; }
         }
-        /// <summary>COUNTRY</summary>
+        /// <summary>CITY</summary>
 		[Ignore]
         public int? ctyId
         {
