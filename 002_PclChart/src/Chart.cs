@@ -50,15 +50,13 @@ namespace PclChart
         {
             // The new() constraint lets any ChartAxis subtype be built here with its caption
             // attached.
-            T axis = new T()
+            return new T()
             {
                 Title = new ChartAxisTitle()
                 {
                     Text = title
                 }
             };
-
-            return axis;
         }
     }
 }
