@@ -20,14 +20,14 @@ namespace PclCommunication
         {
             var t = new T();
             request.Url = ServerSetting.Apply(request.Url);
-            using (var requestMessage = new HttpClient())
+            using (var client = new HttpClient())
             {
 				try
 				{
 					switch (request.Verb){
 						case Request.Core.HttpVerb.HTTP_VERB.GET:
 						{
-							var response = await requestMessage
+							var response = await client
 								.GetStringAsync(request.Url);
 
 							if(response != null)
@@ -39,7 +39,7 @@ namespace PclCommunication
 							// This 30-second race is separate from TIMEOUT. When the delay wins, the
 							// post keeps running and its outcome is ignored.
 							var timeout = Task.Delay(30000);
-							var postTask = Post(requestMessage, request);
+							var postTask = Post(client, request);
 							Task winningTask = await Task.WhenAny(timeout, postTask);
 
 			                if (winningTask == timeout)
