@@ -56,11 +56,9 @@ namespace PclCommunication
 								{
 									// The body is deserialized only when it holds both a brace and the
 									// text "Errors". Anything else yields an empty T.
-									var match = content.Contains("{") && content.Contains("Errors") ? 
+									t = content.Contains("{") && content.Contains("Errors") ? 
 										Newtonsoft.Json.JsonConvert.DeserializeObject<T>(content) : 
 										new T();
-
-									t = match;
 								}
 							}
 							else
