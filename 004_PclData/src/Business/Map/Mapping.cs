@@ -59,13 +59,13 @@ namespace PclData.Business.Map
             // map only the first one seen.
             if (!NameTypeMapping.ContainsKey(type.Name))
             {
-                var path = GetTableDefinition(type);
+                var tableDefinition = GetTableDefinition(type);
                 // A type without the static SQLITE_TABLE_DEFINITION field is neither mapped nor
                 // created.
-                if (!string.IsNullOrEmpty(path))
+                if (!string.IsNullOrEmpty(tableDefinition))
                 {
                     NameTypeMapping.Add(type.Name, type);
-                    Db.NonQuery(path);
+                    Db.NonQuery(tableDefinition);
                 }
             }
         }
