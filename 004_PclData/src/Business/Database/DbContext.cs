@@ -39,10 +39,9 @@ namespace PclData.Business.Database
                         var list = Db.AllByType(t, false);
                         foreach (var obj in list)
                         {
-                            var i = (obj as IDatabaseEntity);
                             // Each record from the database replaces any earlier one with the same
                             // id, so the last one read wins.
-                            Add(i, true);
+                            Add(obj as IDatabaseEntity, true);
                         }
                     }
                 }
