@@ -9,15 +9,13 @@ namespace PclUI
         /// </summary>
         public static BoxView Horizontal(Color color, int height = 1)
         {
-            var separator = new BoxView()
+            return new BoxView()
             {
                 HeightRequest = height,
                 BackgroundColor = color,
 
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-
-            return separator;
         }
     }
 }
