@@ -112,12 +112,12 @@ namespace PclUI.Extensions
                 row--;
                 for (int i = 0; i < grid.Children.Count; i++)
                 {
-                    var children = grid.Children[i];
+                    var child = grid.Children[i];
 
-                    int get_row = Grid.GetRow(children);
+                    int get_row = Grid.GetRow(child);
                     if (get_row == row)
                     {
-                        grid.Children.Remove(children);
+                        grid.Children.Remove(child);
                         // Step back after a removal so the child that moved into index i is not
                         // skipped.
                         i--;
