@@ -49,22 +49,22 @@ namespace PclUI.Managers.Alerts
         /// </summary>
         public static async Task<bool> CheckRequestResult(this ResponseMessage result)
         {
-            var response = false;
+            var failed = false;
 
             if (result?.ConnectionTimedOut == true)
             {
-                response = true;
+                failed = true;
                 if (MainPage != null)
                     await MainPage.DisplayAlert(WARNING, "Tempo limite da solicitação atingido", OK);
             }
             else if (result?.HasErrors == true)
             {
-                response = true;
+                failed = true;
                 if (MainPage != null)
                     await MainPage.DisplayAlert(WARNING, result.Errors?[0]?.Message ?? "Falha na solicitação", OK);
             }
 
-            return response;
+            return failed;
         }
 
         /// <summary>
