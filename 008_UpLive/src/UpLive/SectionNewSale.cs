@@ -184,7 +184,7 @@ namespace UpLive
 
          // With permission 3 the supervisor sits in column 1, so the promoter takes column 2
          // alone. Otherwise the promoter starts in column 1 and spans both columns.
-         SupervisorPromoter.AddChild(Promoter, 1, LoginController.Permission == 3 ? 2 : 1, 1, LoginController.Permission == 3 ? 1 : 2);
+         SupervisorPromoter.AddChild(Promoter, 1, LoginController.Permission == LoginController.Permissions.Manager ? 2 : 1, 1, LoginController.Permission == LoginController.Permissions.Manager ? 1 : 2);
 
          Promoter.SelectFirstItem();
       }
@@ -193,7 +193,7 @@ namespace UpLive
       {
          // The supervisor/promoter row is only built when permission is above 1. The supervisor
          // picker is only placed in the grid when permission is exactly 3.
-         if (LoginController.Permission > 1)
+         if (LoginController.Permission > LoginController.Permissions.Promoter)
          {
             SupervisorPromoter = GetGrid();
 
@@ -204,7 +204,7 @@ namespace UpLive
 
             Supervisor.SelectFirstItem();
 
-            if (LoginController.Permission == 3)
+            if (LoginController.Permission == LoginController.Permissions.Manager)
                SupervisorPromoter.AddChild(Supervisor, 1, 1);
          }
       }

@@ -101,11 +101,11 @@ namespace UpLive.Business.Data
         /// </summary>
         public static List<cty_city> GetFromUserPermission(bool firstNull)
         {
-            if (LoginController.Permission == 1)
+            if (LoginController.Permission == LoginController.Permissions.Promoter)
             {
                 return new List<cty_city> { GetDddFromPromoter() };
             }
-            else if (LoginController.Permission == 2)
+            else if (LoginController.Permission == LoginController.Permissions.Supervisor)
             {
                 return GetDddsFromSupervisor();
             }

@@ -30,7 +30,7 @@ namespace UpLive.Business.Data
         /// </summary>
         public static List<usr_user> GetPromotersFromUserPermission()
         {
-            if(LoginController.Permission == 1)
+            if(LoginController.Permission == LoginController.Permissions.Promoter)
             {
                 var user = Get(LoginController.Id);
                 if(user != null)
@@ -40,7 +40,7 @@ namespace UpLive.Business.Data
                 // than null.
                 return new List<usr_user>();
             }
-            else if(LoginController.Permission == 2)
+            else if(LoginController.Permission == LoginController.Permissions.Supervisor)
             {
                 return GetPromotersFromSupervisor(LoginController.Id, false);
             }
@@ -54,11 +54,11 @@ namespace UpLive.Business.Data
         /// </summary>
         public static List<usr_user> GetSupervisorsFromUserPermission()
         {
-            if (LoginController.Permission == 1)
+            if (LoginController.Permission == LoginController.Permissions.Promoter)
             {
                 return new List<usr_user>();
             }
-            else if (LoginController.Permission == 2)
+            else if (LoginController.Permission == LoginController.Permissions.Supervisor)
             {
                 var user = Get(LoginController.Id);
                 if (user != null)
@@ -72,7 +72,7 @@ namespace UpLive.Business.Data
 
         public static List<usr_user> GetPromoters(bool firstNull = true)
         {
-            var promoters = DbContext.GetListLinq<usr_user>(u => u.prm_id == 1);
+            var promoters = DbContext.GetListLinq<usr_user>(u => u.prm_id == LoginController.Permissions.Promoter);
             promoters?.Sort();
 
             if (firstNull)
@@ -151,7 +151,7 @@ namespace UpLive.Business.Data
 
         public static List<usr_user> GetSupervisors(bool firstNull)
         {
-            var supervisors = DbContext.GetListLinq<usr_user>(u => u.prm_id == 2);
+            var supervisors = DbContext.GetListLinq<usr_user>(u => u.prm_id == LoginController.Permissions.Supervisor);
             supervisors?.Sort();
 
             if (firstNull)

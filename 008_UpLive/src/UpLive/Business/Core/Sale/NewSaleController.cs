@@ -42,7 +42,7 @@ namespace UpLive.Business.Core.Sale
 
             // For permission 1 the station, promoter and supervisor come from the logged user's
             // supervisor record instead of being chosen.
-            if (Login.LoginController.Permission == 1)
+            if (Login.LoginController.Permission == Login.LoginController.Permissions.Promoter)
             {
                 GetLoggedUserStation();
             }
