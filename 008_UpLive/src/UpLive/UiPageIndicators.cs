@@ -5,6 +5,7 @@ using Xamarin.Forms;
 
 using ValmeNia;
 
+using UpLive.Business.Core.Login;
 using UpLive.Mvc;
 using UpLive.UI;
 using UpLive.Util;
@@ -51,7 +52,7 @@ namespace UpLive
             };
             // Only users with permission level 3 get the fourth button. It is added after the
             // initializer so the first three keep their order.
-            if (Behaviour.User.BehaviourUser.permission == 3)
+            if (Behaviour.User.BehaviourUser.permission == LoginController.Permissions.Manager)
                 topContent.Children.Add(createButton("Produção Por Supervisor", Color.Silver, async (title) => await showProductionPerSupervisor(title)));
 
             // Horizontal, so the title label sits beside the buttons rather than above them.

@@ -9,6 +9,7 @@ using UpLive.Requests;
 using System.Threading.Tasks;
 using Xamarin.Forms.Maps;
 using UpLive.Behaviour.User;
+using UpLive.Business.Core.Login;
 
 namespace UpLive.Behaviour.Location
 {
@@ -146,7 +147,7 @@ namespace UpLive.Behaviour.Location
         {
             try
             {
-                return BehaviourUser.permission == 1;
+                return BehaviourUser.permission == LoginController.Permissions.Promoter;
             }
             catch (Exception) { return false; }
         }

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using telneza.util.strings;
 using UpLive.Collection.Sal;
 using UpLive.Behaviour.User;
+using UpLive.Business.Core.Login;
 using UpLive.Behaviour.Sale;
 
 namespace UpLive.Behaviour.Search
@@ -263,12 +264,12 @@ namespace UpLive.Behaviour.Search
 		{
 			searchSteps = new List<SearchHierarchy>();
 			searchSteps.Add(SearchHierarchy.None);
-			if (BehaviourUser.permission == 1)
+			if (BehaviourUser.permission == LoginController.Permissions.Promoter)
 			{
 				searchSteps.Add(SearchHierarchy.Product);
 				searchSteps.Add(SearchHierarchy.Sales);
 			}
-			else if (BehaviourUser.permission == 2)
+			else if (BehaviourUser.permission == LoginController.Permissions.Supervisor)
 			{
 				searchSteps.Add(SearchHierarchy.Product);
 				searchSteps.Add(SearchHierarchy.Promotor);
@@ -312,9 +313,9 @@ namespace UpLive.Behaviour.Search
 				// Permission 1 and 2 always have their own user id forced into the promoter or
 				// supervisor filter before each query is built. Through the public setters this
 				// also raises OnSearchParameterChanged on every call.
-				if (BehaviourUser.permission == 1)
+				if (BehaviourUser.permission == LoginController.Permissions.Promoter)
 					promoter = BehaviourUser.id;
-				else if (BehaviourUser.permission == 2)
+				else if (BehaviourUser.permission == LoginController.Permissions.Supervisor)
 					supervisor = BehaviourUser.id;
 				
 				string result = string.Empty;
@@ -552,9 +553,9 @@ namespace UpLive.Behaviour.Search
 		{
 			try
 			{
-				if (BehaviourUser.permission == 1)
+				if (BehaviourUser.permission == LoginController.Permissions.Promoter)
 					promoter = BehaviourUser.id;
-				else if (BehaviourUser.permission == 2)
+				else if (BehaviourUser.permission == LoginController.Permissions.Supervisor)
 					supervisor = BehaviourUser.id;
 				
 				string result = string.Empty;

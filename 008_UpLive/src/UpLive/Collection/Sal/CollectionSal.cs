@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UpLive.Behaviour.Search;
 using UpLive.Behaviour.User;
+using UpLive.Business.Core.Login;
 using UpLive.Mvc.UsrUser;
 
 using telneza.data.sqlite;
@@ -87,9 +88,9 @@ namespace UpLive.Collection.Sal
         {
             // Only supervisors (2) and managers (3) get a list. Every other permission gets an
             // empty list, and no exception is caught here.
-            if (BehaviourUser.permission == 2)
+            if (BehaviourUser.permission == LoginController.Permissions.Supervisor)
                 return SQLiteModel.getObjectsByQuery<SearchData>(QUERY_NO_SALES_TODAY_SUPERVISOR, BehaviourUser.id);
-            else if (BehaviourUser.permission == 3)
+            else if (BehaviourUser.permission == LoginController.Permissions.Manager)
                 return SQLiteModel.getObjectsByQuery<SearchData>(QUERY_NO_SALES_TODAY_MANAGER);
             else return new List<UsrUserModel>();
         }

@@ -1,6 +1,7 @@
 using System;
 using UpLive.Behaviour.Search;
 using UpLive.Behaviour.User;
+using UpLive.Business.Core.Login;
 
 using telneza.data.sqlite;
 namespace UpLive.Collection.Slg
@@ -33,9 +34,9 @@ namespace UpLive.Collection.Slg
         {
             try
             {
-                if (BehaviourUser.permission == 1) { return SQLiteModel.scalar(QUERY_SALES_GOAL_PROMOTER, year, month, prdId, BehaviourUser.id); }
-                else if (BehaviourUser.permission == 2) { return SQLiteModel.scalar(QUERY_SALES_GOAL_SUPERVISOR, year, month, prdId, BehaviourUser.id, BehaviourSearch.promoter); }
-                else if (BehaviourUser.permission == 3) { return SQLiteModel.scalar(QUERY_SALES_GOAL_MANAGER, year, month, prdId, BehaviourSearch.region, BehaviourSearch.ddd, BehaviourSearch.supervisor, BehaviourSearch.promoter); }
+                if (BehaviourUser.permission == LoginController.Permissions.Promoter) { return SQLiteModel.scalar(QUERY_SALES_GOAL_PROMOTER, year, month, prdId, BehaviourUser.id); }
+                else if (BehaviourUser.permission == LoginController.Permissions.Supervisor) { return SQLiteModel.scalar(QUERY_SALES_GOAL_SUPERVISOR, year, month, prdId, BehaviourUser.id, BehaviourSearch.promoter); }
+                else if (BehaviourUser.permission == LoginController.Permissions.Manager) { return SQLiteModel.scalar(QUERY_SALES_GOAL_MANAGER, year, month, prdId, BehaviourSearch.region, BehaviourSearch.ddd, BehaviourSearch.supervisor, BehaviourSearch.promoter); }
                 else return 0;
             }
             catch (Exception _e) { }

@@ -3,6 +3,7 @@ using System;
 using System.Collections.ObjectModel;
 using UpLive.Behaviour.Search;
 using UpLive.Behaviour.User;
+using UpLive.Business.Core.Login;
 using UpLive.Util.Date;
 
 using telneza.data.sqlite;
@@ -178,9 +179,9 @@ namespace UpLive.Collection.Srp
         {
             try
             {
-                if (BehaviourUser.permission == 1) { return SQLiteModel.scalar(QUERY_SALES_GOAL_PROMOTER, year, month, prdId, BehaviourUser.id); }
-                else if (BehaviourUser.permission == 2) { return SQLiteModel.scalar(QUERY_SALES_GOAL_SUPERVISOR, year, month, prdId, BehaviourSearch.promoter); }
-                else if (BehaviourUser.permission == 3) { return SQLiteModel.scalar(QUERY_SALES_GOAL_MANAGER, year, month, prdId, BehaviourSearch.region, BehaviourSearch.ddd, BehaviourSearch.supervisor); }
+                if (BehaviourUser.permission == LoginController.Permissions.Promoter) { return SQLiteModel.scalar(QUERY_SALES_GOAL_PROMOTER, year, month, prdId, BehaviourUser.id); }
+                else if (BehaviourUser.permission == LoginController.Permissions.Supervisor) { return SQLiteModel.scalar(QUERY_SALES_GOAL_SUPERVISOR, year, month, prdId, BehaviourSearch.promoter); }
+                else if (BehaviourUser.permission == LoginController.Permissions.Manager) { return SQLiteModel.scalar(QUERY_SALES_GOAL_MANAGER, year, month, prdId, BehaviourSearch.region, BehaviourSearch.ddd, BehaviourSearch.supervisor); }
                 else return 0;
             }
             catch (Exception _e) { }

@@ -1,5 +1,6 @@
 using System;
 using UpLive.Mvc.UsrUser;
+using UpLive.Business.Core.Login;
 using System.Collections.Generic;
 
 using telneza.data.sqlite;
@@ -42,7 +43,7 @@ namespace UpLive.Collection.Usr
 		{
             // Profile id 1 selects promoters, sorted by name. With firstNull the list is never
             // empty, because the "all" entry goes first.
-            List<UsrUserModel> retorno = SQLiteModel.getObjectsByProperty<UsrUserModel> ("prm_id", 1, "usr_name");
+            List<UsrUserModel> retorno = SQLiteModel.getObjectsByProperty<UsrUserModel> ("prm_id", LoginController.Permissions.Promoter, "usr_name");
 			if (firstNull) {
                 // Placeholder entry with no id; selecting it means "no filter".
                 retorno.Insert (0, new UsrUserModel () { usr_name = "Todos Promotores" });
@@ -65,7 +66,7 @@ namespace UpLive.Collection.Usr
         public static List<UsrUserModel> supervisors(bool firstNull = true)
         {
             // Profile id 2 selects supervisors.
-            List<UsrUserModel> retorno = SQLiteModel.getObjectsByProperty<UsrUserModel>("prm_id", 2, "usr_name");
+            List<UsrUserModel> retorno = SQLiteModel.getObjectsByProperty<UsrUserModel>("prm_id", LoginController.Permissions.Supervisor, "usr_name");
             if (firstNull)
             {
                 retorno.Insert(0, new UsrUserModel() { usr_name = "Todos Supervisores" });
