@@ -9,13 +9,11 @@ namespace UpLive
     {
         public static async Task<StatusResponse> SendLocation(int userId, double latitude, double longitude)
         {
-            var getResult =
+            var request =
                 new JSOnGet(
                     FormattableString.Invariant($"http://mobile-backend.example/MobileAppLocation/SendLocation?userId={userId}&latitude={latitude}&longitude={longitude}"),
                     null);
-            var response = await CommunicationAction.Call<StatusResponse>(getResult);
-
-            return response;
+            return await CommunicationAction.Call<StatusResponse>(request);
         }
     }
 }

@@ -15,8 +15,7 @@ namespace UpLive
                 return null;
 
             var loginRequest = new JSOnGet("https://sales-login.example/MobileAppLogin/Login?login=#&pass=$".Replace("#", Uri.EscapeDataString(login)).Replace("$", Uri.EscapeDataString(password)), null);
-            var result = await CommunicationAction.Call<SingleResponse<LoggedUser>>(loginRequest);
-            return result;
+            return await CommunicationAction.Call<SingleResponse<LoggedUser>>(loginRequest);
         }
     }
 }

@@ -8,10 +8,8 @@ namespace UpLive
     {
         public static async Task<BatchResponse<PromoterLocationData>> GetLocations(int userId)
         {
-            var getResult = new JSOnGet($"http://mobile-backend.example/MobileAppPromoters/GetLocations?userId={userId}", null);
-            var response = await CommunicationAction.Call<BatchResponse<PromoterLocationData>>(getResult);
-
-            return response;
+            var request = new JSOnGet($"http://mobile-backend.example/MobileAppPromoters/GetLocations?userId={userId}", null);
+            return await CommunicationAction.Call<BatchResponse<PromoterLocationData>>(request);
         }
     }
 }
