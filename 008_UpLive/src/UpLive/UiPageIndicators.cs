@@ -56,7 +56,7 @@ namespace UpLive
                 topContent.Children.Add(createButton("Produção Por Supervisor", Color.Silver, async (title) => await showProductionPerSupervisor(title)));
 
             // Horizontal, so the title label sits beside the buttons rather than above them.
-            var mainContent = new StackLayout
+            Content = new StackLayout
             {
                 Padding = new Thickness(0),
                 Children =
@@ -68,8 +68,6 @@ namespace UpLive
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-
-            Content = mainContent;
         }
 
         private void init()
@@ -93,7 +91,7 @@ namespace UpLive
         /// </summary>
         private Button createButton(string title, Color color, ClickAction actionCommand)
         {
-            var button = new Button
+            return new Button
             {
                 Text = title,
                 Command = new Command(async () => await actionCommand(title)),
@@ -104,8 +102,6 @@ namespace UpLive
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-
-            return button;
         }
 
         private async Task showProductionMoM(string title)

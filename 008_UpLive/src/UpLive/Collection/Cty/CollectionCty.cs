@@ -17,8 +17,7 @@ namespace UpLive.Collection.Cty
         {
             try 
             {
-				List<CtyCityModel> retorno = new List<CtyCityModel>();
-				retorno = SQLiteModel.getObjectsByQuery<CtyCityModel>("select distinct cty_ddd from cty_city where sta_id in (select sta_id from sta_state where reg_id = ifnull(?, reg_id)) order by 1", region);
+				List<CtyCityModel> retorno = SQLiteModel.getObjectsByQuery<CtyCityModel>("select distinct cty_ddd from cty_city where sta_id in (select sta_id from sta_state where reg_id = ifnull(?, reg_id)) order by 1", region);
                 if (firstNull)
                 {
                     // The label goes into the name field, because the real rows carry only the

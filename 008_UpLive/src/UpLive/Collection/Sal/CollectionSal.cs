@@ -75,14 +75,12 @@ namespace UpLive.Collection.Sal
                         "from sal_sale sal " +
                         "join sbp_subproduct sbp ON sal.sbp_id = sbp.sbp_id " +
                         "join prd_product prd ON prd.prd_id = sbp.prd_id";
-            var lst = SQLiteModel.getObjectsByQuery<SearchSale>(query);
-            return lst;
+            return SQLiteModel.getObjectsByQuery<SearchSale>(query);
         }
         public static IList getGrouping(BehaviourSearch.SearchHierarchy state)
         {
             var query = BehaviourSearch.CreateQueryGrouping(CollectionSal.QUERY_GROUPINGS, state);
-            var lst = SQLiteModel.getObjectsByQuery<SearchData>(query);
-            return lst;
+            return SQLiteModel.getObjectsByQuery<SearchData>(query);
         }
         public static IList getNoSales()
         {

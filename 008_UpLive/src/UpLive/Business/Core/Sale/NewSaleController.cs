@@ -168,9 +168,7 @@ namespace UpLive.Business.Core.Sale
 
             // All eight fields must be non-null. Only null is checked, so an empty number string
             // still passes.
-            bool condition = CurrentSale.sal_timestamp != null && CurrentSale.sal_ddd != null && CurrentSale.sal_number != null && CurrentSale.sbp_id != null && CurrentSale.stn_id != null && CurrentSale.usr_id != null && CurrentSale.usr_supervisor != null && CurrentSale.vlr_id != null;
-
-            return condition;
+            return CurrentSale.sal_timestamp != null && CurrentSale.sal_ddd != null && CurrentSale.sal_number != null && CurrentSale.sbp_id != null && CurrentSale.stn_id != null && CurrentSale.usr_id != null && CurrentSale.usr_supervisor != null && CurrentSale.vlr_id != null;
         }
 
         public static bool AddSale()
@@ -213,8 +211,7 @@ namespace UpLive.Business.Core.Sale
 
         public static async Task<BatchResponse<AppSaleResult>> SendSales()
         {
-            BatchResponse<AppSaleResult> response = await SalesRequester.SendSales(CurrentSales);
-            return response;
+            return await SalesRequester.SendSales(CurrentSales);
         }
 
         public static NewSaleResult ProcessResult(BatchResponse<AppSaleResult> result)

@@ -255,16 +255,12 @@ namespace UpLive.Business.Core.Sale
 
         public static async Task<BatchResponse<RankingItem>> GetRankingsPromoter(int year, int month)
         {
-            var response = await SalesRequester.GetRankingsPromoter(LoginController.User.Id, year, month);
-
-            return response;
+            return await SalesRequester.GetRankingsPromoter(LoginController.User.Id, year, month);
         }
 
         public static async Task<BatchResponse<RankingItem>> GetRankingsSupervisor(int year, int month)
         {
-            var response = await SalesRequester.GetRankingsSupervisor(LoginController.User.Id, year, month);
-
-            return response;
+            return await SalesRequester.GetRankingsSupervisor(LoginController.User.Id, year, month);
         }
     }
 }
