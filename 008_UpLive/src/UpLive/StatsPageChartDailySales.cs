@@ -45,7 +45,7 @@ namespace UpLive
             {
                 list.Sort((x, y) => x.CompareTo(y));
                 foreach (var item in list)
-                    data.Add(new ChartDataPoint(item.ToString("dd/MM"), (double)SaleController.SalesReportPerDate[item]));
+                    data.Add(new ChartDataPoint(item.ToString("dd/MM"), SaleController.SalesReportPerDate[item]));
             }
 
             return data;

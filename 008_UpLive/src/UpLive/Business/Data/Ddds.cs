@@ -66,7 +66,7 @@ namespace UpLive.Business.Data
                 {
                     cty_city city = new cty_city();
                     // This throws when the station, area, city or ddd is null.
-                    city.cty_id = (int)supervisor.Station.Area.City.cty_ddd.Value;
+                    city.cty_id = supervisor.Station.Area.City.cty_ddd.Value;
                     city.cty_name = city.cty_id.Value.ToString();
 
                     // Several stations can share a ddd, so each code is added only once.
@@ -89,7 +89,7 @@ namespace UpLive.Business.Data
             var supervisor = DbContext.GetObjectLinq<spv_supervisor>(s => s.usr_promoter == LoginController.Id);
             if (supervisor != null)
             {
-                ddd.cty_id = (int)supervisor.Station.Area.City.cty_ddd.Value;
+                ddd.cty_id = supervisor.Station.Area.City.cty_ddd.Value;
                 ddd.cty_name = ddd.cty_id.Value.ToString();
             }
 
