@@ -26,13 +26,13 @@ namespace UpLive.Util.Date
 		{
 			try
 			{
-				int previousFirstMonth = int.Parse(previous.Substring(2, 2));
-				int currentFirstMonth = int.Parse(current.Substring(2, 2));
+				int previousYear = int.Parse(previous.Substring(2, 2));
+				int currentYear = int.Parse(current.Substring(2, 2));
 
-				int previousSecondMonth = int.Parse(previous.Substring(5));
-				int currentSecondMonth = int.Parse(current.Substring(5));
+				int previousMonth = int.Parse(previous.Substring(5));
+				int currentMonth = int.Parse(current.Substring(5));
 
-				return string.Format("{0}{1}/{2}{3}", GetMonthName(previousSecondMonth), previousFirstMonth, GetMonthName(currentSecondMonth), currentFirstMonth);
+				return string.Format("{0}{1}/{2}{3}", GetMonthName(previousMonth), previousYear, GetMonthName(currentMonth), currentYear);
 			}
 			catch (Exception e)
 			{
@@ -66,13 +66,13 @@ namespace UpLive.Util.Date
 		{
 			try
 			{
-				int actPerStart = int.Parse(period.Substring(0, 4));
-				int actPerFinal = int.Parse(period.Substring(5));
+				int year = int.Parse(period.Substring(0, 4));
+				int month = int.Parse(period.Substring(5));
 				
 				int validDays = 0;
-				for (DateTime iterator = new DateTime(actPerStart, actPerFinal, 1); iterator.Month == actPerFinal; iterator = iterator.AddDays(1))
+				for (DateTime day = new DateTime(year, month, 1); day.Month == month; day = day.AddDays(1))
 				{
-					if (iterator.DayOfWeek != DayOfWeek.Sunday && !CollectionHly.IsHolyday(iterator))
+					if (day.DayOfWeek != DayOfWeek.Sunday && !CollectionHly.IsHolyday(day))
 						validDays++;
 				}
 				
