@@ -16,17 +16,17 @@ namespace UpLive.Collection.Srp
         /// column with itself, so a null region, DDD or supervisor drops that filter. Rows whose
         /// column is NULL still fail the self-comparison and are never counted.
         /// </summary>
-        private const String QUERY_SALES_GOAL_MANAGER = "select ifnull(sum(srp.srp_value), 0) from srp_sales_report srp where srp.srp_year = ? and srp.srp_month = ? and srp.srp_sub_product in (select sbp.sbp_id from sbp_subproduct sbp where sbp.prd_id = ?) and srp.srp_reg = ifnull(?, srp.srp_reg) and srp.srp_ddd = ifnull(?, srp.srp_ddd) and srp.srp_supervisor = ifnull(?, srp.srp_supervisor);";
+        private const String QUERY_SALES_MANAGER = "select ifnull(sum(srp.srp_value), 0) from srp_sales_report srp where srp.srp_year = ? and srp.srp_month = ? and srp.srp_sub_product in (select sbp.sbp_id from sbp_subproduct sbp where sbp.prd_id = ?) and srp.srp_reg = ifnull(?, srp.srp_reg) and srp.srp_ddd = ifnull(?, srp.srp_ddd) and srp.srp_supervisor = ifnull(?, srp.srp_supervisor);";
         /// <summary>
         /// Like the goal query in CollectionSlg, the promoter's own id is bound here, so the sum
         /// covers only that promoter's rows for the year, month and product.
         /// </summary>
-        private const String QUERY_SALES_GOAL_PROMOTER = "select ifnull(sum(srp.srp_value), 0) from srp_sales_report srp where srp.srp_year = ? and srp.srp_month = ? and srp.srp_sub_product in (select sbp.sbp_id from sbp_subproduct sbp where prd_id = ?) and srp.srp_promoter = ?;";
+        private const String QUERY_SALES_PROMOTER = "select ifnull(sum(srp.srp_value), 0) from srp_sales_report srp where srp.srp_year = ? and srp.srp_month = ? and srp.srp_sub_product in (select sbp.sbp_id from sbp_subproduct sbp where prd_id = ?) and srp.srp_promoter = ?;";
         /// <summary>
         /// A null promoter turns the last condition into a no-op, giving the total over all
         /// promoters for the period and product.
         /// </summary>
-        private const String QUERY_SALES_GOAL_SUPERVISOR = "select ifnull(sum(srp.srp_value), 0) from srp_sales_report srp where srp.srp_year = ? and srp.srp_month = ? and srp.srp_sub_product in (select sbp.sbp_id from sbp_subproduct sbp where sbp.prd_id = ?) and srp.srp_promoter = ifnull(?, srp.srp_promoter);";
+        private const String QUERY_SALES_SUPERVISOR = "select ifnull(sum(srp.srp_value), 0) from srp_sales_report srp where srp.srp_year = ? and srp.srp_month = ? and srp.srp_sub_product in (select sbp.sbp_id from sbp_subproduct sbp where sbp.prd_id = ?) and srp.srp_promoter = ifnull(?, srp.srp_promoter);";
 
         /// <summary>
         /// Period is built as "year.MM" with the month zero-padded, so that "order by 1" sorts text
@@ -179,9 +179,9 @@ namespace UpLive.Collection.Srp
         {
             try
             {
-                if (BehaviourUser.permission == LoginController.Permissions.Promoter) { return SQLiteModel.scalar(QUERY_SALES_GOAL_PROMOTER, year, month, prdId, BehaviourUser.id); }
-                else if (BehaviourUser.permission == LoginController.Permissions.Supervisor) { return SQLiteModel.scalar(QUERY_SALES_GOAL_SUPERVISOR, year, month, prdId, BehaviourSearch.promoter); }
-                else if (BehaviourUser.permission == LoginController.Permissions.Manager) { return SQLiteModel.scalar(QUERY_SALES_GOAL_MANAGER, year, month, prdId, BehaviourSearch.region, BehaviourSearch.ddd, BehaviourSearch.supervisor); }
+                if (BehaviourUser.permission == LoginController.Permissions.Promoter) { return SQLiteModel.scalar(QUERY_SALES_PROMOTER, year, month, prdId, BehaviourUser.id); }
+                else if (BehaviourUser.permission == LoginController.Permissions.Supervisor) { return SQLiteModel.scalar(QUERY_SALES_SUPERVISOR, year, month, prdId, BehaviourSearch.promoter); }
+                else if (BehaviourUser.permission == LoginController.Permissions.Manager) { return SQLiteModel.scalar(QUERY_SALES_MANAGER, year, month, prdId, BehaviourSearch.region, BehaviourSearch.ddd, BehaviourSearch.supervisor); }
                 else return 0;
             }
             catch (Exception _e) { }
@@ -194,131 +194,131 @@ namespace UpLive.Collection.Srp
         /// </summary>
         public static ObservableCollection<ChartDataPoint> MomControl()
         {
-            var dat = new ObservableCollection<ChartDataPoint>();
+            var points = new ObservableCollection<ChartDataPoint>();
             // On any exception, the points added before the failure are still returned.
             try
             {
                 var data = SQLiteModel.getObjectsByQuery<IndicatorData>(QUERY_INDICATORS_MOM_CONTROL, BehaviourSearch.region, BehaviourSearch.ddd);
-                if (data != null) { for (int i = 1; i < data.Count; i++) { var date1 = data[i - 1]; var date2 = data[i]; dat.Add(new ChartDataPoint(UtilDate.GetPeriodName(date1.Period, date2.Period), Math.Round(((((double)date2.Amount / (double)date1.Amount)) - 1) * 100, 2))); } }
-                return dat;
+                if (data != null) { for (int i = 1; i < data.Count; i++) { var previous = data[i - 1]; var current = data[i]; points.Add(new ChartDataPoint(UtilDate.GetPeriodName(previous.Period, current.Period), Math.Round(((((double)current.Amount / (double)previous.Amount)) - 1) * 100, 2))); } }
+                return points;
             }
             catch (Exception _e) { }
-            return dat;
+            return points;
         }
         public static ObservableCollection<ChartDataPoint> MomRecharge()
         {
-            var dat = new ObservableCollection<ChartDataPoint>();
+            var points = new ObservableCollection<ChartDataPoint>();
             try
             {
                 var data = SQLiteModel.getObjectsByQuery<IndicatorData>(QUERY_INDICATORS_MOM_RECHARGE, BehaviourSearch.region, BehaviourSearch.ddd);
-                if (data != null) { for (int i = 1; i < data.Count; i++) { var date1 = data[i - 1]; var date2 = data[i]; dat.Add(new ChartDataPoint(UtilDate.GetPeriodName(date1.Period, date2.Period), Math.Round(((((double)date2.Amount / (double)date1.Amount)) - 1) * 100, 2))); } }
-                return dat;
+                if (data != null) { for (int i = 1; i < data.Count; i++) { var previous = data[i - 1]; var current = data[i]; points.Add(new ChartDataPoint(UtilDate.GetPeriodName(previous.Period, current.Period), Math.Round(((((double)current.Amount / (double)previous.Amount)) - 1) * 100, 2))); } }
+                return points;
             }
             catch (Exception _e) { }
-            return dat;
+            return points;
         }
         
         public static ObservableCollection<ChartDataPoint> ProductionPerMonthControl()
         {
-            var dat = new ObservableCollection<ChartDataPoint>();
+            var points = new ObservableCollection<ChartDataPoint>();
             try
             {
                 var data = SQLiteModel.getObjectsByQuery<IndicatorData>(QUERY_INDICATORS_PRODUCTION_PER_MONTH_CONTROL, BehaviourSearch.region, BehaviourSearch.ddd);
-                if (data != null) { foreach (var obj in data) { dat.Add(new ChartDataPoint(obj.Period, obj.Amount)); } }
-                return dat;
+                if (data != null) { foreach (var obj in data) { points.Add(new ChartDataPoint(obj.Period, obj.Amount)); } }
+                return points;
             }
             catch (Exception _e) { }
-            return dat;
+            return points;
         }
         public static ObservableCollection<ChartDataPoint> ProductionPerMonthRecharge()
         {
-            var dat = new ObservableCollection<ChartDataPoint>();
+            var points = new ObservableCollection<ChartDataPoint>();
             try
             {
                 var data = SQLiteModel.getObjectsByQuery<IndicatorData>(QUERY_INDICATORS_PRODUCTION_PER_MONTH_RECHARGE, BehaviourSearch.region, BehaviourSearch.ddd);
-                if (data != null) { foreach (var obj in data) { dat.Add(new ChartDataPoint(obj.Period, obj.Amount)); } }
-                return dat;
+                if (data != null) { foreach (var obj in data) { points.Add(new ChartDataPoint(obj.Period, obj.Amount)); } }
+                return points;
             }
             catch (Exception _e) { }
-            return dat;
+            return points;
         }
         
         public static ObservableCollection<ChartDataPoint> ProductionPerPromoterControl()
         {
-            var dat = new ObservableCollection<ChartDataPoint>();
+            var points = new ObservableCollection<ChartDataPoint>();
             try
             {
                 var data = SQLiteModel.getObjectsByQuery<IndicatorData>(QUERY_INDICATORS_PRODUCTION_PER_PROMOTER_CONTROL, BehaviourSearch.region, BehaviourSearch.ddd);
                 // Each period's amount is divided by that period's valid-day count from UtilDate,
                 // rounded to two places: 3100 over 31 days gives 100.00.
-                if (data != null) { foreach (var obj in data) { dat.Add(new ChartDataPoint(obj.Period, Math.Round((double)obj.Amount / UtilDate.GetValidDays(obj.Period), 2))); } }
-                return dat;
+                if (data != null) { foreach (var obj in data) { points.Add(new ChartDataPoint(obj.Period, Math.Round((double)obj.Amount / UtilDate.GetValidDays(obj.Period), 2))); } }
+                return points;
             }
             catch (Exception _e) { }
-            return dat;
+            return points;
         }
         public static ObservableCollection<ChartDataPoint> ProductionPerPromoterRecharge()
         {
-            var dat = new ObservableCollection<ChartDataPoint>();
+            var points = new ObservableCollection<ChartDataPoint>();
             try
             {
                 var data = SQLiteModel.getObjectsByQuery<IndicatorData>(QUERY_INDICATORS_PRODUCTION_PER_PROMOTER_RECHARGE, BehaviourSearch.region, BehaviourSearch.ddd);
-                if (data != null) { foreach (var obj in data) { dat.Add(new ChartDataPoint(obj.Period, Math.Round((double)obj.Amount / UtilDate.GetValidDays(obj.Period), 2))); } }
-                return dat;
+                if (data != null) { foreach (var obj in data) { points.Add(new ChartDataPoint(obj.Period, Math.Round((double)obj.Amount / UtilDate.GetValidDays(obj.Period), 2))); } }
+                return points;
             }
             catch (Exception _e) { }
-            return dat;
+            return points;
         }
         public static ObservableCollection<ChartDataPoint> ProductionPerSupervisorControl()
         {
-            var dat = new ObservableCollection<ChartDataPoint>();
+            var points = new ObservableCollection<ChartDataPoint>();
             try
             {
                 // Argument order follows the placeholders: the subquery's DDD and region first,
                 // then the outer region and DDD.
                 var data = SQLiteModel.getObjectsByQuery<IndicatorData>(QUERY_INDICATORS_PRODUCTION_PER_SUPERVISOR_CONTROL, BehaviourSearch.ddd, BehaviourSearch.region, BehaviourSearch.region, BehaviourSearch.ddd);
-                if (data != null) { foreach (var obj in data) { dat.Add(new ChartDataPoint(obj.Period, obj.Amount)); } }
-                return dat;
+                if (data != null) { foreach (var obj in data) { points.Add(new ChartDataPoint(obj.Period, obj.Amount)); } }
+                return points;
             }
             catch (Exception _e) { }
-            return dat;
+            return points;
         }
         public static ObservableCollection<ChartDataPoint> ProductionPerSupervisorRecharge()
         {
-            var dat = new ObservableCollection<ChartDataPoint>();
+            var points = new ObservableCollection<ChartDataPoint>();
             try
             {
                 var data = SQLiteModel.getObjectsByQuery<IndicatorData>(QUERY_INDICATORS_PRODUCTION_PER_SUPERVISOR_RECHARGE, BehaviourSearch.ddd, BehaviourSearch.region, BehaviourSearch.region, BehaviourSearch.ddd);
-                if (data != null) { foreach (var obj in data) { dat.Add(new ChartDataPoint(obj.Period, obj.Amount)); } }
-                return dat;
+                if (data != null) { foreach (var obj in data) { points.Add(new ChartDataPoint(obj.Period, obj.Amount)); } }
+                return points;
             }
             catch (Exception _e) { }
-            return dat;
+            return points;
         }
 
         public static ObservableCollection<ChartDataPoint> RankingControl()
         {
-            var dat = new ObservableCollection<ChartDataPoint>();
+            var points = new ObservableCollection<ChartDataPoint>();
             try
             {
                 var data = SQLiteModel.getObjectsByQuery<IndicatorData>(QUERY_RANKING_CONTROL, BehaviourSearch.region, BehaviourSearch.ddd);
-                if (data != null) { foreach (var obj in data) { dat.Add(new ChartDataPoint(obj.Period, obj.Amount)); } }
-                return dat;
+                if (data != null) { foreach (var obj in data) { points.Add(new ChartDataPoint(obj.Period, obj.Amount)); } }
+                return points;
             }
             catch (Exception _e) { }
-            return dat;
+            return points;
         }
         public static ObservableCollection<ChartDataPoint> RankingRecharge()
         {
-            var dat = new ObservableCollection<ChartDataPoint>();
+            var points = new ObservableCollection<ChartDataPoint>();
             try
             {
                 var data = SQLiteModel.getObjectsByQuery<IndicatorData>(QUERY_RANKING_RECHARGE, BehaviourSearch.region, BehaviourSearch.ddd);
-                if (data != null) { foreach (var obj in data) { dat.Add(new ChartDataPoint(obj.Period, obj.Amount)); } }
-                return dat;
+                if (data != null) { foreach (var obj in data) { points.Add(new ChartDataPoint(obj.Period, obj.Amount)); } }
+                return points;
             }
             catch (Exception _e) { }
-            return dat;
+            return points;
         }
     }
     /// <summary>
