@@ -16,10 +16,10 @@ namespace UpLive.Util.YearMonth
 				var list 							= new ObservableCollection<UtilYear>();
 				// Builds five consecutive years, from the current year minus two to the current
 				// year plus two inclusive. Any exception yields null instead of a list.
-				var now 							= (uint)(DateTime.Now.Year - 2);
+				var year 							= DateTime.Now.Year - 2;
 				do
-					list.Add(new UtilYear((int)now));
-				while(++now <= DateTime.Now.Year + 2);
+					list.Add(new UtilYear(year));
+				while(++year <= DateTime.Now.Year + 2);
 
 				return list;
 			}
@@ -39,10 +39,10 @@ namespace UpLive.Util.YearMonth
 			{
 				var list 							= new ObservableCollection<UtilMonth>();
 				// Pre-increment makes the indexes 1..12 (twelve entries), not 0..11.
-				var now 							= 0;
+				var month 							= 0;
 				do
-					list.Add(new UtilMonth(++now));
-				while(now < 12);
+					list.Add(new UtilMonth(++month));
+				while(month < 12);
 
 				return list;
 			}
