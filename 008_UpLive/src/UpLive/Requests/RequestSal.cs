@@ -172,7 +172,7 @@ namespace UpLive.Requests
                                                 // request can carry.
                                                 var requestCall = await ConnectionManagerAction.Call(INSERT_BATCH, data, RequestData.HTTP_VERB.GET, requestLoose: false);
                                                 var request = new RequestCallback(requestCall);
-                                                var jsonData = request.GetResult<string>();
+                                                var invalidNumbers = request.GetResult<string>();
 
                                                 // The local refresh runs before the reply is
                                                 // checked, so stored sales are re-synced even when
@@ -182,11 +182,11 @@ namespace UpLive.Requests
                                                 // empty reply means every sale in the batch was
                                                 // accepted, so only then does this return true. A
                                                 // null one is no readable answer.
-                                                if (jsonData == null)
+                                                if (invalidNumbers == null)
                                                                return false;
-                                                if (!String.IsNullOrEmpty(jsonData))
+                                                if (!String.IsNullOrEmpty(invalidNumbers))
                                                 {
-                                                                BehaviourSale.checkInvalidNumbers(jsonData);
+                                                                BehaviourSale.checkInvalidNumbers(invalidNumbers);
                                                                 return false;
                                                 }
                                                 else
