@@ -4,7 +4,7 @@ namespace UpLive.Entities.List
 {
     public class SingleListItem
     {
-        string sl;
-        public string Item { get { return sl; } set { sl = value; } }
+        string item;
+        public string Item { get { return item; } set { item = value; } }
     }
 }
