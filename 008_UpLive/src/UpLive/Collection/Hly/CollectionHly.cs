@@ -33,8 +33,8 @@ namespace UpLive.Collection.Hly
             {
                 // strftime is given 'now' in local time, so "today" is the device's local date. The
                 // query returns true only for an exact count of 1, so duplicate rows give false.
-                var filter = @"select count(0) from hly_holyday hly where hly_year = strftime('%Y', 'now', 'localtime') and hly_month = strftime('%m', 'now', 'localtime') and hly_date = strftime('%d', 'now', 'localtime');";
-                return SQLiteModel.scalar(filter) == 1;
+                var query = @"select count(0) from hly_holyday hly where hly_year = strftime('%Y', 'now', 'localtime') and hly_month = strftime('%m', 'now', 'localtime') and hly_date = strftime('%d', 'now', 'localtime');";
+                return SQLiteModel.scalar(query) == 1;
             }
             catch (Exception)
             {
@@ -48,8 +48,8 @@ namespace UpLive.Collection.Hly
             {
                 // The month and day are formatted without zero padding, for example 2024, 3, 7.
                 // This matches only if the columns hold numbers. Errors return false.
-                var filter = string.Format("select count(0) from hly_holyday hly where hly_year = {0} and hly_month = {1} and hly_date = {2};", date.Year, date.Month, date.Day);
-                return SQLiteModel.scalar(filter) == 1;
+                var query = string.Format("select count(0) from hly_holyday hly where hly_year = {0} and hly_month = {1} and hly_date = {2};", date.Year, date.Month, date.Day);
+                return SQLiteModel.scalar(query) == 1;
             }
             catch (Exception)
             {
