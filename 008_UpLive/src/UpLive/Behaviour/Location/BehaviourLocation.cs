@@ -122,10 +122,10 @@ namespace UpLive.Behaviour.Location
         {
             try
             {
-                DateTime date_01 = DateTime.Today;
-                DateTime date_02 = DateTime.Now;
+                DateTime today = DateTime.Today;
+                DateTime now = DateTime.Now;
 
-                if (date_01.DayOfWeek == DayOfWeek.Sunday)
+                if (today.DayOfWeek == DayOfWeek.Sunday)
                     return false;
 
                 if (!HourLimitMax.HasValue || !HourLimitMin.HasValue)
@@ -133,7 +133,7 @@ namespace UpLive.Behaviour.Location
 
                 // Both limits are inclusive whole hours. For example, min 8 and max 18 allow 08:00
                 // through 18:59.
-                if (date_02.Hour < HourLimitMin.Value || date_02.Hour > HourLimitMax.Value)
+                if (now.Hour < HourLimitMin.Value || now.Hour > HourLimitMax.Value)
                     return false;
 
                 if (CollectionHly.IsTodayHolyday())
