@@ -86,11 +86,11 @@ namespace UpLive.Business.Data
             // The null-conditional chain makes a supervisor row with no station, area or city
             // compare as null, so it never matches a ddd.
             var supervisors = DbContext.GetListLinq<spv_supervisor>(s => s.Station?.Area?.City?.cty_ddd == ddd);
-            var supervisorIds = supervisors?.Select(s => s.usr_promoter).ToList();
+            var promoterIds = supervisors?.Select(s => s.usr_promoter).ToList();
             var promoters = new List<usr_user>();
-            // supervisorIds is enumerated without a null check, so the ?. guards above only hold
+            // promoterIds is enumerated without a null check, so the ?. guards above only hold
             // when GetListLinq returns a list.
-            foreach (var id in supervisorIds)
+            foreach (var id in promoterIds)
             {
                 // id.Value throws when a link row has a null usr_promoter. Ids whose user is
                 // missing are skipped.
@@ -112,9 +112,9 @@ namespace UpLive.Business.Data
             var supervisors = DbContext.GetListLinq<spv_supervisor>(s => s.Station?.Area?.City?.State?.reg_id == regionId);
             // Promoters are not de-duplicated, so a promoter linked to two stations in the region
             // appears twice.
-            var supervisorIds = supervisors?.Select(s => s.usr_promoter).ToList();
+            var promoterIds = supervisors?.Select(s => s.usr_promoter).ToList();
             var promoters = new List<usr_user>();
-            foreach (var id in supervisorIds)
+            foreach (var id in promoterIds)
             {
                 var promoter = DbContext.GetObject<usr_user>(id.Value);
                 if (promoter != null)
@@ -132,9 +132,9 @@ namespace UpLive.Business.Data
         public static List<usr_user> GetPromotersFromSupervisor(int id, bool firstNull = true)
         {
             var supervisors = DbContext.GetListLinq<spv_supervisor>(s => s.usr_supervisor == id);
-            var supervisorIds = supervisors?.Select(s => s.usr_promoter).ToList();
+            var promoterIds = supervisors?.Select(s => s.usr_promoter).ToList();
             var promoters = new List<usr_user>();
-            foreach (var pid in supervisorIds)
+            foreach (var pid in promoterIds)
             {
                 var promoter = DbContext.GetObject<usr_user>(pid.Value);
                 if (promoter != null)

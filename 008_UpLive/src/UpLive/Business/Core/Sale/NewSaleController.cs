@@ -111,8 +111,8 @@ namespace UpLive.Business.Core.Sale
 
             // Changing the promoter re-derives the station from the promoter's supervisor record.
             // With no match stn_id becomes null, which blocks AddSale.
-            var station = DbContext.GetObjectLinq<spv_supervisor>(s => s.usr_promoter == CurrentSale.usr_id);
-            CurrentSale.stn_id = station?.stn_id;
+            var supervisor = DbContext.GetObjectLinq<spv_supervisor>(s => s.usr_promoter == CurrentSale.usr_id);
+            CurrentSale.stn_id = supervisor?.stn_id;
         }
 
         public static void SetSupervisor(IDatabaseEntity item)
