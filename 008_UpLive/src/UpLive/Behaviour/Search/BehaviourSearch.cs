@@ -236,21 +236,21 @@ namespace UpLive.Behaviour.Search
 		public static bool IsLastStepBeforeSales(SearchHierarchy currentSearchState)
 		{
 			// Index of the current step, or null when the steps have not been built.
-			int? results = BehaviourSearch.searchSteps == null ? null : (int?)BehaviourSearch.searchSteps.IndexOf(currentSearchState);
-			// searchSteps must be filled by searchStepsInit first. When it is null, results is
+			int? index = BehaviourSearch.searchSteps == null ? null : (int?)BehaviourSearch.searchSteps.IndexOf(currentSearchState);
+			// searchSteps must be filled by searchStepsInit first. When it is null, index is
 			// null, but Count is still read and throws. A step that is not in the list gives -1,
 			// which can only match when the list has one entry.
-			return results == BehaviourSearch.searchSteps.Count - 2 && results.HasValue;
+			return index == BehaviourSearch.searchSteps.Count - 2 && index.HasValue;
 		}
 
 		public static SearchHierarchy setCurrentStep(SearchHierarchy currentSearchState)
 		{
-			int? results = BehaviourSearch.searchSteps == null ? null : (int?)BehaviourSearch.searchSteps.IndexOf(currentSearchState);
+			int? index = BehaviourSearch.searchSteps == null ? null : (int?)BehaviourSearch.searchSteps.IndexOf(currentSearchState);
 			// The next step comes from the permission-specific list. An unknown state or the last
 			// step (Sales) returns None. For permission 1, Product gives Sales, and Sales gives
 			// None.
-			if (results.HasValue && results < BehaviourSearch.searchSteps.Count - 1)
-				return BehaviourSearch.searchSteps[(int)results + 1];
+			if (index.HasValue && index < BehaviourSearch.searchSteps.Count - 1)
+				return BehaviourSearch.searchSteps[(int)index + 1];
 			return SearchHierarchy.None;
 		}
 
