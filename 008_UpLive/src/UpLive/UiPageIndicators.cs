@@ -5,6 +5,7 @@ using Xamarin.Forms;
 
 using ValmeNia;
 
+using UpLive.Business.Core.Login;
 using UpLive.Mvc;
 using UpLive.UI;
 using UpLive.Util;
@@ -51,11 +52,11 @@ namespace UpLive
             };
             // Only users with permission level 3 get the fourth button. It is added after the
             // initializer so the first three keep their order.
-            if (Behaviour.User.BehaviourUser.permission == 3)
+            if (Behaviour.User.BehaviourUser.permission == LoginController.Permissions.Manager)
                 topContent.Children.Add(createButton("Produção Por Supervisor", Color.Silver, async (title) => await showProductionPerSupervisor(title)));
 
             // Horizontal, so the title label sits beside the buttons rather than above them.
-            var mainContent = new StackLayout
+            Content = new StackLayout
             {
                 Padding = new Thickness(0),
                 Children =
@@ -67,8 +68,6 @@ namespace UpLive
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-
-            Content = mainContent;
         }
 
         private void init()
@@ -92,7 +91,7 @@ namespace UpLive
         /// </summary>
         private Button createButton(string title, Color color, ClickAction actionCommand)
         {
-            var button = new Button
+            return new Button
             {
                 Text = title,
                 Command = new Command(async () => await actionCommand(title)),
@@ -103,8 +102,6 @@ namespace UpLive
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-
-            return button;
         }
 
         private async Task showProductionMoM(string title)

@@ -9,6 +9,7 @@ using UpLive.Requests;
 using System.Threading.Tasks;
 using Xamarin.Forms.Maps;
 using UpLive.Behaviour.User;
+using UpLive.Business.Core.Login;
 
 namespace UpLive.Behaviour.Location
 {
@@ -121,10 +122,10 @@ namespace UpLive.Behaviour.Location
         {
             try
             {
-                DateTime date_01 = DateTime.Today;
-                DateTime date_02 = DateTime.Now;
+                DateTime today = DateTime.Today;
+                DateTime now = DateTime.Now;
 
-                if (date_01.DayOfWeek == DayOfWeek.Sunday)
+                if (today.DayOfWeek == DayOfWeek.Sunday)
                     return false;
 
                 if (!HourLimitMax.HasValue || !HourLimitMin.HasValue)
@@ -132,7 +133,7 @@ namespace UpLive.Behaviour.Location
 
                 // Both limits are inclusive whole hours. For example, min 8 and max 18 allow 08:00
                 // through 18:59.
-                if (date_02.Hour < HourLimitMin.Value || date_02.Hour > HourLimitMax.Value)
+                if (now.Hour < HourLimitMin.Value || now.Hour > HourLimitMax.Value)
                     return false;
 
                 if (CollectionHly.IsTodayHolyday())
@@ -146,7 +147,7 @@ namespace UpLive.Behaviour.Location
         {
             try
             {
-                return BehaviourUser.permission == 1;
+                return BehaviourUser.permission == LoginController.Permissions.Promoter;
             }
             catch (Exception) { return false; }
         }

@@ -30,7 +30,7 @@ namespace UpLive.Business.Data
         /// </summary>
         public static List<usr_user> GetPromotersFromUserPermission()
         {
-            if(LoginController.Permission == 1)
+            if(LoginController.Permission == LoginController.Permissions.Promoter)
             {
                 var user = Get(LoginController.Id);
                 if(user != null)
@@ -40,7 +40,7 @@ namespace UpLive.Business.Data
                 // than null.
                 return new List<usr_user>();
             }
-            else if(LoginController.Permission == 2)
+            else if(LoginController.Permission == LoginController.Permissions.Supervisor)
             {
                 return GetPromotersFromSupervisor(LoginController.Id, false);
             }
@@ -54,11 +54,11 @@ namespace UpLive.Business.Data
         /// </summary>
         public static List<usr_user> GetSupervisorsFromUserPermission()
         {
-            if (LoginController.Permission == 1)
+            if (LoginController.Permission == LoginController.Permissions.Promoter)
             {
                 return new List<usr_user>();
             }
-            else if (LoginController.Permission == 2)
+            else if (LoginController.Permission == LoginController.Permissions.Supervisor)
             {
                 var user = Get(LoginController.Id);
                 if (user != null)
@@ -72,7 +72,7 @@ namespace UpLive.Business.Data
 
         public static List<usr_user> GetPromoters(bool firstNull = true)
         {
-            var promoters = DbContext.GetListLinq<usr_user>(u => u.prm_id == 1);
+            var promoters = DbContext.GetListLinq<usr_user>(u => u.prm_id == LoginController.Permissions.Promoter);
             promoters?.Sort();
 
             if (firstNull)
@@ -86,11 +86,11 @@ namespace UpLive.Business.Data
             // The null-conditional chain makes a supervisor row with no station, area or city
             // compare as null, so it never matches a ddd.
             var supervisors = DbContext.GetListLinq<spv_supervisor>(s => s.Station?.Area?.City?.cty_ddd == ddd);
-            var supervisorIds = supervisors?.Select(s => s.usr_promoter).ToList();
+            var promoterIds = supervisors?.Select(s => s.usr_promoter).ToList();
             var promoters = new List<usr_user>();
-            // supervisorIds is enumerated without a null check, so the ?. guards above only hold
+            // promoterIds is enumerated without a null check, so the ?. guards above only hold
             // when GetListLinq returns a list.
-            foreach (var id in supervisorIds)
+            foreach (var id in promoterIds)
             {
                 // id.Value throws when a link row has a null usr_promoter. Ids whose user is
                 // missing are skipped.
@@ -112,9 +112,9 @@ namespace UpLive.Business.Data
             var supervisors = DbContext.GetListLinq<spv_supervisor>(s => s.Station?.Area?.City?.State?.reg_id == regionId);
             // Promoters are not de-duplicated, so a promoter linked to two stations in the region
             // appears twice.
-            var supervisorIds = supervisors?.Select(s => s.usr_promoter).ToList();
+            var promoterIds = supervisors?.Select(s => s.usr_promoter).ToList();
             var promoters = new List<usr_user>();
-            foreach (var id in supervisorIds)
+            foreach (var id in promoterIds)
             {
                 var promoter = DbContext.GetObject<usr_user>(id.Value);
                 if (promoter != null)
@@ -132,9 +132,9 @@ namespace UpLive.Business.Data
         public static List<usr_user> GetPromotersFromSupervisor(int id, bool firstNull = true)
         {
             var supervisors = DbContext.GetListLinq<spv_supervisor>(s => s.usr_supervisor == id);
-            var supervisorIds = supervisors?.Select(s => s.usr_promoter).ToList();
+            var promoterIds = supervisors?.Select(s => s.usr_promoter).ToList();
             var promoters = new List<usr_user>();
-            foreach (var pid in supervisorIds)
+            foreach (var pid in promoterIds)
             {
                 var promoter = DbContext.GetObject<usr_user>(pid.Value);
                 if (promoter != null)
@@ -151,7 +151,7 @@ namespace UpLive.Business.Data
 
         public static List<usr_user> GetSupervisors(bool firstNull)
         {
-            var supervisors = DbContext.GetListLinq<usr_user>(u => u.prm_id == 2);
+            var supervisors = DbContext.GetListLinq<usr_user>(u => u.prm_id == LoginController.Permissions.Supervisor);
             supervisors?.Sort();
 
             if (firstNull)

@@ -3,6 +3,7 @@ using System.Collections;
 using System.Collections.Generic;
 using UpLive.Behaviour.Search;
 using UpLive.Behaviour.User;
+using UpLive.Business.Core.Login;
 using UpLive.Mvc.UsrUser;
 
 using telneza.data.sqlite;
@@ -74,22 +75,20 @@ namespace UpLive.Collection.Sal
                         "from sal_sale sal " +
                         "join sbp_subproduct sbp ON sal.sbp_id = sbp.sbp_id " +
                         "join prd_product prd ON prd.prd_id = sbp.prd_id";
-            var lst = SQLiteModel.getObjectsByQuery<SearchSale>(query);
-            return lst;
+            return SQLiteModel.getObjectsByQuery<SearchSale>(query);
         }
         public static IList getGrouping(BehaviourSearch.SearchHierarchy state)
         {
             var query = BehaviourSearch.CreateQueryGrouping(CollectionSal.QUERY_GROUPINGS, state);
-            var lst = SQLiteModel.getObjectsByQuery<SearchData>(query);
-            return lst;
+            return SQLiteModel.getObjectsByQuery<SearchData>(query);
         }
         public static IList getNoSales()
         {
             // Only supervisors (2) and managers (3) get a list. Every other permission gets an
             // empty list, and no exception is caught here.
-            if (BehaviourUser.permission == 2)
+            if (BehaviourUser.permission == LoginController.Permissions.Supervisor)
                 return SQLiteModel.getObjectsByQuery<SearchData>(QUERY_NO_SALES_TODAY_SUPERVISOR, BehaviourUser.id);
-            else if (BehaviourUser.permission == 3)
+            else if (BehaviourUser.permission == LoginController.Permissions.Manager)
                 return SQLiteModel.getObjectsByQuery<SearchData>(QUERY_NO_SALES_TODAY_MANAGER);
             else return new List<UsrUserModel>();
         }

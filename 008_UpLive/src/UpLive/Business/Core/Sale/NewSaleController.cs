@@ -42,7 +42,7 @@ namespace UpLive.Business.Core.Sale
 
             // For permission 1 the station, promoter and supervisor come from the logged user's
             // supervisor record instead of being chosen.
-            if (Login.LoginController.Permission == 1)
+            if (Login.LoginController.Permission == Login.LoginController.Permissions.Promoter)
             {
                 GetLoggedUserStation();
             }
@@ -111,8 +111,8 @@ namespace UpLive.Business.Core.Sale
 
             // Changing the promoter re-derives the station from the promoter's supervisor record.
             // With no match stn_id becomes null, which blocks AddSale.
-            var station = DbContext.GetObjectLinq<spv_supervisor>(s => s.usr_promoter == CurrentSale.usr_id);
-            CurrentSale.stn_id = station?.stn_id;
+            var supervisor = DbContext.GetObjectLinq<spv_supervisor>(s => s.usr_promoter == CurrentSale.usr_id);
+            CurrentSale.stn_id = supervisor?.stn_id;
         }
 
         public static void SetSupervisor(IDatabaseEntity item)
@@ -168,9 +168,7 @@ namespace UpLive.Business.Core.Sale
 
             // All eight fields must be non-null. Only null is checked, so an empty number string
             // still passes.
-            bool condition = CurrentSale.sal_timestamp != null && CurrentSale.sal_ddd != null && CurrentSale.sal_number != null && CurrentSale.sbp_id != null && CurrentSale.stn_id != null && CurrentSale.usr_id != null && CurrentSale.usr_supervisor != null && CurrentSale.vlr_id != null;
-
-            return condition;
+            return CurrentSale.sal_timestamp != null && CurrentSale.sal_ddd != null && CurrentSale.sal_number != null && CurrentSale.sbp_id != null && CurrentSale.stn_id != null && CurrentSale.usr_id != null && CurrentSale.usr_supervisor != null && CurrentSale.vlr_id != null;
         }
 
         public static bool AddSale()
@@ -213,8 +211,7 @@ namespace UpLive.Business.Core.Sale
 
         public static async Task<BatchResponse<AppSaleResult>> SendSales()
         {
-            BatchResponse<AppSaleResult> response = await SalesRequester.SendSales(CurrentSales);
-            return response;
+            return await SalesRequester.SendSales(CurrentSales);
         }
 
         public static NewSaleResult ProcessResult(BatchResponse<AppSaleResult> result)
