@@ -71,8 +71,7 @@ namespace UpLive.UI
         /// </summary>
         public static async Task<bool> confirmation(string message)
         {
-            bool awnser = await Application.Current.MainPage.DisplayAlert("Confirmação", message, "Sim", "Cancelar");
-            return awnser;
+            return await Application.Current.MainPage.DisplayAlert("Confirmação", message, "Sim", "Cancelar");
         }
 
         public static async Task alertNoData()
