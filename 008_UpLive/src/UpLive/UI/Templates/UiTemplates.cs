@@ -12,7 +12,7 @@ namespace UpLive.UI.Templates
 		/// </summary>
 		public static DataTemplate saleEntry (EventHandler functionDelete)
 		{
-			DataTemplate dataTemplate = new DataTemplate (() => {
+			return new DataTemplate (() => {
 				var labelValue = new Label {   
 					VerticalOptions = LayoutOptions.FillAndExpand,
 					HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -42,8 +42,6 @@ namespace UpLive.UI.Templates
 				cell.View = labelValue;
 				return cell;
 			});
-
-			return dataTemplate;
 		}
 		
 		public static Label getTitleLabel(string text)
@@ -72,7 +70,7 @@ namespace UpLive.UI.Templates
 
 		public static DataTemplate promotersWithDate()
 		{
-			DataTemplate dataTemplate = new DataTemplate (() => {
+			return new DataTemplate (() => {
 				var labelValue = new Label {   
 					VerticalOptions = LayoutOptions.FillAndExpand,
 					HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -101,18 +99,14 @@ namespace UpLive.UI.Templates
 				stackMain.Children.Add (labelValue);
 				stackMain.Children.Add (labelDate);
 
-				XLabs.Forms.Controls.ExtendedViewCell cell = new XLabs.Forms.Controls.ExtendedViewCell {
+				return new XLabs.Forms.Controls.ExtendedViewCell {
 					View = stackMain,
 					ShowSeparator = true,
 					SeparatorColor = Color.Black,
 					ShowDisclousure = true,
 					SeparatorPadding = new Thickness (0, 0, 0, 0),
 				};
-
-				return cell;
 			});
-
-			return dataTemplate;
 		}
 	}
 }
