@@ -49,14 +49,13 @@ namespace UpLive.UI.Pages.GenericContentList {
         void init() {
             initContent();
 
-            var masterLayout = new StackLayout {
+            this.Content = new StackLayout {
                 Padding = new Thickness(0),
                 Children = { lblTitle, list, lblStatus },
                 Orientation = StackOrientation.Vertical,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-            this.Content = masterLayout;
         }
         void initContent() {
             lblTitle = new Label {
@@ -128,7 +127,7 @@ namespace UpLive.UI.Pages.GenericContentList {
         /// </summary>
         public DataTemplate template {
             get {
-                DataTemplate t = new DataTemplate(() => {
+                return new DataTemplate(() => {
                     Label lblLeft = new Label {
                         TextColor = Color.Black,
                         VerticalOptions = LayoutOptions.FillAndExpand,
@@ -177,16 +176,14 @@ namespace UpLive.UI.Pages.GenericContentList {
                     lblMiddle.SetBinding(Label.TextProperty, middleBindingPath);
                     lblRight.SetBinding(Label.TextProperty, rightBindingPath);
 
-                    ExtendedViewCell cell = new ExtendedViewCell {
+                    return new ExtendedViewCell {
                         View = grid,
                         ShowSeparator = true,
                         SeparatorColor = Color.Black,
                         ShowDisclousure = true,
                         SeparatorPadding = new Thickness(0, 0, 0, 0)
                     };
-                    return cell;
                 });
-                return t;
             }
         }
         /// <summary>
