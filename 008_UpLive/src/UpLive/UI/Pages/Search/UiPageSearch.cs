@@ -56,7 +56,7 @@ namespace UpLive.UI.Pages.Search
             initPromotor();
 
             Label labTitle = UiTemplates.getTitleLabel("Pesquisar Vendas");
-            StackLayout layout = new StackLayout()
+            Content = new StackLayout()
             {
                 Children =
                 {
@@ -67,8 +67,6 @@ namespace UpLive.UI.Pages.Search
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-
-            Content = layout;
         }
         void initGrid()
         {
@@ -248,9 +246,7 @@ namespace UpLive.UI.Pages.Search
 
         Label getLabel(string text)
         {
-            Label ret;
-
-            ret = new Label
+            return new Label
             {
                 Text = text + ": ",
                 VerticalOptions = LayoutOptions.FillAndExpand,
@@ -258,8 +254,6 @@ namespace UpLive.UI.Pages.Search
                 VerticalTextAlignment = TextAlignment.Center,
                 HorizontalTextAlignment = TextAlignment.Start
             };
-
-            return ret;
         }
         /// <summary>
         /// async void is required to match the event signature; exceptions are caught inside
