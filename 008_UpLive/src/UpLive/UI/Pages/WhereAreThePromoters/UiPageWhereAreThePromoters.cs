@@ -107,7 +107,7 @@ namespace UpLive.UI.Pages.WhereAreThePromoters
 
 		private void InitList()
 		{
-			var list = new ListView
+			listPromoters = new ListView
 			{
 				ItemTemplate = UiTemplates.promotersWithDate(),
 				IsRefreshing = false,
@@ -117,7 +117,6 @@ namespace UpLive.UI.Pages.WhereAreThePromoters
 				IsPullToRefreshEnabled = true
 			};
 			
-			listPromoters = list;
 			listPromoters.ItemTapped += onLocationTapped;
 		}
 
