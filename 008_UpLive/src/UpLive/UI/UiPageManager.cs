@@ -210,10 +210,8 @@ namespace UpLive.UI
 
         public static async Task showAddSale()
         {
-            var tab = new UpLive.UI.Pages.NewSale.NewSalePage();
-            var cancel = "Cancela";
             // The cancel action pops the modal this call pushed.
-            await pushModal(tab, cancel, async () =>
+            await pushModal(new UpLive.UI.Pages.NewSale.NewSalePage(), "Cancela", async () =>
             {
                 await popModal();
             });
