@@ -276,8 +276,7 @@ namespace UpLive.UI.Pages.Main
 
         private async Task showPageReports()
         {
-            var page = new ContentPage();
-            await UiPageManager.push(page);
+            await UiPageManager.push(new ContentPage());
         }
         #endregion
         
