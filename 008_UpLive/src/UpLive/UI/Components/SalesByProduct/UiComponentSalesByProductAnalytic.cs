@@ -90,7 +90,7 @@ namespace UpLive.UI.Components.SalesByProduct
 
             // The header and the summary row below use the same permission test, so a summary
             // never shows without its header. It sits on the row after the products.
-            if (BehaviourUser.permission < 3)
+            if (BehaviourUser.permission < UserBehaviourPermission.MASTER)
             {
                 UiGrid.addChild(grid, getHeader("Meta Alcançada"), SQLiteModel.all<PrdProductModel>().Count + 2, 1, 1, 3);
             }
@@ -132,7 +132,7 @@ namespace UpLive.UI.Components.SalesByProduct
             // The summary row is cleared even for users who never see it, so no stale answer is
             // left behind.
             UiGrid.clearAtRow(grid, row + 1);
-            if (BehaviourUser.permission < 3)
+            if (BehaviourUser.permission < UserBehaviourPermission.MASTER)
             {
                 UiGrid.addChild(grid, getInfo(goalReached?"Sim":"Não"), row + 1, 1, 1, 3);
             }

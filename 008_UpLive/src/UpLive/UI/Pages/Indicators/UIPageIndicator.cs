@@ -99,7 +99,7 @@ namespace UpLive.UI.Pages.Indicators
                                 Children =
 									{
 										LabelTitle,
-                                        (BehaviourUser.permission == 2 ? grouping.StackPromoter : grouping.StackRegionDdd),
+                                        (BehaviourUser.permission == UserBehaviourPermission.SUPERVISOR ? grouping.StackPromoter : grouping.StackRegionDdd),
                                         Chart,
                                         DataGrid
 									}

@@ -119,11 +119,11 @@ namespace UpLive.UI.Pages.Main
         /// </summary>
         private void initCustomActions()
         {
-            if (BehaviourUser.permission >= 2)
+            if (BehaviourUser.permission >= UserBehaviourPermission.SUPERVISOR)
             {
                 initSupervisor();
             }
-            if (BehaviourUser.permission >= 3) {
+            if (BehaviourUser.permission >= UserBehaviourPermission.MASTER) {
                 initManager();
             }
         }

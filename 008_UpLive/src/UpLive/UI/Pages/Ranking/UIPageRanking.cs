@@ -70,7 +70,7 @@ namespace UpLive.UI.Pages.Ranking
 			};
 			// The region selector is placed between the title and the grid only for permission
 			// level 3.
-			if (BehaviourUser.permission == 3)
+			if (BehaviourUser.permission == UserBehaviourPermission.MASTER)
 			{
 				this.StackContent.Children.Insert(1, groupingSelector.StackRegionDdd);
 			}

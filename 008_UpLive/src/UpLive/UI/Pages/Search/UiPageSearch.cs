@@ -88,7 +88,7 @@ namespace UpLive.UI.Pages.Search
 
             // Region, DDD and supervisor filters are shown only from permission level 3 up; below
             // that dddRow stays at its default.
-            if (BehaviourUser.permission >= 3)
+            if (BehaviourUser.permission >= UserBehaviourPermission.MASTER)
             {
                 UiGrid.addChild(grid, getLabel("Região"), ++currentRow, 1);
                 UiGrid.addChild(grid, pickerRegion, currentRow, 2);
@@ -107,7 +107,7 @@ namespace UpLive.UI.Pages.Search
 
             // Promoter selection is offered from permission level 2 up; the picker is added by
             // initPromotor so it can be rebuilt when the supervisor changes.
-            if (BehaviourUser.permission >= 2)
+            if (BehaviourUser.permission >= UserBehaviourPermission.SUPERVISOR)
             {
                 promotorRow = ++currentRow;
                 UiGrid.addChild(grid, getLabel("Promotor"), promotorRow, 1);
@@ -361,7 +361,7 @@ namespace UpLive.UI.Pages.Search
                 BehaviourSearch.promoter = (pickerPromotor.SelectedItem as UpLive.Mvc.UsrUser.UsrUserModel).usrId;
                 // A permission 2 user is always the supervisor filter; only higher levels take it
                 // from the picker.
-                if (BehaviourUser.permission == 2)
+                if (BehaviourUser.permission == UserBehaviourPermission.SUPERVISOR)
                     BehaviourSearch.supervisor = BehaviourUser.id;
                 else if (pickerSupervisor.SelectedItem != null)
                     BehaviourSearch.supervisor = (pickerSupervisor.SelectedItem as UpLive.Mvc.UsrUser.UsrUserModel).usrId;
