@@ -69,14 +69,14 @@ namespace UpLive.UI.Components.Sections
 
             // Permission 1 gets no supervisor or promoter pickers, so the promoter is fixed to the
             // user.
-            if (LoginController.Permission == 1)
+            if (LoginController.Permission == LoginController.Permissions.Promoter)
             {
                 FilterData.SetPromoter(user);
                 return;
             }
             // Permission 2 sees only itself as supervisor, and the promoter picker is narrowed to
             // its own promoters.
-            if (LoginController.Permission == 2)
+            if (LoginController.Permission == LoginController.Permissions.Supervisor)
             {
                 SupervisorPromotor.InitLeftPicker("Supervisor", new List<usr_user> { user });
                 LoadPromoters(user);
@@ -196,7 +196,7 @@ namespace UpLive.UI.Components.Sections
 
             // Permission above 2 adds region and DDD pickers. Above 1 adds supervisor and promoter
             // pickers. Product and date pickers are always added.
-            if (lp > 2)
+            if (lp > LoginController.Permissions.Supervisor)
             {
                 RegionDdd = new ItemPickerPair("RegionDdd");
                 RegionDdd.OnLeftChanged += LoadDdd;
@@ -208,14 +208,14 @@ namespace UpLive.UI.Components.Sections
                 this.AddRowAbsolute(40);
                 this.AddChild(RegionDdd, RowDefinitions.Count, 1, 1, 1);
             }
-            if (lp > 1)
+            if (lp > LoginController.Permissions.Promoter)
             {
                 SupervisorPromotor = new ItemPickerPair("SupervisorPromotor");
                 SupervisorPromotor.OnLeftChanged += LoadPromoters;
                 SupervisorPromotor.OnRightChanged += FilterData.SetPromoter;
 
                 // Only permission 3 passes true here.
-                SupervisorPromotor.InitLeftPicker("Supervisor", Users.GetSupervisors(lp == 3));
+                SupervisorPromotor.InitLeftPicker("Supervisor", Users.GetSupervisors(lp == LoginController.Permissions.Manager));
                 SupervisorPromotor.InitRightPicker("Promotor", Users.GetPromoters());
 
                 this.AddRowAbsolute(40);
@@ -285,7 +285,7 @@ namespace UpLive.UI.Components.Sections
 
             // Only permission 3 gets lists scoped by region or DDD. Any other level always sees
             // just itself as supervisor.
-            if (LoginController.Permission == 3)
+            if (LoginController.Permission == LoginController.Permissions.Manager)
             {
                 if (dddId == 0)
                 {
