@@ -192,11 +192,11 @@ namespace UpLive.UI.Components.Sections
         private void InitFilters()
         {
             FilterData = new UserDataFilter();
-            var lp = LoginController.Permission;
+            var permission = LoginController.Permission;
 
             // Permission above 2 adds region and DDD pickers. Above 1 adds supervisor and promoter
             // pickers. Product and date pickers are always added.
-            if (lp > LoginController.Permissions.Supervisor)
+            if (permission > LoginController.Permissions.Supervisor)
             {
                 RegionDdd = new ItemPickerPair("RegionDdd");
                 RegionDdd.OnLeftChanged += LoadDdd;
@@ -208,14 +208,14 @@ namespace UpLive.UI.Components.Sections
                 this.AddRowAbsolute(40);
                 this.AddChild(RegionDdd, RowDefinitions.Count, 1, 1, 1);
             }
-            if (lp > LoginController.Permissions.Promoter)
+            if (permission > LoginController.Permissions.Promoter)
             {
                 SupervisorPromotor = new ItemPickerPair("SupervisorPromotor");
                 SupervisorPromotor.OnLeftChanged += LoadPromoters;
                 SupervisorPromotor.OnRightChanged += FilterData.SetPromoter;
 
                 // Only permission 3 passes true here.
-                SupervisorPromotor.InitLeftPicker("Supervisor", Users.GetSupervisors(lp == LoginController.Permissions.Manager));
+                SupervisorPromotor.InitLeftPicker("Supervisor", Users.GetSupervisors(permission == LoginController.Permissions.Manager));
                 SupervisorPromotor.InitRightPicker("Promotor", Users.GetPromoters());
 
                 this.AddRowAbsolute(40);
