@@ -193,7 +193,7 @@ namespace UpLive.UI.Pages.Indicators
             // Clear old series, if available, and reconstruct it
             this.Chart.Series.Clear();
 
-            var lineSeriesControl = new ColumnSeries
+            var columnSeriesControl = new ColumnSeries
             {
                 EnableAnimation = true,
                 AnimationDuration = 0.8,
@@ -202,7 +202,7 @@ namespace UpLive.UI.Pages.Indicators
                 Color = Color.Blue
             };
 
-            var lineSeriesRecharge = new ColumnSeries
+            var columnSeriesRecharge = new ColumnSeries
             {
                 EnableAnimation = true,
                 AnimationDuration = 0.8,
@@ -211,8 +211,8 @@ namespace UpLive.UI.Pages.Indicators
                 Color = Color.Yellow
             };
 
-            this.Chart.Series.Add(lineSeriesControl);
-            this.Chart.Series.Add(lineSeriesRecharge);
+            this.Chart.Series.Add(columnSeriesControl);
+            this.Chart.Series.Add(columnSeriesRecharge);
         }
 
         /// <summary>
