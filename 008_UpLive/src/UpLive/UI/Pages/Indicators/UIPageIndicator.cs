@@ -244,7 +244,7 @@ namespace UpLive.UI.Pages.Indicators
         /// </summary>
         public virtual void DrawData()
         {
-            if (MaximumValue != 0 && MaximumValue != 0)
+            if (MaximumValue != 0)
             {
                 (this.Chart.SecondaryAxis as NumericalAxis).Minimum = MinimumValue;
                 (this.Chart.SecondaryAxis as NumericalAxis).Maximum = MaximumValue;
