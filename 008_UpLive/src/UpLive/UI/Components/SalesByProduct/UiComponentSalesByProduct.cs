@@ -103,8 +103,8 @@ namespace UpLive.UI.Components.SalesByProduct
 			}
 			else
 				chart.Series.Clear();
-			BarSeries commissionSeries = new BarSeries();
-			ObservableCollection<ChartDataPoint> dataListCommission = new ObservableCollection<ChartDataPoint>();
+			BarSeries goalSeries = new BarSeries();
+			ObservableCollection<ChartDataPoint> dataListGoal = new ObservableCollection<ChartDataPoint>();
 			BarSeries salesSeries = new BarSeries();
 			ObservableCollection<ChartDataPoint> dataListSales = new ObservableCollection<ChartDataPoint>();
 			// A single color for the whole sales series: when any product's goal is above its
@@ -113,11 +113,11 @@ namespace UpLive.UI.Components.SalesByProduct
 			foreach (PrdProductModel product in SQLiteModel.all<PrdProductModel>())
 			{
 				// prdId.Value throws when a stored product has no id.
-				int comissionTotal = CollectionSlg.currentSalesGoalByProduct(product.prdId.Value);
+				int goalTotal = CollectionSlg.currentSalesGoalByProduct(product.prdId.Value);
 				int salesTotal = CollectionSrp.currentSalesByProduct(product.prdId.Value);
 				dataListSales.Add(new ChartDataPoint (product.ToString(), salesTotal));
-				dataListCommission.Add(new ChartDataPoint (product.ToString(), comissionTotal));
-				if (comissionTotal > salesTotal)
+				dataListGoal.Add(new ChartDataPoint (product.ToString(), goalTotal));
+				if (goalTotal > salesTotal)
 				{
 					salesColor = Color.Red;
 				}
@@ -125,15 +125,15 @@ namespace UpLive.UI.Components.SalesByProduct
 			salesSeries.DataMarker = new ChartDataMarker();
 			salesSeries.ItemsSource = dataListSales;
 			salesSeries.Color = salesColor;
-			commissionSeries.DataMarker = new ChartDataMarker();
-			commissionSeries.ItemsSource = dataListCommission;
-			commissionSeries.Color = Color.Yellow;
-			commissionSeries.AnimationDuration = 0.8;
-			commissionSeries.EnableAnimation = true;
+			goalSeries.DataMarker = new ChartDataMarker();
+			goalSeries.ItemsSource = dataListGoal;
+			goalSeries.Color = Color.Yellow;
+			goalSeries.AnimationDuration = 0.8;
+			goalSeries.EnableAnimation = true;
 			salesSeries.AnimationDuration = 0.8;
 			salesSeries.EnableAnimation = true;
 			chart.Series.Add(salesSeries);
-			chart.Series.Add(commissionSeries);
+			chart.Series.Add(goalSeries);
 		}
 
 		public void InitEvents()
