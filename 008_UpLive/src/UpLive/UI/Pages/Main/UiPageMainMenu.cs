@@ -232,7 +232,7 @@ namespace UpLive.UI.Pages.Main
         private async Task showPageTodaySales()
         {
             // The title uses the device's current date, formatted for Brazil.
-            var topage = string.Format("Vendas em {0}", telneza.util.strings.UtilString.formatDatetimeToBrazil(DateTime.Now));
+            var title = string.Format("Vendas em {0}", telneza.util.strings.UtilString.formatDatetimeToBrazil(DateTime.Now));
             // The {0} placeholder is left for the list page to fill with the total.
             var totalPage = "Total de Vendas: {0}";
 
@@ -241,20 +241,20 @@ namespace UpLive.UI.Pages.Main
             BehaviourSearch.clear();
             BehaviourSearch.SetToday();
 
-            var page = new UiPageGenericContentList(topage, totalPage, BehaviourSearch.SearchHierarchy.None);
+            var page = new UiPageGenericContentList(title, totalPage, BehaviourSearch.SearchHierarchy.None);
             await UiPageManager.push(page);
         }
 
         private async Task showPageNoSalesToday()
         {
-            var topage = string.Format("Promotores sem vendas\nem {0}", telneza.util.strings.UtilString.formatDatetimeToBrazil(DateTime.Now));
+            var title = string.Format("Promotores sem vendas\nem {0}", telneza.util.strings.UtilString.formatDatetimeToBrazil(DateTime.Now));
             var totalPage = "Total de Promotores: {0}";
 
             // Clears earlier search criteria so filters from a previous search do not narrow the
             // no-sales list.
             BehaviourSearch.clear();
 
-            var page = new UiPageGenericContentList(topage, totalPage, BehaviourSearch.SearchHierarchy.NoSales);
+            var page = new UiPageGenericContentList(title, totalPage, BehaviourSearch.SearchHierarchy.NoSales);
             await UiPageManager.push(page);
 
             // The page is pushed before the request so its loading state is visible while
