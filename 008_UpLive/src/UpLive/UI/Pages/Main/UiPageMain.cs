@@ -13,7 +13,7 @@ namespace UpLive.UI.Pages.Main
 	{        
 		public UiPageMain ()
 		{                            
-            this.Icon = (FileImageSource)"iconMenu";
+            this.Icon = "iconMenu";
 
             UiNavigationPage.clearBackText (this);
             NavigationPage.SetHasNavigationBar(this, false);
@@ -39,7 +39,7 @@ namespace UpLive.UI.Pages.Main
             
             // Subscribes to a static event, so the menu items can close this menu without holding
             // a reference to it.
-            UiPageMainMenuItem.onMenuClose += new UiPageMainMenuItem.MenuCloseEvent(this.actionCloseMenu);
+            UiPageMainMenuItem.onMenuClose += this.actionCloseMenu;
 		}
 
         private async Task showSaleRegistry()
