@@ -56,9 +56,7 @@ namespace UpLive.UI.Extensions
         /// </summary>
         private static void AddNewSaleButton(UINavigationPage page)
         {
-            Label label;
-            
-            label = new Label
+            var label = new Label
             {
                 Text = "Nova Venda",
                 TextColor = ColorPalette.WHITE,
