@@ -99,7 +99,7 @@ namespace UpLive.UI.Pages.Indicators
                                 Children =
 									{
 										LabelTitle,
-                                        (BehaviourUser.permission == 2 ? grouping.StackPromoter : grouping.StackRegionDdd),
+                                        (BehaviourUser.permission == UserBehaviourPermission.SUPERVISOR ? grouping.StackPromoter : grouping.StackRegionDdd),
                                         Chart,
                                         DataGrid
 									}
@@ -193,7 +193,7 @@ namespace UpLive.UI.Pages.Indicators
             // Clear old series, if available, and reconstruct it
             this.Chart.Series.Clear();
 
-            var lineSeriesControl = new ColumnSeries
+            var columnSeriesControl = new ColumnSeries
             {
                 EnableAnimation = true,
                 AnimationDuration = 0.8,
@@ -202,7 +202,7 @@ namespace UpLive.UI.Pages.Indicators
                 Color = Color.Blue
             };
 
-            var lineSeriesRecharge = new ColumnSeries
+            var columnSeriesRecharge = new ColumnSeries
             {
                 EnableAnimation = true,
                 AnimationDuration = 0.8,
@@ -211,8 +211,8 @@ namespace UpLive.UI.Pages.Indicators
                 Color = Color.Yellow
             };
 
-            this.Chart.Series.Add(lineSeriesControl);
-            this.Chart.Series.Add(lineSeriesRecharge);
+            this.Chart.Series.Add(columnSeriesControl);
+            this.Chart.Series.Add(columnSeriesRecharge);
         }
 
         /// <summary>
@@ -244,7 +244,7 @@ namespace UpLive.UI.Pages.Indicators
         /// </summary>
         public virtual void DrawData()
         {
-            if (MaximumValue != 0 && MaximumValue != 0)
+            if (MaximumValue != 0)
             {
                 (this.Chart.SecondaryAxis as NumericalAxis).Minimum = MinimumValue;
                 (this.Chart.SecondaryAxis as NumericalAxis).Maximum = MaximumValue;
