@@ -23,7 +23,7 @@ namespace telneza.data.sqlite
             try
             {
                 var field = typeof(T).GetRuntimeField(TABLE_NAME_FIELD);
-                var table = ((object)field.GetValue(null)).ToString();
+                var table = field.GetValue(null).ToString();
                 if (string.IsNullOrEmpty(table))
                 {
                     return new List<T>();
@@ -169,7 +169,7 @@ namespace telneza.data.sqlite
             try
             {
                 var field = typeof(T).GetRuntimeField(TABLE_NAME_FIELD);
-                var table = ((object)field.GetValue(null)).ToString();
+                var table = field.GetValue(null).ToString();
                 if (!string.IsNullOrEmpty(table))
                 {
                     // Default key column is the first three table characters plus "_id": table
@@ -222,7 +222,7 @@ namespace telneza.data.sqlite
             try
             {
                 var field = typeof(T).GetRuntimeField(TABLE_NAME_FIELD);
-                var table = ((object)field.GetValue(null)).ToString();
+                var table = field.GetValue(null).ToString();
                 if (string.IsNullOrEmpty(table))
                 {
                     return default(T);
@@ -245,7 +245,7 @@ namespace telneza.data.sqlite
             try
             {
                 var field = typeof(T).GetRuntimeField(TABLE_NAME_FIELD);
-                var table = ((object)field.GetValue(null)).ToString();
+                var table = field.GetValue(null).ToString();
                 if (string.IsNullOrEmpty(table))
                 {
                     return default(T);
@@ -270,7 +270,7 @@ namespace telneza.data.sqlite
             try
             {
                 var typeField = typeof(T).GetRuntimeField(TABLE_NAME_FIELD);
-                var table = ((object)typeField.GetValue(null)).ToString();
+                var table = typeField.GetValue(null).ToString();
                 if (string.IsNullOrEmpty(table))
                 {
                     return default(T);
@@ -299,7 +299,7 @@ namespace telneza.data.sqlite
             try
             {
                 var typeField = typeof(T).GetRuntimeField(TABLE_NAME_FIELD);
-                var table = ((object)typeField.GetValue(null)).ToString();
+                var table = typeField.GetValue(null).ToString();
                 if (string.IsNullOrEmpty(table))
                 {
                     return new List<T>();
