@@ -245,17 +245,17 @@ namespace telneza.util.strings
         {
             if(!dateTime.HasValue)
                 return string.Empty;
-            var day = ((int) dateTime.Value.Day).ToString().Length == 1 ? "0" + ((int)dateTime.Value.Day).ToString() : "" + ((int)dateTime.Value.Day).ToString();
+            var day = dateTime.Value.Day.ToString().Length == 1 ? "0" + dateTime.Value.Day.ToString() : "" + dateTime.Value.Day.ToString();
             // The year is padded only when it has one digit, so it is normally left as is.
-            var year = ((int)dateTime.Value.Year).ToString().Length == 1 ? "0" + ((int)dateTime.Value.Year).ToString() : "" + ((int)dateTime.Value.Year).ToString();
-            var month = ((int)dateTime.Value.Month).ToString().Length == 1 ? "0" + ((int)dateTime.Value.Month).ToString() : "" + ((int)dateTime.Value.Month).ToString();
+            var year = dateTime.Value.Year.ToString().Length == 1 ? "0" + dateTime.Value.Year.ToString() : "" + dateTime.Value.Year.ToString();
+            var month = dateTime.Value.Month.ToString().Length == 1 ? "0" + dateTime.Value.Month.ToString() : "" + dateTime.Value.Month.ToString();
             if (booWithTime)
             {
-                var hour = ((int)dateTime.Value.Hour).ToString().Length == 1 ? "0" + ((int)dateTime.Value.Hour).ToString() : "" + ((int)dateTime.Value.Hour).ToString();
-                var minute = ((int)dateTime.Value.Minute).ToString().Length == 1 ? "0" + ((int)dateTime.Value.Minute).ToString() : "" + ((int)dateTime.Value.Minute).ToString();
+                var hour = dateTime.Value.Hour.ToString().Length == 1 ? "0" + dateTime.Value.Hour.ToString() : "" + dateTime.Value.Hour.ToString();
+                var minute = dateTime.Value.Minute.ToString().Length == 1 ? "0" + dateTime.Value.Minute.ToString() : "" + dateTime.Value.Minute.ToString();
                 if (booWithSeconds)
                 {
-                    var second = ((int)dateTime.Value.Second).ToString().Length == 1 ? "0" + ((int)dateTime.Value.Second).ToString() : "" + ((int)dateTime.Value.Second).ToString();
+                    var second = dateTime.Value.Second.ToString().Length == 1 ? "0" + dateTime.Value.Second.ToString() : "" + dateTime.Value.Second.ToString();
                     return day + "/" + month + "/" + year + " " + hour + ":" + minute + ":" + second;    
                 }
                 return day + "/" + month + "/" + year + " " + hour + ":" + minute;
