@@ -57,9 +57,8 @@ namespace telneza.collection
                 fields = propertyList;    
             }
 
-            foreach (string _pro in fields)
+            foreach (string property in fields)
             {
-                var property = _pro;
                 // Names ending in "Object" are never used as criteria.
                 if (UtilString.endsWith (property, "Object"))
                     continue;
