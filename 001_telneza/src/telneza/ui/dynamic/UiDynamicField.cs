@@ -340,19 +340,19 @@ namespace telneza.ui.dynamic {
 			return true;
 		}
 		private DateTime getDateTo () {
-			DateTime dtTo							= ((((this.content as StackLayout).Children [1] as StackLayout).Children [3] as DatePicker).Date);
+			DateTime dtTo							= ((((this.content as StackLayout).Children [1] as StackLayout).Children [INDEX_DATE_TO] as DatePicker).Date);
 			// Drops the time of day so that whole calendar days are compared.
 			dtTo									= new DateTime (dtTo.Year, dtTo.Month, dtTo.Day);
 			return dtTo;
 		}
 		private DateTime getDateFrom () {
-			DateTime dtFrom							= (((this.content as StackLayout).Children [1] as StackLayout).Children [1] as DatePicker).Date;
+			DateTime dtFrom							= (((this.content as StackLayout).Children [1] as StackLayout).Children [INDEX_DATE_FROM] as DatePicker).Date;
 			dtFrom									= new DateTime (dtFrom.Year, dtFrom.Month, dtFrom.Day);
 			return dtFrom;
 		}
 		private void toggleDateFromTo(bool enabled) {
-			(((this.content as StackLayout).Children [1] as StackLayout).Children [3] as DatePicker).IsEnabled	= enabled;
-			(((this.content as StackLayout).Children [1] as StackLayout).Children [1] as DatePicker).IsEnabled	= enabled;
+			(((this.content as StackLayout).Children [1] as StackLayout).Children [INDEX_DATE_TO] as DatePicker).IsEnabled	= enabled;
+			(((this.content as StackLayout).Children [1] as StackLayout).Children [INDEX_DATE_FROM] as DatePicker).IsEnabled	= enabled;
 		}
 		public void focus () {
 			if (control != null)
