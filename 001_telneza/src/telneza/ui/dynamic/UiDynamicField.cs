@@ -402,12 +402,12 @@ namespace telneza.ui.dynamic {
 			if (picker != null && picker.SelectedItem != null && binding != null) {
 				// Strips "Object" to reach the key property, which must share its name on the
 				// chosen record and on the bound record.
-				string bindingProperty 				= fieldProperty.Replace ("Object", string.Empty);
+				string keyProperty 					= fieldProperty.Replace ("Object", string.Empty);
 				
-				PropertyInfo pickerItemProperty 	= picker.SelectedItem.GetType ().GetRuntimeProperty (bindingProperty);
-				PropertyInfo bindingProperty2 		= binding.GetType ().GetRuntimeProperty (bindingProperty);
+				PropertyInfo pickerItemProperty 	= picker.SelectedItem.GetType ().GetRuntimeProperty (keyProperty);
+				PropertyInfo bindingKeyProperty 	= binding.GetType ().GetRuntimeProperty (keyProperty);
 				
-				bindingProperty2.SetValue (binding, pickerItemProperty.GetValue (picker.SelectedItem));
+				bindingKeyProperty.SetValue (binding, pickerItemProperty.GetValue (picker.SelectedItem));
 			}
 		}
 		private void switchToggled (object sender, ToggledEventArgs e) {
