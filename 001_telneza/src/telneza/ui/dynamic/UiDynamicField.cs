@@ -151,8 +151,7 @@ namespace telneza.ui.dynamic {
 	
 					// Reads a static list from the related type, so the pick-list starts from
 					// whatever that list holds.
-					IList foreignKeyList						= foreignKeyTypeListProperty.GetValue (null) as IList;
-					return foreignKeyList;
+					return foreignKeyTypeListProperty.GetValue (null) as IList;
 				} catch (Exception e) {
 					return null;
 				}
@@ -161,8 +160,7 @@ namespace telneza.ui.dynamic {
 		private PropertyInfo bindingProperty {
 			get {
 				try {
-					PropertyInfo prop = binding.GetType ().GetRuntimeProperty (fieldProperty);
-					return prop;
+					return binding.GetType ().GetRuntimeProperty (fieldProperty);
 				} catch (Exception e) {
 					return null;
 				}
