@@ -32,8 +32,8 @@ namespace telneza.data.model
             var tablesMarkedRemove = new Dictionary<string, ModelTable>();
             foreach (ModelTable dataTable in dataTables.Values)
             {
-                var tablePrefix = getTableAddress(dataTable.strTablePrefix);
-                var deviceTable = (ModelTable)DataDevice.instance.pullField(tablePrefix);
+                var tableAddress = getTableAddress(dataTable.strTablePrefix);
+                var deviceTable = (ModelTable)DataDevice.instance.pullField(tableAddress);
                 if (deviceTable != null)
                 {
                     tablesMarkedRemove.Add(dataTable.strTablePrefix, deviceTable);
