@@ -103,8 +103,7 @@ namespace telneza.data.model
         public static T getModel<T>(string tablePrefix, object id)
         {
             var objMdlTbl = getModelTable(tablePrefix);
-            var model = objMdlTbl != null && id != null ? objMdlTbl.getModel(id) : null;
-            return (T)model;
+            return (T)(objMdlTbl != null && id != null ? objMdlTbl.getModel(id) : null);
         }
 
         public static T getModelByProperty<T>(string tablePrefix, string strProperty, object id)
