@@ -6,51 +6,51 @@ namespace telneza.util.casts
     {
         public static int toInt(object value)
         {
-            int success = 0;
+            int result = 0;
             // Null input throws. Unparsable text yields 0, so 0 cannot be told apart from a failed
             // parse.
-            int.TryParse(value.ToString(), out success);
-            return success;
+            int.TryParse(value.ToString(), out result);
+            return result;
         }
         public static float toFloat(object value)
         {
-            float success = 0;
-            float.TryParse(value.ToString(), out success);
-            return success;
+            float result = 0;
+            float.TryParse(value.ToString(), out result);
+            return result;
         }
         public static decimal toDecimal(object value)
         {
-            decimal success = 0;
-            decimal.TryParse(value.ToString(), out success);
-            return success;
+            decimal result = 0;
+            decimal.TryParse(value.ToString(), out result);
+            return result;
         }
         public static string toString(object value)
         {
-            string success = string.Empty;
+            string result = string.Empty;
             try
             {
-                success = value.ToString();
+                result = value.ToString();
             }
             catch (Exception)
             {
-                success = null;
+                result = null;
             }
-            return success;
+            return result;
         }
         public static DateTime? toDateTime(object value)
         {
-            DateTime? success = null;
+            DateTime? result = null;
             try
             {
                 // Parsing uses the current culture, so the same text can give different dates on
                 // different devices.
-                success = DateTime.Parse(value.ToString());
+                result = DateTime.Parse(value.ToString());
             }
             catch (Exception)
             {
-                success = null;
+                result = null;
             }
-            return success;
+            return result;
         }
 
         public static string dateTimeToMySQLString(DateTime? date, bool booDatetime)
