@@ -19,8 +19,7 @@ namespace telneza.security
                 var sec = DependencyService.Get<ISecurity>();
                 if (sec == null)
                     return null;
-                string rString = isEncryptionTripleDES ? sec.DescriptografarString(text) : sec.DecryptMessage(text, isCompressed);
-                return rString;
+                return isEncryptionTripleDES ? sec.DescriptografarString(text) : sec.DecryptMessage(text, isCompressed);
             }
             catch (Exception e)
             {
@@ -34,8 +33,7 @@ namespace telneza.security
                 var sec = DependencyService.Get<ISecurity>();
                 if (sec == null)
                     return null;
-                string rString = isEncryptionTripleDES ? sec.CriptografarString(text) : sec.EncryptMessage(Encoding.UTF8.GetBytes(text));
-                return rString;
+                return isEncryptionTripleDES ? sec.CriptografarString(text) : sec.EncryptMessage(Encoding.UTF8.GetBytes(text));
             }
             catch (Exception e)
             {

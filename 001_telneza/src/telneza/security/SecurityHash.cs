@@ -18,11 +18,9 @@ namespace telneza.security
 
             var encryptedString = Security.EncryptMessage(data);
 
-            string rString = Security.isEncryptionTripleDES
+            return Security.isEncryptionTripleDES
                 ? Convert.ToBase64String(Encoding.UTF8.GetBytes(encryptedString))
                 : encryptedString;
-
-            return rString;
         }
 
         public static string unhash(string data)
@@ -38,8 +36,7 @@ namespace telneza.security
                         return Security.DecryptMessage(data);
                     data = Security.DecryptMessage(data);
                     var base64EncodedBytes = Convert.FromBase64String(data);
-                    var rString = Encoding.UTF8.GetString(base64EncodedBytes, 0, base64EncodedBytes.Length);
-                    return rString;
+                    return Encoding.UTF8.GetString(base64EncodedBytes, 0, base64EncodedBytes.Length);
                 }
                 return data;
             }
