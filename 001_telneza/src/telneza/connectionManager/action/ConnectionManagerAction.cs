@@ -21,17 +21,13 @@ namespace telneza.connectionManager.action
         public static async Task<string> Call(string url)
         {
             var data = new RequestData(url, null, RequestData.HTTP_VERB.GET);
-            string rString = await Call(data);
-
-            return rString;
+            return await Call(data);
         }
 
         public static async Task<string> Call(string url, object[] data, RequestData.HTTP_VERB verb = RequestData.HTTP_VERB.POST, bool external = false)
         {
             var rdata = new RequestData(url, Requester.setData(data), verb);
-            string rString = await Call(rdata, external);
-
-            return rString;
+            return await Call(rdata, external);
         }
 
         /// <summary>
@@ -67,8 +63,7 @@ namespace telneza.connectionManager.action
                             retorno = retorno.Substring(1, retorno.Length - 2);
                     if (ConnectionManager.RequestBase64)
                         retorno = UtilString.ToBase64(retorno);
-                    string unhashed;
-                    unhashed = SecurityHash.unhash(retorno);
+                    string unhashed = SecurityHash.unhash(retorno);
                     if (ConnectionManager.RemoveSurroundingQuotes)
                         if (retorno.StartsWith("\"") && retorno.EndsWith("\""))
                             retorno = retorno.Substring(1, retorno.Length - 2);
@@ -109,9 +104,7 @@ namespace telneza.connectionManager.action
 
             if (response.StatusCode.Equals(System.Net.HttpStatusCode.OK))
             {
-                string result = await response.Content.ReadAsStringAsync();
-                return result;
-
+                return await response.Content.ReadAsStringAsync();
             }
             else
             {
