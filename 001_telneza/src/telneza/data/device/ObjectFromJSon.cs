@@ -7,13 +7,13 @@ namespace telneza.data.device
     {
         public static T fromJSon<T>(JObject json)
         {
-            object rType = null;
+            object instance = null;
             var type = typeof(T);
             try
             {
-                rType = System.Activator.CreateInstance(type);
-                JsonConvert.PopulateObject(json.ToString(), rType);
-                return (T)rType;
+                instance = System.Activator.CreateInstance(type);
+                JsonConvert.PopulateObject(json.ToString(), instance);
+                return (T)instance;
 
             }
             catch (System.Exception e)
@@ -24,8 +24,7 @@ namespace telneza.data.device
 
         public static T fromJSonString<T>(string json)
         {
-            var rString = (T)JsonConvert.DeserializeObject(json, typeof(T));
-            return rString;
+            return (T)JsonConvert.DeserializeObject(json, typeof(T));
         }
     }
 }
