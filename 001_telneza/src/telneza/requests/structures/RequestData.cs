@@ -16,16 +16,14 @@ namespace telneza.requests.structures
 
         public RequestData(string url)
         {
-            url = Requester.remoteUrl + url;
-            this.url = url;
+            this.url = Requester.remoteUrl + url;
             data = null;
             httpVerb = HTTP_VERB.GET;
         }
 
         public RequestData(string url, string data, HTTP_VERB verb)
         {
-            url = Requester.remoteUrl + url;
-            this.url = url;
+            this.url = Requester.remoteUrl + url;
             this.data = data;
             httpVerb = verb;
         }
