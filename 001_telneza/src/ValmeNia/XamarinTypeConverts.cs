@@ -24,8 +24,7 @@ namespace ValmeNia
             culture = UtilCulture.culture;
             if (value is int)
             {
-                var format = String.Format("{0}", value.ToString());
-                return format;
+                return String.Format("{0}", value.ToString());
             }
             return value;
         }
@@ -60,8 +59,7 @@ namespace ValmeNia
             {
                 // The value is already a string, so ":C" does not apply any currency format and
                 // the plain number text is returned.
-                var format = String.Format("{0:C}", value.ToString());
-                return format;
+                return String.Format("{0:C}", value.ToString());
             }
             return value;
         }
