@@ -205,14 +205,12 @@ namespace ValmeNia
                     Grid.SetColumnSpan(component, component.colspan);
             }
 
-            ScrollView scroll = new ScrollView
+            return new ScrollView
             {
                 Content = grid,
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand
             };
-
-            return scroll;
         }
 
         /// <summary>
