@@ -85,7 +85,7 @@ namespace ValmeNia
             gridAddColumn(grid);
             gridAddRow(grid, GridUnitType.Auto);
 
-            Label l = new Label()
+            Label lblCaption = new Label()
             {
                 Text = label,
                 VerticalOptions = LayoutOptions.FillAndExpand,
@@ -94,7 +94,7 @@ namespace ValmeNia
                 HorizontalTextAlignment = TextAlignment.Start
             };
 
-            Label l2 = new Label()
+            Label lblValue = new Label()
             {
                 VerticalOptions = LayoutOptions.FillAndExpand,
                 HorizontalOptions = LayoutOptions.FillAndExpand,
@@ -103,12 +103,12 @@ namespace ValmeNia
             };
             // The value label reads the named property from the given binding object, not from any
             // inherited context.
-            l2.SetBinding(Label.TextProperty, property);
-            l2.BindingContext = binding;
+            lblValue.SetBinding(Label.TextProperty, property);
+            lblValue.BindingContext = binding;
 
             // addChild is 1-based, so these calls fill cells (0,0) and (0,1).
-            grid.addChild(l, 1, 1);
-            grid.addChild(l2, 1, 2);
+            grid.addChild(lblCaption, 1, 1);
+            grid.addChild(lblValue, 1, 2);
 
             return grid;
         }
