@@ -32,8 +32,8 @@ namespace telneza.data.model
             var tablesMarkedRemove = new Dictionary<string, ModelTable>();
             foreach (ModelTable dataTable in dataTables.Values)
             {
-                var tablePrefix = getTableAddress(dataTable.strTablePrefix);
-                var deviceTable = (ModelTable)DataDevice.instance.pullField(tablePrefix);
+                var tableAddress = getTableAddress(dataTable.strTablePrefix);
+                var deviceTable = (ModelTable)DataDevice.instance.pullField(tableAddress);
                 if (deviceTable != null)
                 {
                     tablesMarkedRemove.Add(dataTable.strTablePrefix, deviceTable);
@@ -103,8 +103,7 @@ namespace telneza.data.model
         public static T getModel<T>(string tablePrefix, object id)
         {
             var objMdlTbl = getModelTable(tablePrefix);
-            var model = objMdlTbl != null && id != null ? objMdlTbl.getModel(id) : null;
-            return (T)model;
+            return (T)(objMdlTbl != null && id != null ? objMdlTbl.getModel(id) : null);
         }
 
         public static T getModelByProperty<T>(string tablePrefix, string strProperty, object id)

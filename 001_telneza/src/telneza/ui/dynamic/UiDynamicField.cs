@@ -151,8 +151,7 @@ namespace telneza.ui.dynamic {
 	
 					// Reads a static list from the related type, so the pick-list starts from
 					// whatever that list holds.
-					IList foreignKeyList						= foreignKeyTypeListProperty.GetValue (null) as IList;
-					return foreignKeyList;
+					return foreignKeyTypeListProperty.GetValue (null) as IList;
 				} catch (Exception e) {
 					return null;
 				}
@@ -161,8 +160,7 @@ namespace telneza.ui.dynamic {
 		private PropertyInfo bindingProperty {
 			get {
 				try {
-					PropertyInfo prop = binding.GetType ().GetRuntimeProperty (fieldProperty);
-					return prop;
+					return binding.GetType ().GetRuntimeProperty (fieldProperty);
 				} catch (Exception e) {
 					return null;
 				}
@@ -340,19 +338,19 @@ namespace telneza.ui.dynamic {
 			return true;
 		}
 		private DateTime getDateTo () {
-			DateTime dtTo							= ((((this.content as StackLayout).Children [1] as StackLayout).Children [3] as DatePicker).Date);
+			DateTime dtTo							= ((((this.content as StackLayout).Children [1] as StackLayout).Children [INDEX_DATE_TO] as DatePicker).Date);
 			// Drops the time of day so that whole calendar days are compared.
 			dtTo									= new DateTime (dtTo.Year, dtTo.Month, dtTo.Day);
 			return dtTo;
 		}
 		private DateTime getDateFrom () {
-			DateTime dtFrom							= (((this.content as StackLayout).Children [1] as StackLayout).Children [1] as DatePicker).Date;
+			DateTime dtFrom							= (((this.content as StackLayout).Children [1] as StackLayout).Children [INDEX_DATE_FROM] as DatePicker).Date;
 			dtFrom									= new DateTime (dtFrom.Year, dtFrom.Month, dtFrom.Day);
 			return dtFrom;
 		}
 		private void toggleDateFromTo(bool enabled) {
-			(((this.content as StackLayout).Children [1] as StackLayout).Children [3] as DatePicker).IsEnabled	= enabled;
-			(((this.content as StackLayout).Children [1] as StackLayout).Children [1] as DatePicker).IsEnabled	= enabled;
+			(((this.content as StackLayout).Children [1] as StackLayout).Children [INDEX_DATE_TO] as DatePicker).IsEnabled	= enabled;
+			(((this.content as StackLayout).Children [1] as StackLayout).Children [INDEX_DATE_FROM] as DatePicker).IsEnabled	= enabled;
 		}
 		public void focus () {
 			if (control != null)
@@ -402,12 +400,12 @@ namespace telneza.ui.dynamic {
 			if (picker != null && picker.SelectedItem != null && binding != null) {
 				// Strips "Object" to reach the key property, which must share its name on the
 				// chosen record and on the bound record.
-				string bindingProperty 				= fieldProperty.Replace ("Object", string.Empty);
+				string keyProperty 					= fieldProperty.Replace ("Object", string.Empty);
 				
-				PropertyInfo pickerItemProperty 	= picker.SelectedItem.GetType ().GetRuntimeProperty (bindingProperty);
-				PropertyInfo bindingProperty2 		= binding.GetType ().GetRuntimeProperty (bindingProperty);
+				PropertyInfo pickerItemProperty 	= picker.SelectedItem.GetType ().GetRuntimeProperty (keyProperty);
+				PropertyInfo bindingKeyProperty 	= binding.GetType ().GetRuntimeProperty (keyProperty);
 				
-				bindingProperty2.SetValue (binding, pickerItemProperty.GetValue (picker.SelectedItem));
+				bindingKeyProperty.SetValue (binding, pickerItemProperty.GetValue (picker.SelectedItem));
 			}
 		}
 		private void switchToggled (object sender, ToggledEventArgs e) {
